@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "Create Guidance/TextData", fileName = "GudanceTextData")]
+public class GuidanceTextData : ScriptableObject
+{
+	public List<string> m_text;
+	
+}

@@ -1,0 +1,37 @@
+public class LocalizeGameText
+{
+    public LocalizeGameText()
+    {
+    }
+
+    public static string getDifficulty(int id)
+    {
+        string str = string.Empty;
+        switch (id)
+        {
+            case 0: str = "やさしい"; break;
+            case 1: str = "そこそこ"; break;
+            case 2: str = "むずかしい"; break;
+        }
+        return str;
+    }
+    public static string getComboNum(int c)
+    {
+        string str = string.Empty;
+        str = c.ToString() + "連撃";
+        return str;
+    }
+    public static string getKillNum(int c)
+    {
+        string str = string.Empty;
+        str = c.ToString() + "撃破";
+        return str;
+    }
+    public static string getSpiritNum(int c)
+    {
+        string str = string.Empty;
+        str = c.ToString() + "魂";
+        return str;
+    }
+
+}

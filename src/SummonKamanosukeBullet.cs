@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SummonKamanosukeBullet : AttackBullet
+{
+
+	private void Start()
+	{
+
+	}
+
+	private void Update()
+	{
+	}
+}

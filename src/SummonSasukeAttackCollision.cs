@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class SummonSasukeAttackCollision : AttackCollision
+{
+    void OnTriggerStay(Collider other)
+    {
+        GameObject obj = other.gameObject;
+        for (int i = 0; i < m_hitList.Count; i++)
+        {
+            if (obj == m_hitList[i])
+            {
+                return;
+            }
+        }
+        CharacterBase charaBase = obj.GetComponent<CharacterBase>();
+        if (charaBase == null)
+        {
+            return;
+        }
+        m_hitList.Add(obj);
+
+        if (m_param.m_hitSe >= 0)
+        {
+            GameSceneManager.playSe(m_param.m_hitSe);
+        }
+        if ( m_param.m_hitEffect >= 0 )
+        {
+            Vector3 pos = other.ClosestPointOnBounds(m_transform.position);
+            EffectManager.playOneShot(m_param.m_hitEffect, pos);
+        }
+
+        charaBase.damage(m_param);
+    }
+}
