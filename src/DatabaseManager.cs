@@ -377,7 +377,7 @@ public class DatabaseManager : MonoBehaviour
         int mParam = info.m_missionParamList[diff * 3 + num];
 
         bool isJapanese = true;
-        if (Talvenor.StLanguage.getGameLanguage() != Talvenor.StLanguage.LANGUAGE.kLangJapanese)
+        if (Talvenor.StLanguage.getGameLanguage() != Talvenor.StLanguage.LANGUAGE.JAPANESE)
         {
             isJapanese = false;
         }

@@ -100,7 +100,7 @@ public class GallerySceneManager :MonoBehaviour {
 
         // 言語切り替え
         string str = string.Empty;
-        if (Talvenor.StLanguage.getGameLanguage() == Talvenor.StLanguage.LANGUAGE.kLangJapanese)
+        if (Talvenor.StLanguage.getGameLanguage() == Talvenor.StLanguage.LANGUAGE.JAPANESE)
         {
             str = "gallerysceneresources/gallery_localize.jp";
             Talvenor.StAssetBundleManager.addLoadList(path + str);

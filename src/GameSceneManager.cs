@@ -861,7 +861,7 @@ public class GameSceneManager : MonoBehaviour
         target = "character/action";
         StAssetBundleManager.addLoadList(path + target);
 
-        if ((int)StLanguage.getGameLanguage() == (int)StLanguage.LN_DATA.JP)
+        if ((int)StLanguage.getGameLanguage() == (int)StLanguage.LANGUAGE.JAPANESE)
         {
             target = "actionsceneresources/action_localize.jp";
             StAssetBundleManager.addLoadList(path + target);

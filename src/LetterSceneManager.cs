@@ -72,7 +72,7 @@ public class LetterSceneManager : MonoBehaviour {
 		string path = StAssetBundleManager.AssetsBundlePath;
 		string loadPath = string.Empty;
 		//ローカライズ用アセット
-		if (StLanguage.getGameLanguage() == StLanguage.KEY.JAPANESE) {
+		if (StLanguage.getGameLanguage() == StLanguage.LANGUAGE.JAPANESE) {
 			loadPath = @"lettersceneresources/letter_localize.jp";
 			StAssetBundleManager.addLoadList(path + loadPath);
 		} else {

@@ -46,7 +46,7 @@ public class LetterUI : MonoBehaviour {
 				c++;
 			}
 		}
-		if (StLanguage.getGameLanguage() == StLanguage.KEY.JAPANESE) {
+		if (StLanguage.getGameLanguage() == StLanguage.LANGUAGE.JAPANESE) {
 			titleText.text = "昌幸の手紙    " + c.ToString("G") + "/36";
 		} else {
 			titleText.text = "Masayuki's Letter    " + c.ToString("G") + "/36";

@@ -325,7 +325,7 @@ public class SSelectController : MonoBehaviour {
 		}
 		// ウィンドウガイダンス疑似消し
 		if( LocalSaveManager.checkNewSKill() ) {
-			if( StLanguage.getGameLanguage() == StLanguage.GAME_LANGUAGE.JP ) {
+			if( StLanguage.getGameLanguage() == StLanguage.LANGUAGE.JAPANESE ) {
 				if( flag ) {
 					CommonSystem.guidanceNewIcon( -288f );
 				}

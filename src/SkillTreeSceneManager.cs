@@ -157,7 +157,7 @@ public class SkillTreeSceneManager : MonoBehaviour {
         string assetName = "";
 
         //jp or en
-        if (StLanguage.getGameLanguage() == StLanguage.GAME_LANGUAGE.JP) {
+        if (StLanguage.getGameLanguage() == StLanguage.LANGUAGE.JAPANESE) {
             assetName = "skilltreesceneresources/skilltree_localize.jp";
             StAssetBundleManager.addLoadList(basePath + assetName);
         }

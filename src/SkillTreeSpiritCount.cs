@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using Talvenor;
 
 public class SkillTreeSpiritCount : MonoBehaviour {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Talvenor;
 using System.Collections.Generic;
 
 //---------------------------------------------------------

@@ -2,6 +2,11 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class TalkText : RubyTestUGUI {
+    // 表示状態
+    private const int SHOW_NONE = 0;
+    private const int SHOW_STEP = 1;
+    private const int SHOW_END = 2;
+    //-----
     void Start(){
         m_rt = GetComponent<RectTransform>();
         m_text = GetComponent<Text>();

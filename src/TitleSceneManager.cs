@@ -338,7 +338,7 @@ public class TitleSceneManager : MonoBehaviour
         string name = string.Empty;
 
         // 字幕データ
-        if (StLanguage.getGameLanguage() == StLanguage.LANGUAGE.JP) name = "titlesceneresources/title_localize.jp";
+        if (StLanguage.getGameLanguage() == StLanguage.LANGUAGE.JAPANESE) name = "titlesceneresources/title_localize.jp";
         else name = "titlesceneresources/title_localize.en";
         StAssetBundleManager.addLoadList(path + name);
 

@@ -7,6 +7,14 @@ namespace Talvenor
 	public class StMonoBehaviourTaskManager : MonoBehaviour
 	{
 		/// <summary>
+		/// 更新を止めるオーダーのビット（ポーズ中は全オーダー）
+		/// </summary>
+		public enum SKIP_UPDATE
+		{
+			PAUSE = 0x3F,
+		}
+
+		/// <summary>
 		/// グループのID連番用、数字が被ったら終了です^^
 		/// </summary>
 		private static int m_groupID = 0;

@@ -1,0 +1,8 @@
+// ガイダンスID
+public class GuidanceData
+{
+    public enum INDEX
+    {
+        RETIRE = 65,
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// キーコンフィグ画面
+public class KeyConfig : MonoBehaviour
+{
+}
