@@ -134,12 +134,17 @@ namespace UnityEngine
             processDestroy();
         }
 
+        // the behaviours of the live objects in the scenes, but for those already given to Destroy
         private static List<MonoBehaviour> behaviours()
         {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
+            HashSet<Object> dying = new HashSet<Object>(s_destroyQueue);
             foreach (GameObject go in s_objects.ToList())
             {
                 if (go.m_destroyed || go.scene == null) continue;
+                bool destroying = false;
+                for (Transform t = go.transform; t != null && !destroying; t = t.m_parent) destroying = dying.Contains(t.gameObject);
+                if (destroying) continue;
                 foreach (Component c in go.m_components.ToList()) if (c is MonoBehaviour) list.Add((MonoBehaviour)c);
             }
             return list;
