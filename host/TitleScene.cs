@@ -64,6 +64,16 @@ public static class TitleScene
         Loader.set(saveData, "m_cursorObj", Loader.add<Image>(saveCanvas, "Cursor").gameObject);
 
         TitleOption option = Loader.inactive(new GameObject("OptionCanvas", typeof(RectTransform))).AddComponent<TitleOption>();
+        List<Text> values = new List<Text>();
+        string[] rows = { "Bgm", "Se", "Voice", "Vibration" };
+        for (int i = 0; i < rows.Length; i++)
+        {
+            Loader.word(option.gameObject, rows[i], 126 + i).transform.localPosition = new Vector3(-200, 200 - 100 * i, 0);
+            values.Add(Loader.text(option.gameObject, rows[i] + "Value"));
+            values[i].transform.localPosition = new Vector3(200, 200 - 100 * i, 0);
+        }
+        Loader.set(option, "m_valueList", values);
+        Loader.set(option, "m_cursorObj", Loader.add<Image>(option.gameObject, "Cursor").gameObject);
         GameObject gameEnd = Loader.inactive(new GameObject("GameEndCanvas", typeof(RectTransform)));
 
         Loader.set(manager, "m_titleBg", bg);
@@ -71,6 +81,25 @@ public static class TitleScene
         Loader.set(manager, "m_savedataMenu", saveData);
         Loader.set(manager, "m_optionMenu", option);
         Loader.set(manager, "m_gameEndObj", gameEnd);
+        Loader.set(manager, "m_debugSoundTest", buildSoundTest());
+    }
+
+    // the sound test, inactive as a debug panel is in a shipped scene
+    private static DebugSoundTest buildSoundTest()
+    {
+        GameObject panel = Loader.inactive(new GameObject("DebugSoundTest", typeof(RectTransform)));
+        DebugSoundTest test = panel.AddComponent<DebugSoundTest>();
+        Loader.set(test, "m_cursorRT", (RectTransform)Loader.add<Image>(panel, "Cursor").transform);
+        string[] rows = { "Bgm", "Se", "Jingle", "Voice" };
+        for (int i = 0; i < rows.Length; i++)
+        {
+            Text label = Loader.text(panel, rows[i]);
+            label.text = rows[i].ToUpper();
+            Text num = Loader.text(label.gameObject, "Num");
+            num.text = i < 3 ? "000" : "0000";
+            Loader.set(test, "m_" + rows[i].ToLower() + "NumText", num);
+        }
+        return test;
     }
 
     // CommonSystem's object and the managers under it, given to DontDestroyOnLoad by CommonSystem

@@ -94,6 +94,63 @@ public class TitleTests : GameTest
     }
 }
 
+public class TitleOptionTests : GameTest
+{
+    [Fact]
+    public void the_options_change_the_bgm_volume_and_vibration_save_them_and_the_next_start_reads_them()
+    {
+        startTitle();
+        press(KeyCode.K, KeyCode.U, KeyCode.RightArrow, KeyCode.RightArrow);
+        Assert.Equal("7", shown("OptionCanvas/BgmValue"));
+        Assert.Equal(7 / 12f, GameObject.Find("BGM").GetComponent<AudioSource>().volume, 3);
+
+        press(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.LeftArrow);
+        Assert.Equal(DatabaseManager.getWord(131), shown("OptionCanvas/VibrationValue"));
+        press(KeyCode.J);
+        Assert.Null(shown("OptionCanvas/BgmValue"));
+        Assert.Equal("--------", shown("SaveDataCanvas/Record1/Date"));
+
+        startTitle();
+        Assert.Equal(7, StSoundManager.getVolumeIntBgm());
+        Assert.Equal(0, Talvenor.StPadController.m_vibrationEnable);
+    }
+
+    [Fact]
+    public void the_sound_test_picks_a_row_changes_its_number_plays_it_and_y_stops_the_bgm()
+    {
+        m_host.start();
+        m_host.run(5);
+        TitleSceneManager title = Object.FindObjectsOfType<TitleSceneManager>()[0];
+        DebugSoundTest test = (DebugSoundTest)typeof(TitleSceneManager).GetField("m_debugSoundTest", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(title);
+        test.gameObject.SetActive(true);
+
+        m_host.press(KeyCode.RightArrow);
+        m_host.press(KeyCode.RightArrow);
+        m_host.press(KeyCode.K);
+        m_host.run(1);
+        Assert.Equal("002", shown("DebugSoundTest/Bgm/Num"));
+        Assert.True(logged("[BGM] 2"));
+        m_host.press(KeyCode.U);
+        Assert.False(GameObject.Find("BGM").GetComponent<AudioSource>().isPlaying);
+
+        m_host.press(KeyCode.DownArrow);
+        m_host.press(KeyCode.LeftArrow);
+        m_host.press(KeyCode.K);
+        m_host.run(1);
+        Assert.Equal("099", shown("DebugSoundTest/Se/Num"));
+        Assert.True(logged("[SE] 99"));
+
+        m_host.press(KeyCode.UpArrow);
+        m_host.press(KeyCode.UpArrow);
+        m_host.run(1, KeyCode.O, KeyCode.RightArrow);
+        m_host.run(1);
+        m_host.press(KeyCode.K);
+        m_host.run(1);
+        Assert.Equal("0100", shown("DebugSoundTest/Voice/Num"));
+        Assert.True(logged("[Voice] 100"));
+    }
+}
+
 public class TitleRuleTests
 {
     [Fact]
