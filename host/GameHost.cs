@@ -48,6 +48,7 @@ public class GameHost
         Engine.SoundPlayed += (source, clip) => write(source.gameObject.name, clip.name);
         Engine.RegisterScene("TitleScene", TitleScene.build);
         Engine.RegisterScene("LoadingScene", () => { });
+        Engine.RegisterScene("SkillTreeScene", SkillTreeScene.build);
         SceneManager.LoadScene("TitleScene");
     }
 
@@ -98,20 +99,20 @@ public class GameHost
 
     private void report()
     {
-        foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+        foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled))
         {
             string last;
             if (m_shown.TryGetValue(text, out last) && last == text.text) continue;
             m_shown[text] = text.text;
             if (text.text.Trim().Length > 0) write("text", path(text.transform) + ": " + text.text);
         }
-        foreach (Text text in m_shown.Keys.Where(t => t == null || !t.gameObject.activeInHierarchy).ToList()) m_shown.Remove(text);
+        foreach (Text text in m_shown.Keys.Where(t => t == null || !t.isActiveAndEnabled).ToList()) m_shown.Remove(text);
     }
 
     // the texts on screen now, as "path: text"
     public List<string> visibleTexts()
     {
-        return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text.Trim().Length > 0).Select(t => path(t.transform) + ": " + t.text).ToList();
+        return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text.Trim().Length > 0).Select(t => path(t.transform) + ": " + t.text).ToList();
     }
 
     public static string path(Transform t)

@@ -111,6 +111,9 @@ public class SkillTreeSceneManager : MonoBehaviour {
 
 		//新規スキルフラグをリセット
 		LocalSaveManager.resetSkillNewFlag();
+
+		//ツリーの変更を保存
+		LocalSaveManager.saveActiveData();
     }
 
     /// <summary>

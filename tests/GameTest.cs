@@ -64,6 +64,13 @@ public abstract class GameTest : IDisposable
         return m_host.visibleTexts().Where(t => t.StartsWith(path + ": ")).Select(t => t.Substring(path.Length + 2)).FirstOrDefault();
     }
 
+    // the guidance line the game set, with its button tokens
+    protected string guidance()
+    {
+        CommonGuidance line = CommonSystem.m_instance.getGuidance();
+        return line.gameObject.activeInHierarchy ? (string)typeof(CommonGuidance).GetField("m_originalStr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(line) : null;
+    }
+
     // writes a save slot (or the system file, slot -1) through the game's own save code
     protected void save(int slot)
     {

@@ -68,9 +68,9 @@ namespace UnityEngine
         public static IEnumerable<string> LoadedScenes() { return s_scenes.Select(s => s.name); }
 
         // an object that lives outside every scene, as a prefab asset does: it gets no messages
-        public static GameObject NewPrefab(string name)
+        public static GameObject NewPrefab(string name, params Type[] components)
         {
-            GameObject go = new GameObject(name);
+            GameObject go = new GameObject(name, components);
             go.m_scene = null;
             return go;
         }
