@@ -24,6 +24,7 @@ public abstract class GameTest : IDisposable
     {
         Directory.SetCurrentDirectory(m_oldDir);
         Directory.Delete(m_dir, true);
+        Assert.Empty(Engine.Exceptions);
     }
 
     // starts the game and waits until the title takes keys (BGM 1 starts then)
