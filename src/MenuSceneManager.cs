@@ -8,6 +8,7 @@ public class MenuSceneManager : MonoBehaviour {
     [SerializeField] protected GameObject m_menuOptionUIObj;
     protected StageSelectUI m_sselectUI;
     protected MenuOption m_menuOptionUI;
+    protected SSelectController m_sselectController;
 
     void Start () {
         m_instance = this;
@@ -16,7 +17,12 @@ public class MenuSceneManager : MonoBehaviour {
         CommonSystem.guidance(-1);
         m_sselectUI = m_sselectUIObj.GetComponent<StageSelectUI>();
         m_menuOptionUI = m_menuOptionUIObj.GetComponent<MenuOption>();
-        awakeStageSelect();
+        m_sselectController = m_sselectUIObj.GetComponent<SSelectController>();
+        if (m_sselectController != null) {
+            m_sselectController.startup();
+        } else {
+            awakeStageSelect();
+        }
     }
     
     void Update () {
@@ -27,6 +33,14 @@ public class MenuSceneManager : MonoBehaviour {
             CommonSystem.fadeStart(FadeSystem.FADE.IN, 0.5f);
 			CommonSystem.showNowLoading(false);
             m_phase++;
+            break;
+        case 1:
+            if (m_sselectController == null || CommonSystem.isFadeActive()) { break; }
+            m_sselectController.startOpen();
+            m_phase++;
+            break;
+        case 2:
+            m_sselectController.exec();
             break;
         }
         if (Talvenor.StPadController.getTrigger(Talvenor.StPadController.KEY.ZL)) {

@@ -121,16 +121,16 @@ public class SSelectController : MonoBehaviour {
 		m_spiritNum = LocalSaveManager.getSpirit();
 		m_spiritText.text = m_spiritNum.ToString("0000000");
 
-		if( LocalSaveManager.getFlagStageClear( 4, 4 ) > 0 ) {
+		if( LocalSaveManager.getFlagStageClear( 4, 4, -1 ) > 0 ) {
 			m_areaMax = 5;
 		}
-		else if( LocalSaveManager.getFlagStageClear( 3, 4 ) > 0 ) {
+		else if( LocalSaveManager.getFlagStageClear( 3, 4, -1 ) > 0 ) {
 			m_areaMax = 4;
 		}
-		else if( LocalSaveManager.getFlagStageClear( 2, 4 ) > 0 ) {
+		else if( LocalSaveManager.getFlagStageClear( 2, 4, -1 ) > 0 ) {
 			m_areaMax = 3;
 		}
-		else if( LocalSaveManager.getFlagStageClear( 1, 4 ) > 0 ) {
+		else if( LocalSaveManager.getFlagStageClear( 1, 4, -1 ) > 0 ) {
 			m_areaMax = 2;
 		}
 
@@ -314,7 +314,7 @@ public class SSelectController : MonoBehaviour {
 		m_phase = 20;
 
 		bool flag = false;
-		if( LocalSaveManager.getFlagStageClear( 1, 4 ) > 0 ) {
+		if( LocalSaveManager.getFlagStageClear( 1, 4, -1 ) > 0 ) {
 			flag = true;
 		}
 		if( flag ) {
@@ -449,13 +449,13 @@ public class SSelectController : MonoBehaviour {
 	}
 
 	public void	setupMaxStage() {
-		if( LocalSaveManager.getFlagStageClear( m_areaID + 1, 3 ) > 0 ) {
+		if( LocalSaveManager.getFlagStageClear( m_areaID + 1, 3, -1 ) > 0 ) {
 			m_stageMax = 4;
 		}
-		else if( LocalSaveManager.getFlagStageClear( m_areaID + 1, 2 ) > 0 ) {
+		else if( LocalSaveManager.getFlagStageClear( m_areaID + 1, 2, -1 ) > 0 ) {
 			m_stageMax = 3;
 		}
-		else if( LocalSaveManager.getFlagStageClear( m_areaID + 1, 1 ) > 0 ) {
+		else if( LocalSaveManager.getFlagStageClear( m_areaID + 1, 1, -1 ) > 0 ) {
 			m_stageMax = 2;
 		}
 		else {
