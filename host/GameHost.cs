@@ -20,6 +20,9 @@ public class GameHost
     // every line written, for the tests
     public readonly List<string> m_log = new List<string>();
 
+    // MenuScene holds the first stage select (StageSelectUI) instead of the release one
+    public bool m_firstStageSelect;
+
     public GameHost(TextWriter output)
     {
         m_out = output;
@@ -48,6 +51,7 @@ public class GameHost
         Engine.SoundPlayed += (source, clip) => write(source.gameObject.name, clip.name);
         Engine.RegisterScene("TitleScene", TitleScene.build);
         Engine.RegisterScene("LoadingScene", () => { });
+        Engine.RegisterScene("MenuScene", () => MenuScene.build(m_firstStageSelect));
         SceneManager.LoadScene("TitleScene");
     }
 

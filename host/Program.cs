@@ -5,18 +5,21 @@ using UnityEngine;
 
 // Starts the game and plays an input script. Each line: a number of frames (60 a second), then
 // the keys held during them (Unity KeyCode names: K = A, J = B, UpArrow = D-pad up, ...).
-// '#' starts a comment.
+// '#' starts a comment. --first-select: MenuScene holds the first stage select (StageSelectUI).
 public static class Program
 {
     public static int Main(string[] args)
     {
-        if (args.Length != 1)
+        bool first = args.Length == 2 && args[0] == "--first-select";
+        if (args.Length != 1 && !first)
         {
-            Console.Error.WriteLine("usage: Host <input script | ->");
+            Console.Error.WriteLine("usage: Host [--first-select] <input script | ->");
             return 2;
         }
-        TextReader reader = args[0] == "-" ? Console.In : new StreamReader(args[0]);
+        string script = args[args.Length - 1];
+        TextReader reader = script == "-" ? Console.In : new StreamReader(script);
         GameHost host = new GameHost(Console.Out);
+        host.m_firstStageSelect = first;
         host.start();
         string line;
         while ((line = reader.ReadLine()) != null)

@@ -60,7 +60,7 @@ public class TitleTests : GameTest
         press(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.K);
         Assert.Equal(DatabaseManager.getSentence(SENTENCE_PHRASE_DATA.SAVE_DATA_WIN_LOAD_CONFIRM), shown("SaveDataCanvas/ConfirmWindow/Text"));
         press(KeyCode.K);
-        Assert.True(m_host.runUntil(() => logged("[scene] MenuScene (requested; no builder yet)"), 120));
+        Assert.True(m_host.runUntil(() => logged("[scene] MenuScene"), 120));
     }
 
     [Fact]
