@@ -5,20 +5,22 @@ using Xunit;
 
 public class SkillTreeTests : GameTest
 {
-    // a slot that has cleared stage 1-1, with these spirits, continued and taken to the skill tree
+    // a slot that has cleared stage 1-1 and seen the how-to-play, with these spirits, continued
+    // into the stage select and taken to the skill tree with Y
     private void enterSkillTree(int spirits, Action prepare = null)
     {
         startTitle();
         LocalSaveManager.initParam();
         LocalSaveManager.setFlagStageClear(1, 1, 0, 1);
+        LocalSaveManager.setFlag(801, 1);
         LocalSaveManager.addSpirit(spirits);
         if (prepare != null) prepare();
         save(0);
         startTitle();
         press(KeyCode.K, KeyCode.K, KeyCode.K);
-        Assert.True(m_host.runUntil(() => logged("[scene] MenuScene (requested; no builder yet)"), 200));
-        // where the stage select's Y hands over
-        CommonSystem.changeScene("SkillTreeScene");
+        Assert.True(m_host.runUntil(() => logged("[scene] MenuScene"), 200));
+        m_host.run(150);
+        press(KeyCode.U);
         Assert.True(m_host.runUntil(() => logged("[scene] SkillTreeScene"), 100));
         m_host.run(60);
     }
@@ -102,7 +104,7 @@ public class SkillTreeTests : GameTest
         int m = mark();
         press(KeyCode.J);
         Assert.True(loggedSince(m, "[SE] 2"));
-        Assert.True(m_host.runUntil(() => loggedSince(m, "[scene] MenuScene (requested; no builder yet)"), 100));
+        Assert.True(m_host.runUntil(() => loggedSince(m, "[scene] MenuScene"), 100));
         m_host.run(5);
 
         LocalSaveManager.SAVE_DATA = new SaveData();
