@@ -65,12 +65,13 @@ public static class TitleScene
 
         TitleOption option = Loader.inactive(new GameObject("OptionCanvas", typeof(RectTransform))).AddComponent<TitleOption>();
         List<Text> values = new List<Text>();
-        string[] rows = { "Bgm", "Se", "Voice", "Vibration" };
+        string[] rows = { "Bgm", "Se", "Voice", "Vibration", "Screen", "FullScreen" };
+        int[] words = { 126, 127, 128, 129, 133, 134 };
         for (int i = 0; i < rows.Length; i++)
         {
-            Loader.word(option.gameObject, rows[i], 126 + i).transform.localPosition = new Vector3(-200, 200 - 100 * i, 0);
+            Loader.word(option.gameObject, rows[i], words[i]).transform.localPosition = new Vector3(-200, 300 - 100 * i, 0);
             values.Add(Loader.text(option.gameObject, rows[i] + "Value"));
-            values[i].transform.localPosition = new Vector3(200, 200 - 100 * i, 0);
+            values[i].transform.localPosition = new Vector3(200, 300 - 100 * i, 0);
         }
         Loader.set(option, "m_valueList", values);
         Loader.set(option, "m_cursorObj", Loader.add<Image>(option.gameObject, "Cursor").gameObject);

@@ -10,10 +10,15 @@ public class TitleOption : MonoBehaviour
     private const int SELECT_SE = 1;
     private const int SELECT_VOICE = 2;
     private const int SELECT_VIBRATION = 3;
-    private const int SELECT_MAX = 4;
+    private const int SELECT_SCREEN = 4;
+    private const int SELECT_FULLSCREEN = 5;
+    private const int SELECT_MAX = 6;
 
     // オフ・オンの単語ID
     private const int WORD_OFF = 131;
+
+    // 画面サイズの単語ID
+    private const int WORD_SCREEN = 135;
 
     // カーソルオブジェクト
     [SerializeField]
@@ -129,6 +134,15 @@ public class TitleOption : MonoBehaviour
             case SELECT_VIBRATION:
                 LocalSaveManager.setVibration(Mathf.Clamp(sys.m_vibration + add, 0, 1));
                 break;
+            case SELECT_SCREEN:
+            case SELECT_FULLSCREEN:
+                int screen = sys.m_screenResolution;
+                int full = sys.m_fullscreen;
+                if (m_select == SELECT_SCREEN) screen = Mathf.Clamp(screen + add, 0, System.Enum.GetValues(typeof(StScreenResolution.SIZE)).Length - 1);
+                else full = Mathf.Clamp(full + add, 0, 1);
+                LocalSaveManager.setScreen(screen, full);
+                StScreenResolution.setResolution((StScreenResolution.SIZE)screen, full == 1);
+                break;
         }
         LocalSaveManager.setSoundVolume(bgm, se, voice);
         LocalSaveManager.startParamSystem();
@@ -145,5 +159,7 @@ public class TitleOption : MonoBehaviour
         m_valueList[SELECT_SE].text = sys.m_volumeSe.ToString();
         m_valueList[SELECT_VOICE].text = sys.m_volumeVoice.ToString();
         m_valueList[SELECT_VIBRATION].text = DatabaseManager.getWord(WORD_OFF + sys.m_vibration);
+        m_valueList[SELECT_SCREEN].text = DatabaseManager.getWord(WORD_SCREEN + sys.m_screenResolution);
+        m_valueList[SELECT_FULLSCREEN].text = DatabaseManager.getWord(WORD_OFF + sys.m_fullscreen);
     }
 }

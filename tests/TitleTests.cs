@@ -97,7 +97,7 @@ public class TitleTests : GameTest
 public class TitleOptionTests : GameTest
 {
     [Fact]
-    public void the_options_change_the_bgm_volume_and_vibration_save_them_and_the_next_start_reads_them()
+    public void the_options_change_the_bgm_volume_vibration_and_screen_save_them_and_the_next_start_reads_them()
     {
         startTitle();
         press(KeyCode.K, KeyCode.U, KeyCode.RightArrow, KeyCode.RightArrow);
@@ -106,6 +106,9 @@ public class TitleOptionTests : GameTest
 
         press(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.LeftArrow);
         Assert.Equal(DatabaseManager.getWord(131), shown("OptionCanvas/VibrationValue"));
+        press(KeyCode.DownArrow, KeyCode.LeftArrow);
+        Assert.Equal(DatabaseManager.getWord(135), shown("OptionCanvas/ScreenValue"));
+        Assert.Equal(1280, Screen.width);
         press(KeyCode.J);
         Assert.Null(shown("OptionCanvas/BgmValue"));
         Assert.Equal("--------", shown("SaveDataCanvas/Record1/Date"));
@@ -113,6 +116,7 @@ public class TitleOptionTests : GameTest
         startTitle();
         Assert.Equal(7, StSoundManager.getVolumeIntBgm());
         Assert.Equal(0, Talvenor.StPadController.m_vibrationEnable);
+        Assert.Equal(0, LocalSaveManager.SAVE_DATA_SYSTEM.m_screenResolution);
     }
 
     [Fact]

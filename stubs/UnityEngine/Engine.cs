@@ -99,6 +99,8 @@ namespace UnityEngine
             AssetBundle.s_loaded.Clear();
             Time.reset();
             Input.reset();
+            Screen.reset();
+            QualitySettings.reset();
             Application.s_quit = false;
             Debug.unityLogger.logEnabled = true;
         }

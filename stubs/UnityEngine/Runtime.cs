@@ -106,6 +106,8 @@ namespace UnityEngine
             height = h;
             fullScreen = full;
         }
+
+        internal static void reset() { SetResolution(1920, 1080, false); }
     }
 
     public static class QualitySettings
@@ -115,6 +117,8 @@ namespace UnityEngine
 
         public static int GetQualityLevel() { return s_level; }
         public static void SetQualityLevel(int index) { s_level = index; }
+
+        internal static void reset() { s_level = 0; vSyncCount = 0; }
     }
 
     public class Logger
