@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 // Starts the game and plays an input script. Each line: a number of frames (60 a second), then
@@ -21,13 +22,31 @@ public static class Program
         string line;
         while ((line = reader.ReadLine()) != null)
         {
-            string[] words = line.Split('#')[0].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0) continue;
-            List<KeyCode> keys = new List<KeyCode>();
-            for (int i = 1; i < words.Length; i++) keys.Add((KeyCode)Enum.Parse(typeof(KeyCode), words[i], true));
-            if (!host.run(int.Parse(words[0]), keys.ToArray())) break;
+            if (!step(host, line)) break;
         }
         host.printEnd();
         return 0;
+    }
+
+    // one line of the script; false once the game has quit. Besides frames and keys (pad buttons:
+    // Joystick1Button0..7), "axis <name> <value>" sets a pad axis from then on, and
+    // "pads <name>..." says which pads are plugged in ("pads" alone: none).
+    public static bool step(GameHost host, string line)
+    {
+        string[] words = line.Split('#')[0].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return true;
+        if (words[0] == "axis")
+        {
+            Engine.SetAxis(string.Join(" ", words, 1, words.Length - 2), float.Parse(words[words.Length - 1], System.Globalization.CultureInfo.InvariantCulture));
+            return true;
+        }
+        if (words[0] == "pads")
+        {
+            Engine.SetJoysticks(words.Skip(1).ToArray());
+            return true;
+        }
+        List<KeyCode> keys = new List<KeyCode>();
+        for (int i = 1; i < words.Length; i++) keys.Add((KeyCode)Enum.Parse(typeof(KeyCode), words[i], true));
+        return host.run(int.Parse(words[0]), keys.ToArray());
     }
 }

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using Talvenor;
+using UnityEngine;
+using Xunit;
+
+// The pad, driven by the lines of an input script
+public class PadTests : GameTest
+{
+    // a pad's input and the keyboard key that does the same
+    private static readonly string[,] SAME = {
+        { "1 Joystick1Button0", "1 K" }, { "1 Joystick1Button1", "1 J" }, { "1 Joystick1Button2", "1 I" }, { "1 Joystick1Button3", "1 U" },
+        { "1 Joystick1Button4", "1 O" }, { "1 Joystick1Button5", "1 P" }, { "1 Joystick1Button6", "1 Escape" }, { "1 Joystick1Button7", "1 Space" },
+        { "axis Left analog X 1", "1 D" }, { "axis Left analog Y -1", "1 S" }, { "axis Right analog X -1", "1 Keypad4" }, { "axis Right analog Y 1", "1 Keypad8" },
+        { "axis Dpad X 1", "1 RightArrow" }, { "axis Dpad Y -1", "1 DownArrow" }, { "axis LR Trigger -1", "1 N" }, { "axis LR Trigger 1", "1 M" },
+    };
+
+    private void play(params string[] lines)
+    {
+        foreach (string line in lines) Program.step(m_host, line);
+    }
+
+    // the keys held in a frame with that input, then one frame without
+    private uint held(string input)
+    {
+        if (input.StartsWith("axis")) play(input, "1", input.Substring(0, input.LastIndexOf(' ')) + " 0");
+        else play(input);
+        uint bits = StPadController.getHoldBit();
+        play("1");
+        return bits;
+    }
+
+    [Fact]
+    public void pad_buttons_and_axes_hold_the_same_keys_as_the_keyboard_and_button_0_opens_the_slots()
+    {
+        m_host.start();
+        for (int i = 0; i < SAME.GetLength(0); i++)
+        {
+            uint keyboard = held(SAME[i, 1]);
+            Assert.NotEqual(0u, keyboard);
+            Assert.Equal(keyboard, held(SAME[i, 0]));
+        }
+        play("axis Left analog X 0.3", "1");
+        Assert.Equal(0.3f, StPadController.getStickL().x);
+        Assert.Equal(0u, StPadController.getHoldBit());
+
+        Assert.True(m_host.runUntil(() => logged("[BGM] 1"), 600));
+        play("1", "1 Joystick1Button0", "8");
+        Assert.Equal("--------", shown("SaveDataCanvas/Record1/Date"));
+    }
+
+    [Fact]
+    public void a_held_key_repeats_after_half_a_second_then_every_tenth()
+    {
+        startTitle();
+        press(KeyCode.K);
+        int m = mark();
+        m_host.run(48, KeyCode.DownArrow);
+        List<int> frames = m_host.m_log.Skip(m).Where(l => l.EndsWith("[SE] 5")).Select(l => int.Parse(l.Substring(0, 6))).ToList();
+        // 30 frames held (0.5 s), then 0.1 s counted down in float at 1/60 s a frame, which ends on the 7th
+        Assert.Equal(new[] { 29, 7, 7 }, frames.Skip(1).Select((f, i) => f - frames[i]));
+    }
+
+    [Fact]
+    public void plugging_and_unplugging_a_pad_changes_the_count_for_one_frame()
+    {
+        m_host.start();
+        play("pads Controller", "1");
+        Assert.Equal(1, StPadController.getControllerConnectChange());
+        play("1");
+        Assert.Equal(0, StPadController.getControllerConnectChange());
+        play("pads", "1");
+        Assert.Equal(-1, StPadController.getControllerConnectChange());
+        play("1");
+        Assert.Equal(0, StPadController.getControllerConnectChange());
+    }
+}
