@@ -12,6 +12,9 @@ public static class TitleScene
     public const int JINGLE_COUNT = 10;
     public const int VOICE_COUNT = 1100;
 
+    // the scene as built for the asset-bundle route (TitleSceneManager.LOAD_ASSET_BUNDLE)
+    public static bool LOAD_ASSET_BUNDLE = false;
+
     // the CSV file of each of DatabaseManager's TextAssets
     private static readonly string[,] DATABASE = {
         { "m_wordDB_Csv", "word" }, { "m_sentenceDB_Csv", "sentence" }, { "m_guidanceDB_Csv", "guidance" },
@@ -65,12 +68,27 @@ public static class TitleScene
 
         TitleOption option = Loader.inactive(new GameObject("OptionCanvas", typeof(RectTransform))).AddComponent<TitleOption>();
         GameObject gameEnd = Loader.inactive(new GameObject("GameEndCanvas", typeof(RectTransform)));
+        if (LOAD_ASSET_BUNDLE) buildBundles(manager, bg.gameObject, titleCanvas, saveCanvas, option.gameObject, gameEnd);
 
         Loader.set(manager, "m_titleBg", bg);
         Loader.set(manager, "m_mainTitle", title);
         Loader.set(manager, "m_savedataMenu", saveData);
         Loader.set(manager, "m_optionMenu", option);
         Loader.set(manager, "m_gameEndObj", gameEnd);
+    }
+
+    // the bundle route: the screens go into the prefab TitleAll, held by one of the scene's four
+    // bundle files, which StAssetBundleManager loads
+    private static void buildBundles(TitleSceneManager manager, params GameObject[] screens)
+    {
+        Loader.set(manager, "LOAD_ASSET_BUNDLE", true);
+        Loader.set(new GameObject("StAssetBundleManager").AddComponent<Talvenor.StAssetBundleManager>(), "DONT_DESTROY_FLAG", true);
+        GameObject prefab = Engine.NewPrefab("TitleAll");
+        foreach (GameObject screen in screens) screen.transform.SetParent(prefab.transform, false);
+        string dir = Application.streamingAssetsPath + "/AssetBundles/StandaloneWindows64/titlesceneresources/";
+        Directory.CreateDirectory(dir);
+        foreach (string bundle in new[] { "title_localize.en", "titleui", "titledemo", "titleobjects" }) File.WriteAllBytes(dir + bundle, new byte[0]);
+        Engine.RegisterAsset(dir + "titleobjects", "Assets/GameResource/TitleSceneResources/TitleAll.prefab", prefab);
     }
 
     // CommonSystem's object and the managers under it, given to DontDestroyOnLoad by CommonSystem

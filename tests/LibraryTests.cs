@@ -8,6 +8,73 @@ using Talvenor;
 using UnityEngine;
 using Xunit;
 
+// The title through its asset bundles (the host's TitleScene in that mode)
+public class AssetBundleTests : GameTest, IDisposable
+{
+    private const string TITLE_ALL = "Assets/GameResource/TitleSceneResources/TitleAll.prefab";
+
+    public AssetBundleTests()
+    {
+        TitleScene.LOAD_ASSET_BUNDLE = true;
+    }
+
+    void IDisposable.Dispose()
+    {
+        TitleScene.LOAD_ASSET_BUNDLE = false;
+        Dispose();
+    }
+
+    [Fact]
+    public void the_title_comes_up_from_the_prefab_in_its_bundles()
+    {
+        startTitle();
+        Assert.Equal("TitleAll(Clone)", GameObject.Find("TitleCanvas").transform.parent.name);
+        press(KeyCode.K);
+        Assert.Equal("--------", shown("TitleAll(Clone)/SaveDataCanvas/Record1/Date"));
+    }
+
+    [Fact]
+    public void get_asset_looks_in_the_current_group_first_then_in_the_others_and_a_missing_bundle_is_an_error()
+    {
+        startTitle();
+        string other = StAssetBundleManager.AssetsBundlePath + "other";
+        File.WriteAllBytes(other, new byte[0]);
+        GameObject mine = Engine.NewPrefab("Other");
+        Engine.RegisterAsset(other, TITLE_ALL, mine);
+        Engine.RegisterAsset(other, "Assets/Other.prefab", mine);
+        StAssetBundleManager.setCurrentGroup("Other");
+        StAssetBundleManager.addLoadList(other);
+        Assert.True(m_host.runUntil(StAssetBundleManager.checkFinishLoad, 10));
+
+        Assert.Same(mine, StAssetBundleManager.getAsset<GameObject>(TITLE_ALL));
+        StAssetBundleManager.setCurrentGroup("TitleScene");
+        Assert.Equal("TitleAll", StAssetBundleManager.getAsset<GameObject>(TITLE_ALL).name);
+        Assert.Same(mine, StAssetBundleManager.getAsset<GameObject>("Assets/Other.prefab"));
+        Assert.Null(StAssetBundleManager.getAsset<GameObject>("Assets/None.prefab"));
+
+        StAssetBundleManager.addLoadList(StAssetBundleManager.AssetsBundlePath + "missing");
+        Assert.True(m_host.runUntil(StAssetBundleManager.checkErrorLoad, 10));
+    }
+
+    [Fact]
+    public void leaving_the_title_unloads_its_bundles_and_coming_back_loads_them_again()
+    {
+        startTitle();
+        string titleui = StAssetBundleManager.AssetsBundlePath + "titlesceneresources/titleui";
+        Assert.True(StAssetBundleManager.checkAssetBundle(titleui));
+        press(KeyCode.K, KeyCode.K, KeyCode.K);
+        Assert.True(m_host.runUntil(() => logged("[scene] TutorialScene (requested; no builder yet)"), 120));
+        Assert.False(StAssetBundleManager.checkAssetBundle(titleui));
+        Assert.Null(StAssetBundleManager.getAsset<GameObject>(TITLE_ALL));
+
+        int m = mark();
+        CommonSystem.changeScene("TitleScene");
+        Assert.True(m_host.runUntil(() => loggedSince(m, "[BGM] 1"), 600));
+        Assert.True(StAssetBundleManager.checkAssetBundle(titleui));
+        Assert.Equal("TitleAll(Clone)", GameObject.Find("TitleCanvas").transform.parent.name);
+    }
+}
+
 // The pad, driven by the lines of an input script
 public class PadTests : GameTest
 {
