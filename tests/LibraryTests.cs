@@ -146,3 +146,110 @@ public class PadTests : GameTest
         Assert.Equal(0, StPadController.getControllerConnectChange());
     }
 }
+
+// The task manager, with the group the ActionScene would set up
+public class TaskTests : GameTest
+{
+    private static readonly List<string> s_ran = new List<string>();
+
+    private class Task : StMonoBehaviourTask
+    {
+        public override void execUpdate() { s_ran.Add(name); }
+        public override void exit() { s_ran.Add("exit " + name); }
+    }
+
+    private void startGroup()
+    {
+        m_host.start();
+        s_ran.Clear();
+        new GameObject("StMonoBehaviourTaskManager").AddComponent<StMonoBehaviourTaskManager>();
+        StMonoBehaviourTaskManager.addGroup("GameScene", 6);
+        StMonoBehaviourTaskManager.setGroup("GameScene");
+    }
+
+    private Task task(string name, int order)
+    {
+        Task t = new GameObject(name).AddComponent<Task>();
+        StMonoBehaviourTaskManager.addTaskTail(t, order);
+        return t;
+    }
+
+    private string frame()
+    {
+        s_ran.Clear();
+        m_host.run(1);
+        return string.Join(" ", s_ran);
+    }
+
+    [Fact]
+    public void tasks_run_by_order_slot_each_once_a_frame()
+    {
+        startGroup();
+        task("a", 2);
+        task("b", 0);
+        task("c", 2);
+        StMonoBehaviourTaskManager.addTaskHead(new GameObject("d").AddComponent<Task>(), 0);
+        Assert.Equal("d b a c", frame());
+        Assert.Equal("d b a c", frame());
+    }
+
+    [Fact]
+    public void skip_bits_leave_out_their_orders_and_the_pause_all()
+    {
+        startGroup();
+        task("a", 2);
+        task("b", 0);
+        task("c", 5);
+        StMonoBehaviourTaskManager.setSkipUpdate("GameScene", 1 << 2);
+        Assert.Equal("b c", frame());
+        StMonoBehaviourTaskManager.setSkipUpdate("GameScene", (int)StMonoBehaviourTaskManager.SKIP_UPDATE.PAUSE);
+        Assert.Equal("", frame());
+        StMonoBehaviourTaskManager.setSkipUpdate("GameScene", 0);
+        Assert.Equal("b a c", frame());
+    }
+
+    [Fact]
+    public void a_killed_task_leaves_its_order_destroyed_or_inactive_and_test_box_moves_until_b()
+    {
+        startGroup();
+        Task a = task("a", 1), b = task("b", 1), c = task("c", 1);
+        b.kill();
+        Assert.Equal("a exit b c", frame());
+        Assert.True(b == null);
+        a.kill();
+        c.kill(false);
+        Assert.Equal("exit a exit c", frame());
+        Assert.True(a == null);
+        Assert.False(c.gameObject.activeSelf);
+        Assert.Equal("", frame());
+
+        TestBox box = new GameObject("TestBox").AddComponent<TestBox>();
+        m_host.run(60);
+        Assert.Equal(1.0f, box.transform.localPosition.x, 4);
+        m_host.press(KeyCode.B);
+        Assert.False(box.gameObject.activeSelf);
+        Assert.True(box != null);
+    }
+}
+
+public class EncryptedCsvTests
+{
+    [Fact]
+    public void a_table_reads_the_same_from_its_aes_encrypted_csv()
+    {
+        byte[] csv = File.ReadAllBytes(GameHost.dataFile("word.csv"));
+        byte[] encrypted;
+        using (Aes aes = Aes.Create())
+        {
+            aes.Key = Encoding.UTF8.GetBytes(LocalSaveEncrypt.sKy);
+            aes.IV = Encoding.UTF8.GetBytes(LocalSaveEncrypt.sIV.Substring(0, 16));
+            encrypted = aes.CreateEncryptor().TransformFinalBlock(csv, 0, csv.Length);
+        }
+        DB_Word plain = new DB_Word();
+        plain.init(csv);
+        DB_Word db = new DB_Word();
+        db.init(encrypted, AesDecFlag: true);
+        Assert.Equal(plain.getDataCount(), db.getDataCount());
+        Assert.Equal(plain.getData(1).m_text, db.getData(1).m_text);
+    }
+}
