@@ -48,6 +48,8 @@ public class GameHost
         Engine.SoundPlayed += (source, clip) => write(source.gameObject.name, clip.name);
         Engine.RegisterScene("TitleScene", TitleScene.build);
         Engine.RegisterScene("LoadingScene", () => { });
+        Engine.RegisterScene("RoomScene", RoomScene.build);
+        Engine.RegisterScene("TutorialScene", RoomScene.buildTutorial);
         SceneManager.LoadScene("TitleScene");
     }
 

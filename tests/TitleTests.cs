@@ -72,7 +72,7 @@ public class TitleTests : GameTest
         Assert.True(GameObject.Find("TitleCanvas") != null);
 
         press(KeyCode.U, KeyCode.K, KeyCode.K);
-        Assert.True(m_host.runUntil(() => logged("[scene] TutorialScene (requested; no builder yet)"), 120));
+        Assert.True(m_host.runUntil(() => logged("[scene] TutorialScene"), 120));
         Assert.Equal(10, TutorialSceneManager.TUTORIAL_EVENT_ID);
         Assert.Equal(1, LocalSaveManager.getFlag(501));
     }

@@ -1,0 +1,141 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The room's and the tutorial's conversations (RoomTalkWindow); the base of the gallery's and
+// the letters' tests, which start in the room.
+public abstract class RoomTest : GameTest
+{
+    protected string talk()
+    {
+        return shown("RoomCanvas/TalkWindow/Text");
+    }
+
+    protected Image portrait(int point)
+    {
+        return GameObject.Find("RoomCanvas/Bs" + point).GetComponent<Image>();
+    }
+
+    // holds B (the talk goes on line by line) until the condition holds, then lets go
+    protected bool holdB(Func<bool> done, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames && !done(); i++) m_host.run(1, KeyCode.J);
+        bool held = done();
+        m_host.run(1);
+        return held;
+    }
+
+    protected bool reached(int mark, string scene)
+    {
+        return m_host.m_log.Skip(mark).Any(l => l.Contains("[scene] " + scene));
+    }
+
+    // a slot that cleared 1-1, continued from the title: the stage select's scene
+    protected void startMenu()
+    {
+        startTitle();
+        LocalSaveManager.initParam();
+        LocalSaveManager.setFlagStageClear(1, 1, 0, 1);
+        save(0);
+        startTitle();
+        int m = mark();
+        press(KeyCode.K, KeyCode.K, KeyCode.K);
+        Assert.True(m_host.runUntil(() => reached(m, "MenuScene"), 120));
+    }
+
+    // where the stage select hands over (SSelectController, X: the room; Y the first time: the
+    // how-to-play), as it does; the stage select itself is issue 4's
+    protected void enterRoom()
+    {
+        int m = mark();
+        CommonSystem.changeScene("RoomScene", true);
+        Assert.True(m_host.runUntil(() => reached(m, "RoomScene"), 120));
+    }
+
+    // the room's conversation, skipped with B, until the room offers where to go
+    protected void talkInRoom()
+    {
+        Assert.True(holdB(() => guidance() != null && guidance().Contains("Gallery"), 900));
+    }
+
+    protected string guidance()
+    {
+        return shown("CommonSystem/CommonCanvas/Guidance");
+    }
+}
+
+public class RoomTests : RoomTest
+{
+    [Fact]
+    public void a_new_game_plays_the_opening_with_portraits_bgm_fades_and_voice_then_goes_to_stage_1_1()
+    {
+        startTitle();
+        press(KeyCode.K, KeyCode.K, KeyCode.K);
+        Assert.True(m_host.runUntil(() => talk() == "Saizo. You came.", 300));
+        Assert.True(logged("[BGM] 2"));
+        Assert.Equal("11", portrait(2).sprite.texture.name);
+        Assert.Equal(Color.white, portrait(2).color);
+        Assert.Equal("1", portrait(0).sprite.texture.name);
+        Assert.Equal(0.5f, portrait(0).color.r);
+
+        m_host.run(5);
+        int m = mark();
+        press(KeyCode.K);
+        Assert.True(loggedSince(m, "[SE] 10"));
+        Assert.True(m_host.runUntil(() => talk() == "Lord Yukimura! What has happened to Ueda?", 200));
+        Assert.Equal(Color.white, portrait(0).color);
+
+        // the window closes, the screen goes black, the background changes and it comes back
+        Image filter = GameObject.Find("Filter").GetComponent<Image>();
+        bool black = false;
+        Assert.True(holdB(() => { black |= filter.color.a >= 1f; return talk() == "Kirigakure Saizo, setting out!"; }, 900));
+        Assert.True(black);
+        Assert.Equal(0f, filter.color.a);
+        Assert.Equal("Bg1(Clone)", GameObject.Find("RoomCanvas/Bg").transform.GetChild(0).name);
+
+        m_host.run(5);
+        Assert.True(logged("[Voice] 56"));
+        m = mark();
+        press(KeyCode.K);
+        Assert.True(m_host.runUntil(() => reached(m, "ActionScene"), 300));
+        Assert.Equal(1, GameSceneManager.AREA_ID);
+        Assert.Equal(1, GameSceneManager.STAGE_ID);
+    }
+
+    [Fact]
+    public void the_how_to_play_shows_its_boards_and_returns_to_the_stage_select()
+    {
+        startMenu();
+        // SSelectController's Y the first time
+        LocalSaveManager.setFlag(801, 1);
+        TutorialSceneManager.TUTORIAL_EVENT_ID = 11;
+        CommonSystem.changeScene("TutorialScene", true);
+        int m = mark();
+        Assert.True(holdB(() => talk() == "Let me go over the basics.", 300));
+        Assert.True(holdB(() => talk() != null && talk().StartsWith("Find three scrolls"), 600));
+        Assert.Equal("Board1(Clone)", GameObject.Find("RoomCanvas/Board").transform.GetChild(0).name);
+        Assert.True(holdB(() => reached(m, "MenuScene"), 300));
+    }
+
+    [Fact]
+    public void the_room_plays_its_conversation_then_x_goes_to_the_gallery_and_b_back_to_the_stage_select()
+    {
+        startMenu();
+        enterRoom();
+        Assert.True(holdB(() => talk() == "Rest a while, Saizo. You have earned it.", 300));
+        talkInRoom();
+        int m = mark();
+        press(KeyCode.I);
+        Assert.True(loggedSince(m, "[SE] 1"));
+        Assert.True(m_host.runUntil(() => reached(m, "GalleryScene"), 120));
+
+        enterRoom();
+        talkInRoom();
+        m = mark();
+        press(KeyCode.J);
+        Assert.True(loggedSince(m, "[SE] 2"));
+        Assert.True(m_host.runUntil(() => reached(m, "MenuScene"), 120));
+    }
+}
