@@ -50,6 +50,8 @@ public class GameHost
         Engine.RegisterScene("LoadingScene", () => { });
         Engine.RegisterScene("RoomScene", RoomScene.build);
         Engine.RegisterScene("TutorialScene", RoomScene.buildTutorial);
+        Engine.RegisterScene("GalleryScene", GalleryScene.build);
+        Engine.RegisterScene("LetterScene", LetterScene.build);
         SceneManager.LoadScene("TitleScene");
     }
 

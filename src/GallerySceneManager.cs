@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class GallerySceneManager :MonoBehaviour {
 
@@ -9,6 +11,16 @@ public class GallerySceneManager :MonoBehaviour {
 
     protected int m_phase = 0;      // 通常時のフェーズ
     protected int m_phaseStart = 0; // 初期化割り込み時のフェーズ
+
+    // 図鑑の表示
+    [SerializeField] Text m_nameText;
+    [SerializeField] Text m_furiganaText;
+    [SerializeField] Text m_sexText;
+    [SerializeField] GalleryText m_commentText;
+
+    // 登録済みの図鑑番号（図鑑n番のフラグは511+n）
+    List<int> m_galleryList = new List<int>();
+    int m_galleryIndex = 0;
 
     // ---------------------------------------------
     // 開始
@@ -31,6 +43,11 @@ public class GallerySceneManager :MonoBehaviour {
                 Talvenor.StPadController.setActiveStickSync(true);
                 CommonSystem.fadeStart(FadeSystem.FADE.IN, 0.5f);
                 CommonSystem.showNowLoading(false);
+                for (int i = 1; i < DatabaseManager.getGallery().getDataCount(); i++)
+                {
+                    if (LocalSaveManager.getFlag(511 + i) != 0) m_galleryList.Add(i);
+                }
+                setGallery(0);
                 m_phase++;
                 break;
             case 11:
@@ -40,8 +57,28 @@ public class GallerySceneManager :MonoBehaviour {
                     m_phase++;
                     StSoundManager.playSe(2);
                 }
+                else if (m_galleryList.Count > 1 && (Talvenor.StPadController.getTrigger(Talvenor.StPadController.KEY.LEFT) || Talvenor.StPadController.getTrigger(Talvenor.StPadController.KEY.RIGHT)))
+                {
+                    setGallery(Talvenor.StPadController.getTrigger(Talvenor.StPadController.KEY.LEFT) ? -1 : 1);
+                    StSoundManager.playSe(5);
+                }
                 break;
         }
+    }
+
+    // ---------------------------------------------
+    // 図鑑の表示（addだけ前後の登録済みへ）
+    // ---------------------------------------------
+    void setGallery(int add)
+    {
+        if (m_galleryList.Count == 0) return;
+
+        m_galleryIndex = (m_galleryIndex + add + m_galleryList.Count) % m_galleryList.Count;
+        DB_GalleryInfo info = DatabaseManager.getGallery(m_galleryList[m_galleryIndex]);
+        m_nameText.text = info.m_name;
+        m_furiganaText.text = info.m_furigana;
+        m_sexText.text = info.m_sex;
+        m_commentText.galleryText(info.m_comment);
     }
 
     // ---------------------------------------------

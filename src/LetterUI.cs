@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Talvenor;
 
 public class LetterUI : MonoBehaviour {
 	private const int LETTER_MAX = 36;
@@ -51,6 +52,8 @@ public class LetterUI : MonoBehaviour {
 		} else {
 			titleText.text = "Masayuki's Letter    " + c.ToString("G") + "/36";
 		}
+		// 全部集まったらトモナリを解放
+		LocalSaveManager.completeLetterOpenMasayuki();
 		
 		bg1 = GameObject.Find("BG1");
 		bg2 = GameObject.Find("BG2");
