@@ -53,6 +53,10 @@ public class GameHost
         Engine.RegisterScene("LoadingScene", () => { });
         Engine.RegisterScene("MenuScene", () => MenuScene.build(m_firstStageSelect));
         Engine.RegisterScene("SkillTreeScene", SkillTreeScene.build);
+        Engine.RegisterScene("RoomScene", RoomScene.build);
+        Engine.RegisterScene("TutorialScene", RoomScene.buildTutorial);
+        Engine.RegisterScene("GalleryScene", GalleryScene.build);
+        Engine.RegisterScene("LetterScene", LetterScene.build);
         SceneManager.LoadScene("TitleScene");
     }
 

@@ -63,7 +63,7 @@ public class AssetBundleTests : GameTest, IDisposable
         string titleui = StAssetBundleManager.AssetsBundlePath + "titlesceneresources/titleui";
         Assert.True(StAssetBundleManager.checkAssetBundle(titleui));
         press(KeyCode.K, KeyCode.K, KeyCode.K);
-        Assert.True(m_host.runUntil(() => logged("[scene] TutorialScene (requested; no builder yet)"), 120));
+        Assert.True(m_host.runUntil(() => logged("[scene] TutorialScene"), 120));
         Assert.False(StAssetBundleManager.checkAssetBundle(titleui));
         Assert.Null(StAssetBundleManager.getAsset<GameObject>(TITLE_ALL));
 
