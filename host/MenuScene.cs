@@ -45,7 +45,7 @@ public static class MenuScene
         SSelectPhotoWindow photo = Loader.add<SSelectPhotoWindow>(canvas, "PhotoWindow");
         Loader.set(photo, "m_animator", photo.gameObject.AddComponent<Animator>());
         Loader.set(photo, "m_stagePhoto", Loader.add<Image>(photo.gameObject, "Photo"));
-        Loader.set(photo, "m_stagePhotoList", sprites(STAGE_COUNT));
+        Loader.set(photo, "m_stagePhotoList", Loader.sprites(STAGE_COUNT));
 
         List<SSelectRecordWindow> records = new List<SSelectRecordWindow>();
         for (int dif = 0; dif < 3; dif++)
@@ -115,7 +115,7 @@ public static class MenuScene
         Loader.set(select, "m_ssSaizo", frame);
         Loader.set(select, "m_ssAreaImage", Loader.add<Image>(view, "AreaImage"));
         Loader.set(select, "m_ssAreaText", Loader.text(view, "AreaName"));
-        Loader.set(select, "m_areaImageList", sprites(5));
+        Loader.set(select, "m_areaImageList", Loader.sprites(5));
         return canvas;
     }
 
@@ -149,13 +149,6 @@ public static class MenuScene
             text.text = label;
             list.Add(text);
         }
-        return list;
-    }
-
-    private static List<Sprite> sprites(int count)
-    {
-        List<Sprite> list = new List<Sprite>();
-        for (int i = 0; i < count; i++) list.Add(new Sprite());
         return list;
     }
 }

@@ -23,7 +23,7 @@ public static class SkillTreeScene
         Loader.set(tree, "m_mapCanvasScaler", scaler);
         Loader.set(tree, "m_treeObjRtList", new List<RectTransform> { (RectTransform)lines.transform, (RectTransform)effects.transform });
         Loader.set(tree, "m_cursorObj", Loader.add<Image>(map, "Cursor").gameObject);
-        Loader.set(tree, "m_lvSpriteSetter", sprites(4));
+        Loader.set(tree, "m_lvSpriteSetter", Loader.sprites(4));
         Loader.set(tree, "m_prefabUpEffect", effect("SkillUpEffect"));
         Loader.set(tree, "m_prefabUnlockEffet", effect("SkillUnlockEffect"));
 
@@ -49,7 +49,7 @@ public static class SkillTreeScene
         Loader.set(window, "m_maxImage", Loader.add<Image>(window.gameObject, "Max"));
         SkillDetailText detail = Loader.add<SkillDetailText>(window.gameObject, "Detail");
         ((RectTransform)detail.transform).sizeDelta = new Vector2(960, 200);
-        Loader.set(detail, "m_itemPrefab", icons("[A]", "[B]", "[X]", "[Y]", "[L]", "[R]", "[ZL]", "[ZR]", "[+]", "[-]", "[UP]", "[DOWN]", "[LEFT]", "[RIGHT]", "[LS]", "[RS]"));
+        Loader.set(detail, "m_itemPrefab", Loader.icons("A", "B", "X", "Y", "L", "R", "ZL", "ZR", "PLUS", "MINUS", "UP", "DOWN", "LEFT", "RIGHT", "LS", "RS"));
         Loader.set(detail, "m_text", detail.gameObject.AddComponent<Text>());
         Loader.set(window, "m_detailText2", detail);
         GameObject makimono = Loader.inactive(Loader.child(window.gameObject, "Scrolls", typeof(RectTransform)));
@@ -57,7 +57,7 @@ public static class SkillTreeScene
         for (int i = 0; i < 3; i++) scrollImages.Add(Loader.add<Image>(makimono, "Scroll" + i));
         Loader.set(window, "m_getMakimonoIcon", makimono);
         Loader.set(window, "m_getMakimonoIconImageList", scrollImages);
-        Loader.set(window, "m_getMakimonoSpriteList", sprites(3));
+        Loader.set(window, "m_getMakimonoSpriteList", Loader.sprites(3));
 
         SkillTreeSpiritCount spirit = Loader.add<SkillTreeSpiritCount>(canvas, "SpiritCount");
         Loader.set(spirit, "m_countNumText", Loader.text(spirit.gameObject, "Num"));
@@ -131,24 +131,5 @@ public static class SkillTreeScene
         prefab.AddComponent<SkillUpEffect>();
         Loader.add<Animator>(prefab, "Anim");
         return prefab;
-    }
-
-    private static List<GameObject> icons(params string[] names)
-    {
-        List<GameObject> list = new List<GameObject>();
-        foreach (string name in names)
-        {
-            GameObject icon = Engine.NewPrefab("Icon_" + name.Trim('[', ']'));
-            icon.AddComponent<Image>().sprite = new Sprite();
-            list.Add(icon);
-        }
-        return list;
-    }
-
-    private static List<Sprite> sprites(int count)
-    {
-        List<Sprite> list = new List<Sprite>();
-        for (int i = 0; i < count; i++) list.Add(new Sprite());
-        return list;
     }
 }

@@ -160,14 +160,7 @@ public static class TitleScene
 
         CommonGuidance guidance = Loader.add<CommonGuidance>(canvas, "Guidance");
         ((RectTransform)guidance.transform).sizeDelta = new Vector2(1920, 60);
-        List<GameObject> icons = new List<GameObject>();
-        foreach (string key in new[] { "A", "B", "X", "Y", "L", "R", "ZL", "ZR", "PLUS", "MINUS", "UP", "DOWN", "LEFT", "RIGHT" })
-        {
-            GameObject icon = Engine.NewPrefab("Icon_" + key);
-            icon.AddComponent<Image>().sprite = new Sprite();
-            icons.Add(icon);
-        }
-        Loader.set(guidance, "m_itemPrefab", icons);
+        Loader.set(guidance, "m_itemPrefab", Loader.icons("A", "B", "X", "Y", "L", "R", "ZL", "ZR", "PLUS", "MINUS", "UP", "DOWN", "LEFT", "RIGHT"));
         Text guidanceText = guidance.gameObject.AddComponent<Text>();
         guidanceText.fontSize = 32;
         Loader.set(guidance, "m_text", guidanceText);
