@@ -13,9 +13,11 @@ using UnityEngine.UI;
 public class GameHost
 {
     public const int FPS = 60;
+    public const int STILL_FRAMES = 6;
 
     private readonly TextWriter m_out;
     private readonly Dictionary<Text, string> m_shown = new Dictionary<Text, string>();
+    private readonly Dictionary<Text, KeyValuePair<string, int>> m_seen = new Dictionary<Text, KeyValuePair<string, int>>();
 
     // every line written, for the tests
     public readonly List<string> m_log = new List<string>();
@@ -46,6 +48,7 @@ public class GameHost
         Engine.Reset();
         resetStatics(typeof(CommonSystem).Assembly);
         m_shown.Clear();
+        m_seen.Clear();
         m_log.Clear();
         Engine.SceneLoaded += (name, built) => write("scene", name + (built ? "" : " (requested; no builder yet)"));
         Engine.SoundPlayed += (source, clip) => write(source.gameObject.name, clip.name);
@@ -105,16 +108,27 @@ public class GameHost
         return done();
     }
 
+    // a text is written once it has held still for STILL_FRAMES, so that a text typed out
+    // character by character is written once, whole
     private void report()
     {
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled))
         {
+            KeyValuePair<string, int> seen;
+            m_seen.TryGetValue(text, out seen);
+            int still = seen.Key == text.text ? seen.Value + 1 : 0;
+            m_seen[text] = new KeyValuePair<string, int>(text.text, still);
+            if (still != STILL_FRAMES) continue;
             string last;
             if (m_shown.TryGetValue(text, out last) && last == text.text) continue;
             m_shown[text] = text.text;
             if (text.text.Trim().Length > 0) write("text", path(text.transform) + ": " + text.text);
         }
-        foreach (Text text in m_shown.Keys.Where(t => t == null || !t.isActiveAndEnabled).ToList()) m_shown.Remove(text);
+        foreach (Text text in m_seen.Keys.Where(t => t == null || !t.isActiveAndEnabled).ToList())
+        {
+            m_seen.Remove(text);
+            m_shown.Remove(text);
+        }
     }
 
     // the texts on screen now, as "path: text"
