@@ -1,8 +1,7 @@
 // Stand-in for the Unity engine's Animator: it keeps parameters and the current state per layer;
 // Play and CrossFade set the state and normalizedTime grows with time over a placeholder clip
-// length. There is no controller asset: no transitions and no animation events (blank art).
-// State machine behaviours the host puts on a state (Engine.AddStateBehaviour) are told when
-// Play enters or leaves that state.
+// length. There is no controller asset: no transitions, no state machine behaviours and no
+// animation events (blank art).
 using System;
 using System.Collections.Generic;
 
@@ -11,7 +10,6 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public int fullPathHash { get; internal set; }
-        public int shortNameHash { get; internal set; }
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
     }
@@ -27,7 +25,6 @@ namespace UnityEngine
         [NonSerialized] private int m_state;
         [NonSerialized] private int m_shortState;
         [NonSerialized] private float m_time;
-        internal Dictionary<int, List<StateMachineBehaviour>> m_behaviours = new Dictionary<int, List<StateMachineBehaviour>>();
 
         public static int StringToHash(string name)
         {
@@ -61,40 +58,22 @@ namespace UnityEngine
 
         private void enter(int full, int shortHash, float normalizedTime)
         {
-            int before = m_state;
             bool same = full == m_state || shortHash == m_state;
-            if (!same) tell(before, false);
             m_state = full;
             m_shortState = shortHash;
             if (!float.IsNegativeInfinity(normalizedTime)) m_time = normalizedTime;
             else if (!same) m_time = 0;
-            if (!same) tell(m_state, true);
-        }
-
-        private void tell(int state, bool enter)
-        {
-            List<StateMachineBehaviour> list;
-            if (!m_behaviours.TryGetValue(state, out list)) return;
-            AnimatorStateInfo info = GetCurrentAnimatorStateInfo(0);
-            foreach (StateMachineBehaviour b in list)
-            {
-                if (enter) b.OnStateEnter(this, info, 0);
-                else b.OnStateExit(this, info, 0);
-            }
         }
 
         public void Update(float deltaTime) { m_time += deltaTime * speed / CLIP_LENGTH; }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo { fullPathHash = m_state, shortNameHash = m_shortState, normalizedTime = m_time, length = CLIP_LENGTH };
+            return new AnimatorStateInfo { fullPathHash = m_state, normalizedTime = m_time, length = CLIP_LENGTH };
         }
 
         public void SetBool(string name, bool value) { m_params[StringToHash(name)] = value; }
         public void SetFloat(string name, float value) { m_params[StringToHash(name)] = value; }
         public void SetInteger(string name, int value) { m_params[StringToHash(name)] = value; }
-        public bool GetBool(string name) { object v; return m_params.TryGetValue(StringToHash(name), out v) && (bool)v; }
-        public float GetFloat(string name) { object v; return m_params.TryGetValue(StringToHash(name), out v) ? (float)v : 0f; }
-        public int GetInteger(string name) { object v; return m_params.TryGetValue(StringToHash(name), out v) ? (int)v : 0; }
     }
 }

@@ -42,7 +42,6 @@ namespace UnityEngine
         public static void SetKeys(IEnumerable<KeyCode> keys) { Input.s_next = new HashSet<KeyCode>(keys); }
         public static void SetAxis(string name, float value) { Input.s_axes[name] = value; }
         public static void SetJoysticks(params string[] names) { Input.s_joysticks = names; }
-        public static void SetFrameTime(float seconds) { Time.s_frameTime = seconds; }
         public static bool QuitRequested { get { return Application.s_quit; } }
 
         // what a bundle file holds under an asset path
@@ -53,19 +52,7 @@ namespace UnityEngine
             AssetBundle.s_contents[file][assetPath] = asset;
         }
 
-        // a state machine behaviour on a state of an animator's controller
-        public static void AddStateBehaviour(Animator animator, string state, StateMachineBehaviour behaviour)
-        {
-            int hash = Animator.StringToHash(state.Contains(".") ? state : "Base Layer." + state);
-            if (!animator.m_behaviours.ContainsKey(hash)) animator.m_behaviours[hash] = new List<StateMachineBehaviour>();
-            animator.m_behaviours[hash].Add(behaviour);
-        }
-
         public static void RegisterScene(string name, Action builder) { s_builders[name] = builder; }
-
-        public static bool IsSceneLoaded(string name) { return s_scenes.Any(s => s.name == name); }
-
-        public static IEnumerable<string> LoadedScenes() { return s_scenes.Select(s => s.name); }
 
         // an object that lives outside every scene, as a prefab asset does: it gets no messages
         public static GameObject NewPrefab(string name, params Type[] components)
@@ -76,7 +63,7 @@ namespace UnityEngine
         }
 
         // every live GameObject that is in a scene, in creation order
-        public static IEnumerable<GameObject> liveObjects()
+        internal static IEnumerable<GameObject> liveObjects()
         {
             return s_objects.Where(g => !g.m_destroyed && g.scene != null).ToList();
         }
@@ -152,7 +139,7 @@ namespace UnityEngine
             return list;
         }
 
-        public static void send(Component c, string message, params object[] args)
+        internal static void send(Component c, string message, params object[] args)
         {
             MethodInfo m = findMessage(c.GetType(), message, args.Length);
             if (m == null) return;
@@ -419,9 +406,6 @@ namespace UnityEngine
             {
                 RectTransform rd = (RectTransform)d.transform;
                 rd.sizeDelta = rs.sizeDelta;
-                rd.pivot = rs.pivot;
-                rd.anchorMin = rs.anchorMin;
-                rd.anchorMax = rs.anchorMax;
             }
             map[s] = d;
             map[src] = d.transform;

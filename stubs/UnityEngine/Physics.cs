@@ -35,7 +35,6 @@ namespace UnityEngine
     {
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public Collider collider { get; internal set; }
         public float distance { get; internal set; }
     }
 
@@ -91,7 +90,6 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public bool isGrounded { get; private set; }
-        public CollisionFlags collisionFlags { get; private set; }
 
         internal override Vector3 localSize { get { return new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2); } }
         internal override Vector3 localCenter { get { return center; } }
@@ -116,7 +114,6 @@ namespace UnityEngine
                 else flags |= CollisionFlags.Sides;
             }
             isGrounded = (flags & CollisionFlags.Below) != 0;
-            collisionFlags = flags;
             return flags;
         }
     }
@@ -124,7 +121,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public bool useGravity { get; set; } = true;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
@@ -165,7 +161,7 @@ namespace UnityEngine
                 if (slab(c.bounds, origin, dir, out t, out normal) && t <= maxDistance && t < best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { point = origin + dir * t, normal = normal, collider = c, distance = t };
+                    hitInfo = new RaycastHit { point = origin + dir * t, normal = normal, distance = t };
                 }
             }
             return best < float.MaxValue;
@@ -204,7 +200,7 @@ namespace UnityEngine
         {
             foreach (Rigidbody rb in Engine.liveObjects().SelectMany(g => g.GetComponents<Rigidbody>()))
             {
-                if (rb.useGravity) rb.velocity += gravity * step;
+                rb.velocity += gravity * step;
                 rb.position += rb.velocity * step;
             }
             List<Collider> all = colliders().ToList();

@@ -35,7 +35,6 @@ namespace UnityEngine
 
         public Vector2 mainTextureOffset { get; set; }
 
-        public void SetTexture(string name, Texture texture) { mainTexture = texture; }
         public void SetTextureOffset(string name, Vector2 offset) { mainTextureOffset = offset; }
     }
 

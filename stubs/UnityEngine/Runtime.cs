@@ -10,10 +10,8 @@ namespace UnityEngine
     public static class Time
     {
         internal static float s_frameTime = 1f / 60f;
-        private static float s_scale = 1f;
 
-        public static float timeScale { get { return s_scale; } set { s_scale = value; } }
-        public static float deltaTime { get { return s_frameTime * s_scale; } }
+        public static float deltaTime { get { return s_frameTime; } }
         public static float unscaledDeltaTime { get { return s_frameTime; } }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
@@ -29,7 +27,6 @@ namespace UnityEngine
         internal static void reset()
         {
             s_frameTime = 1f / 60f;
-            s_scale = 1f;
             time = 0;
             unscaledTime = 0;
             frameCount = 0;

@@ -2,6 +2,7 @@
 // CanvasRenderer, TextMesh, TextGenerator, Font, Sprite): components keep what the game sets.
 // Nothing is drawn or laid out: a character is FONT_WIDTH of the font size wide (a full one for
 // characters past Latin-1), and the text generator puts characters on one line per text line.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -88,11 +89,10 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture == null ? "" : texture.name };
+            return new Sprite { texture = texture, name = texture == null ? "" : texture.name };
         }
     }
 }
@@ -104,7 +104,6 @@ namespace UnityEngine.UI
         public virtual Color color { get; set; } = Color.white;
         public virtual Material material { get; set; }
         public virtual Texture mainTexture { get { return null; } }
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
 
         protected virtual void OnPopulateMesh(VertexHelper vh) { }
     }
@@ -127,7 +126,7 @@ namespace UnityEngine.UI
                 {
                     float w = 0;
                     foreach (char c in line) w += TextGenerator.charWidth(c, fontSize);
-                    max = Mathf.Max(max, w);
+                    max = Math.Max(max, w);
                 }
                 return max;
             }
@@ -142,7 +141,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite { get; set; }
-        public float fillAmount { get; set; } = 1f;
     }
 
     public class CanvasScaler : Behaviour
