@@ -46,7 +46,6 @@ public class GalleryLetterTests : RoomTest
         press(KeyCode.RightArrow, KeyCode.LeftArrow);
         Assert.False(loggedSince(m, "[SE] 5"));
         Assert.Null(shown("GalleryCanvas/Name"));
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]

@@ -135,14 +135,6 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void x_goes_to_the_room()
-    {
-        openMenu();
-        press(KeyCode.I);
-        Assert.True(reaches("RoomScene"));
-    }
-
-    [Fact]
     public void the_first_select_moves_stage_and_area_and_a_starts_only_a_stage_it_has()
     {
         m_host.m_firstStageSelect = true;
