@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 // Starts the game and plays an input script. Each line: a number of frames (60 a second), then
@@ -31,6 +33,17 @@ public static class Program
         return 0;
     }
 
+    // "call Type.method args..." calls a static method of the game's, as a developer would from
+    // the editor (e.g. to give a save slot progress that no scene here can make)
+    private static void call(string name, string[] args)
+    {
+        int dot = name.LastIndexOf('.');
+        Type type = typeof(CommonSystem).Assembly.GetType(name.Substring(0, dot), true);
+        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Static).First(m => m.Name == name.Substring(dot + 1)
+            && m.GetParameters().Length >= args.Length && m.GetParameters().Count(p => !p.IsOptional) <= args.Length);
+        method.Invoke(null, method.GetParameters().Select((p, i) => i < args.Length ? Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture) : Type.Missing).ToArray());
+    }
+
     // one line of the script; false once the game has quit. Besides frames and keys (pad buttons:
     // Joystick1Button0..7), "axis <name> <value>" sets a pad axis from then on, and
     // "pads <name>..." says which pads are plugged in ("pads" alone: none).
@@ -46,6 +59,11 @@ public static class Program
         if (words[0] == "pads")
         {
             Engine.SetJoysticks(words.Skip(1).ToArray());
+            return true;
+        }
+        if (words[0] == "call")
+        {
+            call(words[1], words.Skip(2).ToArray());
             return true;
         }
         List<KeyCode> keys = new List<KeyCode>();
