@@ -154,6 +154,20 @@ namespace UnityEngine
             }
         }
 
+        // an animation event: the method by name, its one parameter converted as the clip's int,
+        // float, string or enum parameter would be
+        internal static void sendEvent(Component c, string method, object param)
+        {
+            MethodInfo m = findMessage(c.GetType(), method, 1);
+            if (m == null)
+            {
+                send(c, method);
+                return;
+            }
+            Type t = m.GetParameters()[0].ParameterType;
+            send(c, method, t.IsEnum ? Enum.ToObject(t, Convert.ToInt32(param ?? 0)) : Convert.ChangeType(param ?? 0, t));
+        }
+
         private static MethodInfo findMessage(Type type, string name, int argc)
         {
             string key = type.FullName + ":" + name + ":" + argc;
