@@ -925,6 +925,10 @@ public class GameSceneManager : MonoBehaviour
         obj = GameObject.Instantiate(prefab);
         m_enemyManager = obj.GetComponent<EnemyManager>();
 
+        // 攻撃パラメータはシーンに置いたまま（推定：バンドルに該当プレハブがないため）
+        obj = GameObject.Find("GameParamManager");
+        if (obj != null) m_paramManager = obj.GetComponent<GameParamManager>();
+
         var mainCamera = "Assets/GameResource/ActionSceneResources/ActionMainCamera.prefab";
         prefab = StAssetBundleManager.getAsset<GameObject>(mainCamera);
         obj = GameObject.Instantiate(prefab);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 // アクションシーンのUI管理
 public class GameSceneUIManager : MonoBehaviour
@@ -47,6 +48,19 @@ public class GameSceneUIManager : MonoBehaviour
     // リザルト
     [SerializeField]
     private Animator m_resultMenu;
+
+    // リザルトの記録（タイム・撃破数・最大コンボ・光の精霊）
+    [SerializeField]
+    private Text m_resultTime;
+
+    [SerializeField]
+    private Text m_resultKill;
+
+    [SerializeField]
+    private Text m_resultCombo;
+
+    [SerializeField]
+    private Text m_resultSpirit;
 
     public void openPauseMenu()
     {
@@ -139,7 +153,73 @@ public class GameSceneUIManager : MonoBehaviour
 
     public void openResultMenu()
     {
+        int time = (int)GameSceneManager.PLAY_TIME;
+        m_resultTime.text = (time / 60).ToString() + ":" + (time % 60).ToString("00");
+        m_resultKill.text = GameSceneManager.KILL_COUNT.ToString();
+        m_resultCombo.text = GameSceneManager.COMBO_MAX_COUNT.ToString();
+        m_resultSpirit.text = GameSceneManager.SPIRIT_COUNT.ToString();
+
+        saveResult();
+
         playAnnounce(m_resultMenu);
+    }
+
+    // リザルトをセーブデータへ（クリア時は記録・ミッション・入手物も）
+    public static void saveResult()
+    {
+        int area = GameSceneManager.AREA_ID;
+        int stage = GameSceneManager.STAGE_ID;
+        int dif = GameSceneManager.DIFFICULT;
+
+        if (GameSceneManager.CLEAR)
+        {
+            LocalSaveManager.setFlagStageClear(area, stage, dif, 1);
+
+            // 記録は良いものだけ残す（タイムは0が未記録）
+            int time = (int)GameSceneManager.PLAY_TIME;
+            if (LocalSaveManager.getRacordTime(area, stage, dif) == 0 || time < LocalSaveManager.getRacordTime(area, stage, dif)) LocalSaveManager.setRacordTime(area, stage, dif, time);
+            if (LocalSaveManager.getRacordCombo(area, stage, dif) < GameSceneManager.COMBO_MAX_COUNT) LocalSaveManager.setRacordCombo(area, stage, dif, GameSceneManager.COMBO_MAX_COUNT);
+            if (LocalSaveManager.getRacordKill(area, stage, dif) < GameSceneManager.KILL_COUNT) LocalSaveManager.setRacordKill(area, stage, dif, GameSceneManager.KILL_COUNT);
+            if (LocalSaveManager.getRacordSpirit(area, stage, dif) < GameSceneManager.SPIRIT_COUNT) LocalSaveManager.setRacordSpirit(area, stage, dif, GameSceneManager.SPIRIT_COUNT);
+
+            // ミッション：初めて達成したものに報酬（500以上は光の精霊）
+            DB_MissionInfo info = DatabaseManager.getMission(area, stage);
+            for (int i = 0; i < 3; i++)
+            {
+                if (LocalSaveManager.getFlagMission(area, stage, dif, i) == 0 && checkMission(info.m_missionIDList[dif * 3 + i], info.m_missionParamList[dif * 3 + i]))
+                {
+                    LocalSaveManager.setFlagMission(area, stage, dif, i, 1);
+
+                    int reward = DatabaseManager.getMissionRewardNum(area, stage, dif, i);
+                    if (reward >= 500) GameSceneManager.SPIRIT_COUNT_TOTAL += reward;
+                }
+            }
+
+            foreach (int id in GameSceneManager.ITEM_FLAG_LIST) LocalSaveManager.setFlag(id, 1);
+            foreach (int id in GameSceneManager.GALLARY_FLAG_LIST) LocalSaveManager.setFlag(id, 1);
+
+            LocalSaveManager.processSkillKeyCheck();
+            LocalSaveManager.completeLetterOpenMasayuki();
+        }
+
+        LocalSaveManager.setSpirit(GameSceneManager.SPIRIT_COUNT_TOTAL);
+        LocalSaveManager.saveActiveData();
+    }
+
+    // ミッション達成判定（DatabaseManager.getMissionDetailの文章どおり）
+    private static bool checkMission(int id, int param)
+    {
+        switch (id)
+        {
+            case 1: return (int)GameSceneManager.PLAY_TIME <= param / 100 * 60 + param % 100;
+            case 2: return GameSceneManager.COMBO_MAX_COUNT >= param;
+            case 3: return GameSceneManager.KILL_COUNT >= param;
+            case 4: return GameSceneManager.SPIRIT_COUNT >= param;
+            case 5: return GameSceneManager.CONTINUE_COUNT == 0;
+            case 6: return GameSceneManager.SUMMON_COUNT == 0;
+            case 7: return GameSceneManager.SUMMON_COUNT >= param;
+        }
+        return false;
     }
 
     public bool openkResultMenuCheckAnimEnd()
