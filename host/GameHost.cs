@@ -60,6 +60,7 @@ public class GameHost
         Engine.RegisterScene("TutorialScene", RoomScene.buildTutorial);
         Engine.RegisterScene("GalleryScene", GalleryScene.build);
         Engine.RegisterScene("LetterScene", LetterScene.build);
+        Engine.RegisterScene("ActionScene", ActionScene.build);
         SceneManager.LoadScene("TitleScene");
     }
 

@@ -10,6 +10,7 @@ public class GameSceneManager : MonoBehaviour
     public static float HOLE_DOWN_Y = -3f;
     public const float LINE_FRONT_Z = 0f;
     public const float MOVE_Y_DOWN_MAX = -25f;
+    public const int LAYER_MASK_GROUND = 4194560;   // 8 Ground | 22 GroundThrough
     public static bool OPENING_GAME = false;//FALSE=通常挙動、オープニングでなくとも挙動を変化させる要素が欲しくなったらこっちを使用してください
 
     public bool LOAD_ASSET_BUNDLE = false;
@@ -113,6 +114,10 @@ public class GameSceneManager : MonoBehaviour
     void Awake ()
     {
         StPauser.init();
+
+        // このシーンのタスク（弾0-1、魂2、ダメージ3、アイテム4、コンボ5）
+        StMonoBehaviourTaskManager.addGroup("GameScene", 6);
+        StMonoBehaviourTaskManager.setGroup("GameScene");
 
         m_eListF = new List<CharacterBase>();
         m_eListB = new List<CharacterBase>();
@@ -488,6 +493,7 @@ public class GameSceneManager : MonoBehaviour
 
         // アセットバンドルの読み込んだものは消す
         StAssetBundleManager.deleteGroup("GameScene");
+        StMonoBehaviourTaskManager.removeGroup("GameScene");
         StPadController.resetVibrationDevice();
     }
 

@@ -104,7 +104,7 @@ public class PlayerBase : CharacterBase
     {
         m_deltatime = StTime.DELTA_TIME;
 
-        m_command.updateStick();
+        m_command.updateStick(0);
 
         // グランドチェック.
         m_isGround = m_cc.isGrounded;

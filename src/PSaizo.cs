@@ -1,0 +1,99 @@
+using UnityEngine;
+
+// 才蔵（プレイヤー）
+public class PSaizo : PlayerBase
+{
+    void Awake()
+    {
+        GameSceneManager.m_player = this;
+
+        // アニメーションイベントの中継とスキル
+        m_charaEvent.setup(this);
+        ((PSaizoEvent)m_charaEvent).setupSkill();
+
+        resetParam();
+    }
+
+    /// <summary>敵の攻撃を食らう処理.</summary>
+    public override void damage(AttackParam ap)
+    {
+        // 無敵中・ガード中・力尽きた後は減らない
+        if(gameObject.layer == 13 || checkMotion(HASH_GUARD) || checkDeath()) {
+            return;
+        }
+
+        base.damage(ap);
+
+        if(ap != null) {
+            m_hpNow -= ap.m_damage;
+            if(m_hpNow < 0) {
+                m_hpNow = 0;
+            }
+        }
+        GameSceneManager.DAMAGE_COUNT++;
+    }
+
+    public override bool checkDeath()
+    {
+        return m_hpNow <= 0;
+    }
+
+    /// <summary>コンティニュー：全回復して再開.</summary>
+    public override void revival()
+    {
+        m_hpNow = getHpMax();
+        m_state = STATE.NORMAL;
+        resetAnim();
+    }
+
+    /// <summary>HP回復（最大HPに対する割合）.</summary>
+    public void recovery(float rate)
+    {
+        m_hpNow += (int)(getHpMax() * rate);
+        if(m_hpNow > getHpMax()) {
+            m_hpNow = getHpMax();
+        }
+    }
+
+    /// <summary>無敵（無敵レイヤー13）.</summary>
+    public void invincible(bool flag)
+    {
+        gameObject.layer = flag ? 13 : 9;
+    }
+
+    /// <summary>ガード開始：振っていた攻撃判定を消す（inferred）.</summary>
+    public void guardStart()
+    {
+        m_attackCollision.reset();
+    }
+
+    // 召喚（召喚の課題で実装）
+    public void summon()
+    {
+    }
+
+    public void summonCutIn()
+    {
+    }
+
+    // 手裏剣の数（PSaizoEventが投げるたびに数える）
+    public override void shotCount(int add = 1)
+    {
+        m_shotCount += add;
+    }
+
+    public override int getShotCount()
+    {
+        return m_shotCount;
+    }
+
+    // 攻撃パラメータと手裏剣はクリップのイベントを同じオブジェクトのPSaizoEventがスキル込みで受ける。
+    // PlayerBaseの受け口も動くと振りSEと手裏剣が二重になる
+    public override void setParam_Attack(int paramIndex)
+    {
+    }
+
+    public override void shot(int id)
+    {
+    }
+}
