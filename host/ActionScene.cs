@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Talvenor;
@@ -35,6 +36,7 @@ public static partial class ActionScene
 
     public static void build()
     {
+        collisionMatrix();
         m_manager = new GameObject("GameSceneManager").AddComponent<GameSceneManager>();
         new GameObject("TaskManager").AddComponent<StMonoBehaviourTaskManager>();
         m_stageData = stageData(GameSceneManager.AREA_ID, GameSceneManager.STAGE_ID);
@@ -59,6 +61,18 @@ public static partial class ActionScene
         addSummons();
         addBosses();
         addEvents();
+    }
+
+    // the project's layer collision matrix (inferred from LayerManager's layer names): a side's
+    // attacks and bullets (player 15/16, enemy 17/18) miss that side (player 9/20/21/28, enemy
+    // 10/19/26) and the invincible layer 13; players and enemies pass through each other
+    public static void collisionMatrix()
+    {
+        int[] player = { 9, 20, 21, 28 };
+        int[] enemy = { 10, 19, 26 };
+        foreach (int a in new[] { 15, 16 }) foreach (int b in player.Concat(new[] { 13, 15, 16 })) Physics.IgnoreLayerCollision(a, b);
+        foreach (int a in new[] { 17, 18 }) foreach (int b in enemy.Concat(new[] { 13, 17, 18 })) Physics.IgnoreLayerCollision(a, b);
+        foreach (int a in player) foreach (int b in enemy.Concat(new[] { 13 })) Physics.IgnoreLayerCollision(a, b);
     }
 
     // the stage's parameters (camera bounds, BGM), as its StageParam asset would hold them

@@ -3,6 +3,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+// an enemy on camera in the back line, registered as the enemies' files register theirs
+public class BackEnemy : CharacterBase
+{
+    private void Start() { }
+    public override bool checkCameraIn() { return true; }
+    public override Vector3 getCenter() { return transform.position; }
+}
+
 public class ActionTests : GameTest
 {
     private const string TALK = "TalkWindow/Window/Text";
@@ -59,5 +67,72 @@ public class ActionTests : GameTest
         Assert.Equal("2", digit(HUD + "Counter/Time/Num0"));
         Assert.Equal("4", digit(HUD + "Counter/Spirit/Num0"));
         Assert.Equal(244f, ((RectTransform)GameObject.Find("GameSceneUICanvas").transform.Find("Status/PlayerParam/HpGauge")).sizeDelta.x);
+    }
+
+    private PSaizo saizo { get { return (PSaizo)GameSceneManager.m_player; } }
+
+    private bool inState(string state)
+    {
+        return ActionScene.m_saizo.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer." + state);
+    }
+
+    private Vector3 pos { get { return ActionScene.m_saizo.transform.position; } }
+
+    private AttackBullet[] shuriken() { return Object.FindObjectsOfType<AttackBullet>(); }
+
+    private static BackEnemy enemy(string name, float x)
+    {
+        BackEnemy e = new GameObject(name).AddComponent<BackEnemy>();
+        e.transform.position = new Vector3(x, 1f, 2f);
+        GameSceneManager.registEnemy(false, e);
+        return e;
+    }
+
+    [Fact]
+    public void the_keys_move_turn_jump_dash_attack_in_a_combo_throw_both_ways_lock_on_and_guard()
+    {
+        startStage();
+        m_host.run(60, KeyCode.A);
+        Assert.Equal(0.3f, pos.x, 2);                           // the left wall stops him, turned left
+        Assert.True(ActionScene.m_saizo.transform.localScale.x < 0);
+        m_host.run(30, KeyCode.D);
+        Assert.Equal(3.3f, pos.x, 1);
+        m_host.press(KeyCode.J);
+        m_host.run(12);
+        float first = pos.y;
+        m_host.press(KeyCode.J);
+        m_host.run(12);
+        Assert.True(first > 1f && pos.y > first + 1f);          // B again in the air goes higher
+        m_host.run(90);
+        Assert.Equal(0f, pos.y, 2);
+        m_host.press(KeyCode.P);
+        m_host.run(30);
+        Assert.True(pos.x > 8f);                                // R dashes forward
+        m_host.press(KeyCode.U);
+        m_host.run(12);
+        m_host.press(KeyCode.U);
+        m_host.run(12);
+        m_host.press(KeyCode.U);
+        m_host.run(6);
+        Assert.True(inState("attack_03"));
+        AttackParam param = (AttackParam)typeof(AttackCollision).GetField("m_param", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ActionScene.m_saizo.GetComponentInChildren<PSaizoAttackCollision>(true));
+        Assert.Equal(ActionScene.m_paramManager.m_listAttackParam[6].m_pow, param.m_damage);
+        m_host.run(40);
+
+        BackEnemy left = enemy("Left", 4f), right = enemy("Right", 12f);
+        m_host.run(2);
+        m_host.press(KeyCode.N);
+        LockOnCursor cursor = GameObject.Find("LockOn").GetComponent<LockOnCursor>();
+        Assert.Same(left, cursor.getTarget());
+        m_host.press(KeyCode.I);
+        m_host.run(20);
+        Assert.True(shuriken().Single().transform.position.x > 10f);
+        m_host.press(KeyCode.M);
+        m_host.run(30);
+        Assert.Contains(shuriken(), b => b.transform.position.x < pos.x - 1f && b.transform.position.z > 0.5f);   // back, at the locked enemy
+        m_host.run(5, KeyCode.O);
+        Assert.True(inState("guard_01"));
+        saizo.damage(new AttackParam { m_damage = 5 });
+        Assert.Equal(40, saizo.getHpNow());
     }
 }

@@ -139,7 +139,21 @@ namespace UnityEngine
             return Engine.liveObjects().SelectMany(g => g.GetComponents<Collider>()).Where(c => c.live);
         }
 
-        internal static IEnumerable<Collider> solids(int layer) { return colliders().Where(c => !c.isTrigger); }
+        internal static IEnumerable<Collider> solids(int layer) { return colliders().Where(c => !c.isTrigger && !GetIgnoreLayerCollision(layer, c.gameObject.layer)); }
+
+        // the project's layer collision matrix (the host sets it, as Unity's physics settings hold it)
+        private static HashSet<int> s_ignore = new HashSet<int>();
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            foreach (int key in new[] { layer1 * 32 + layer2, layer2 * 32 + layer1 })
+            {
+                if (ignore) s_ignore.Add(key);
+                else s_ignore.Remove(key);
+            }
+        }
+
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return s_ignore.Contains(layer1 * 32 + layer2); }
 
         public static bool Linecast(Vector3 start, Vector3 end, int layerMask = -1)
         {
@@ -209,7 +223,7 @@ namespace UnityEngine
             {
                 foreach (Collider b in all)
                 {
-                    if (a == b || !(a.isTrigger || b.isTrigger) || !a.bounds.Intersects(b.bounds)) continue;
+                    if (a == b || !(a.isTrigger || b.isTrigger) || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer) || !a.bounds.Intersects(b.bounds)) continue;
                     if (!now.ContainsKey(a)) now[a] = new HashSet<Collider>();
                     now[a].Add(b);
                 }
