@@ -257,7 +257,12 @@ public static partial class ActionScene
 
         Loader.set(ui, "m_announceRetire", announce(canvas, "AnnounceRetire", 120));
         Loader.set(ui, "m_announceClear", announce(canvas, "AnnounceClear", 114));
-        Loader.set(ui, "m_resultMenu", announce(canvas, "ResultMenu", 115));
+        Animator result = announce(canvas, "ResultMenu", 115);
+        Loader.set(ui, "m_resultMenu", result);
+        // the run's figures: a label (Time, Kills, Max Combo, Spirits) and its value
+        string[] rows = { "Time", "Kill", "Combo", "Spirit" };
+        int[] words = { 100, 103, 102, 104 };
+        for (int i = 0; i < rows.Length; i++) Loader.set(ui, "m_result" + rows[i], Loader.text(label(result.gameObject, rows[i], words[i]).gameObject, "Value"));
         return canvas;
     }
 

@@ -25,6 +25,43 @@ public class ActionResultTests : GameTest
         return new[] { LocalSaveManager.getFlagMission(1, stage, 0, 0), LocalSaveManager.getFlagMission(1, stage, 0, 1), LocalSaveManager.getFlagMission(1, stage, 0, 2) };
     }
 
+    private const string RESULT = "GameSceneUICanvas/ResultMenu/";
+
+    [Fact]
+    public void a_clear_shows_the_run_on_the_result_saves_it_and_a_leaves_for_the_stage_select_with_the_next_stage_open()
+    {
+        startTitle();
+        LocalSaveManager.SAVE_FILE_ACTIVE_NUM = 0;
+        LocalSaveManager.setSpirit(1000);
+        CommonSystem.changeScene("ActionScene");
+        Assert.True(m_host.runUntil(() => logged("[scene] ActionScene"), 120));
+        for (int i = 0; i < 20 && !m_host.runUntil(() => !GameSceneManager.EVENT, 60); i++) m_host.press(KeyCode.K);
+        m_host.run(200);
+        GameSceneManager.spiritAdd(300);
+        GameSceneManager.comboAdd(30);
+        GameSceneManager.killCountAdd(5);
+        // the stage's last event area starts its event, and END_STAGE_CLEAR clears the stage
+        GameSceneManager.EVENT = true;
+        GameSceneManager.CLEAR = true;
+        Assert.True(m_host.runUntil(() => shown("GameSceneUICanvas/AnnounceClear/Title") == "Stage Clear", 60));
+        Assert.True(m_host.runUntil(() => shown(RESULT + "Title") == "Results", 300));
+        Assert.Equal(new[] { "0:03", "5", "30", "300" }, new[] { shown(RESULT + "Time/Value"), shown(RESULT + "Kill/Value"), shown(RESULT + "Combo/Value"), shown(RESULT + "Spirit/Value") });
+        m_host.run(120);
+        press(KeyCode.K);
+        Assert.True(m_host.runUntil(() => logged("[scene] MenuScene"), 200));
+
+        LocalSaveManager.SAVE_DATA = new SaveData();
+        LocalSaveManager.loadData(0);
+        Assert.True(m_host.runUntil(LocalSaveManager.checkSaveLoadEnd, 60));
+        Assert.Equal(1, LocalSaveManager.getFlagStageClear(1, 1, 0));
+        Assert.Equal(new[] { 3, 30, 5, 300 }, new[] { LocalSaveManager.getRacordTime(1, 1, 0), LocalSaveManager.getRacordCombo(1, 1, 0), LocalSaveManager.getRacordKill(1, 1, 0), LocalSaveManager.getRacordSpirit(1, 1, 0) });
+        Assert.Equal(new[] { 1, 1, 1 }, missions(1));
+        Assert.Equal(1000 + 300 + 500 + 600 + 800, LocalSaveManager.getSpirit());
+        m_host.run(150);
+        press(KeyCode.RightArrow);
+        Assert.Equal("Ueda Stage 2", shown("SSelectCanvas/StageName"));
+    }
+
     [Fact]
     public void a_mission_is_met_by_the_rule_its_text_states_and_its_reward_is_paid_the_first_time_only()
     {
