@@ -61,6 +61,7 @@ public static partial class ActionScene
         addSummons();
         addBosses();
         addEvents();
+        if (ActionBundles.LOAD_ASSET_BUNDLE) ActionBundles.pack();
     }
 
     // the project's layer collision matrix (inferred from LayerManager's layer names): a side's

@@ -13,10 +13,12 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        bool first = args.Length == 2 && args[0] == "--first-select";
-        if (args.Length != 1 && !first)
+        bool first = args.Contains("--first-select");
+        // --bundles: TitleScene and ActionScene are built for their asset-bundle route
+        TitleScene.LOAD_ASSET_BUNDLE = ActionBundles.LOAD_ASSET_BUNDLE = args.Contains("--bundles");
+        if (args.Length != 1 + (first ? 1 : 0) + (ActionBundles.LOAD_ASSET_BUNDLE ? 1 : 0))
         {
-            Console.Error.WriteLine("usage: Host [--first-select] <input script | ->");
+            Console.Error.WriteLine("usage: Host [--first-select] [--bundles] <input script | ->");
             return 2;
         }
         string script = args[args.Length - 1];

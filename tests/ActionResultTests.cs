@@ -3,7 +3,7 @@ using Xunit;
 
 public class ActionResultTests : GameTest
 {
-    // a fresh slot and the result of a run of stage 1-n (easy) with these figures
+    // the result of a run of stage 1-n (easy) with these figures, written to the slot
     private void result(int stage, bool clear, float time = 600, int combo = 0, int kills = 0, int spirits = 0, int continues = 0, int summons = 0)
     {
         GameSceneManager.AREA_ID = 1;
@@ -60,6 +60,30 @@ public class ActionResultTests : GameTest
         m_host.run(150);
         press(KeyCode.RightArrow);
         Assert.Equal("Ueda Stage 2", shown("SSelectCanvas/StageName"));
+    }
+
+    [Fact]
+    public void the_stage_started_through_the_asset_bundles_plays_its_talk_and_hands_saizo_the_attack_params()
+    {
+        ActionBundles.LOAD_ASSET_BUNDLE = true;
+        try
+        {
+            startTitle();
+            CommonSystem.changeScene("ActionScene");
+            Assert.True(m_host.runUntil(() => shown("ActionSceneUICamera(Clone)/GameSceneUICanvas2/TalkWindow/Window/Text") == "The castle town is overrun with beasts.", 600));
+            Assert.True(logged("[BGM] 2"));
+            Assert.Equal(ActionScene.m_paramManager, GameSceneManager.m_paramManager);
+            for (int i = 0; i < 20 && !m_host.runUntil(() => !GameSceneManager.EVENT, 60); i++) m_host.press(KeyCode.K);
+            Assert.Equal("Stage01_01_Placement(Clone)", GameSceneManager.m_player.transform.parent.name);
+            press(KeyCode.U);
+            m_host.run(20);
+            AttackParam param = (AttackParam)typeof(AttackCollision).GetField("m_param", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameSceneManager.m_player.GetComponentInChildren<PSaizoAttackCollision>(true));
+            Assert.Equal(ActionScene.m_paramManager.m_listAttackParam[0].m_pow, param.m_damage);
+        }
+        finally
+        {
+            ActionBundles.LOAD_ASSET_BUNDLE = false;
+        }
     }
 
     [Fact]
