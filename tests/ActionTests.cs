@@ -17,9 +17,10 @@ public class ActionTests : GameTest
     private const string HUD = "GameSceneUICanvas/Status/";
 
     // straight into the stage from the title (a new slot: 1-1 uncleared), through the start talk
-    private void startStage()
+    private void startStage(System.Action prepare = null)
     {
         startTitle();
+        prepare?.Invoke();
         CommonSystem.changeScene("ActionScene");
         Assert.True(m_host.runUntil(() => logged("[scene] ActionScene"), 120));
         m_host.run(60);
@@ -133,6 +134,94 @@ public class ActionTests : GameTest
         m_host.run(5, KeyCode.O);
         Assert.True(inState("guard_01"));
         saizo.damage(new AttackParam { m_damage = 5 });
+        Assert.Equal(40, saizo.getHpNow());
+    }
+
+    private const string UI = "GameSceneUICanvas/";
+
+    // the result opens (its clip plays a second) and A leaves it for the title, 1-1 being uncleared
+    private void resultLeavesToTitle(int since)
+    {
+        Assert.True(m_host.runUntil(() => shown(UI + "ResultMenu/Title") == "Results", 120));
+        m_host.run(60);
+        press(KeyCode.K);
+        Assert.True(m_host.runUntil(() => loggedSince(since, "[scene] TitleScene"), 200));
+    }
+
+    [Fact]
+    public void plus_pauses_saizo_and_the_tasks_b_resumes_and_y_a_leaves_through_the_result()
+    {
+        startStage();
+        m_host.press(KeyCode.I);
+        m_host.run(8);
+        press(KeyCode.Space);
+        Assert.Equal("Pause", shown(UI + "PauseMenu/Title"));
+        Vector3 at = pos, flying = shuriken().Single().transform.position;
+        m_host.run(30, KeyCode.D);
+        Assert.Equal(at, pos);
+        Assert.Equal(flying, shuriken().Single().transform.position);
+        press(KeyCode.J);
+        Assert.Null(shown(UI + "PauseMenu/Title"));
+        m_host.run(40);                                         // (B also reached him: a smoke bomb out of the throw)
+        m_host.run(10, KeyCode.D);
+        Assert.True(pos.x > at.x);
+        int since = mark();
+        press(KeyCode.Space, KeyCode.U);
+        Assert.Equal("Leave this stage and go to the results?", shown(UI + "PauseConfirm/Text"));
+        press(KeyCode.K);
+        resultLeavesToTitle(since);
+    }
+
+    [Fact]
+    public void at_no_hp_a_continues_at_full_hp_for_spirits_and_x_a_gives_up_through_the_announcement()
+    {
+        // two continues (skill S_LIFE_SS level 2) and the spirits for both
+        startStage(() => { LocalSaveManager.setSkillLv((int)SkillIndex.INDEX.S_LIFE_SS, 2); LocalSaveManager.setSpirit(5000); });
+        saizo.damage(new AttackParam { m_damage = 50 });
+        m_host.run(5);
+        Assert.Equal("Spend 1000 spirits to continue?", shown(UI + "Continue/Continue"));
+        press(KeyCode.K);
+        Assert.Equal(40, saizo.getHpNow());
+        Assert.Equal(4000, GameSceneManager.SPIRIT_COUNT_TOTAL);
+        Assert.Equal(10, GameSceneManager.GAME_PHASE);
+        saizo.damage(new AttackParam { m_damage = 50 });
+        m_host.run(5);
+        Assert.Equal("Spend 2000 spirits to continue?", shown(UI + "Continue/Continue"));
+        int since = mark();
+        press(KeyCode.I);
+        Assert.Equal("Give up this stage?", shown(UI + "BackTitleConfirm/Text"));
+        press(KeyCode.K);
+        Assert.Equal("Give Up", shown(UI + "AnnounceRetire/Title"));
+        Assert.True(m_host.runUntil(() => guidance() == "[A] Results", 120));
+        press(KeyCode.K);
+        resultLeavesToTitle(since);
+    }
+
+    [Fact]
+    public void with_no_continue_left_the_retire_announcement_comes_at_once()
+    {
+        startStage();
+        saizo.damage(new AttackParam { m_damage = 50 });
+        m_host.run(5);
+        Assert.Null(shown(UI + "Continue/Continue"));
+        Assert.Equal("Give Up", shown(UI + "AnnounceRetire/Title"));
+    }
+
+    [Fact]
+    public void a_hit_lowers_hp_by_its_damage_counts_and_breaks_the_combo_but_not_while_invincible_and_recovery_stops_at_full()
+    {
+        startStage();
+        GameSceneManager.COMBO_COUNT = 12;
+        saizo.damage(new AttackParam { m_damage = 7, m_damageTime = 0.2f });
+        Assert.Equal(33, saizo.getHpNow());
+        Assert.Equal(1, GameSceneManager.DAMAGE_COUNT);
+        Assert.Equal(0, GameSceneManager.COMBO_COUNT);
+        m_host.run(20);
+        saizo.invincible(true);
+        saizo.damage(new AttackParam { m_damage = 7 });
+        Assert.Equal(33, saizo.getHpNow());
+        saizo.invincible(false);
+        saizo.recovery(0.5f);
         Assert.Equal(40, saizo.getHpNow());
     }
 }
