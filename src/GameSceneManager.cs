@@ -90,6 +90,12 @@ public class GameSceneManager : MonoBehaviour
     public static List<int> m_summonIDLst = new List<int>();
     //召喚キャラ管理
     public static List<SummonCharacterBase> m_summonActList = new List<SummonCharacterBase>();
+    //召喚キャラのレイヤー（推定: 召喚の基底がワープで使うECOLLISION.NULLとCOLLISION_SUMMON_GROUNDに当たる）
+    public const int CHARALAYER_ENEMY_THROUGH = (int)ECOLLISION.NULL;
+    public const int CHARALAYER_ENEMY = (int)ECOLLISION.COLLISION_SUMMON_GROUND;
+    //視線・地面のマスク（推定: 召喚の基底の地面判定8|22）、召喚を妨げるマスク（同じく8|22|23|25）
+    public const int CHARALAYER_LINECAST = (1 << LayerManager.GROUND) | (1 << LayerManager.GROUND_THROUGH);
+    public const int CHARALAYER_FORBID_SUMMON = CHARALAYER_LINECAST | (1 << LayerManager.WALL) | (1 << LayerManager.WALL_AREA);
 
     public static bool SHIFT_CLEAR_EVENT_SCENE = false;
 
