@@ -381,16 +381,7 @@ public static partial class ActionScene
         bullet.transform.localPosition = new Vector3(0f, 0.65f, 0f);
         bullet.m_list = new List<GameObject> { shuriken("Shuriken", typeof(AttackBullet)), shuriken("ShurikenPenetrate", typeof(AttackBulletPenetrate)), shuriken("ShurikenKiwami", typeof(AttackBullet)) };
 
-        PlayerSetEffectManager effects = Loader.child(saizo, "Effect").AddComponent<PlayerSetEffectManager>();
-        List<PlayerSetEffect> effectList = new List<PlayerSetEffect>();
-        for (int i = 0; i < 8; i++)
-        {
-            GameObject ef = Loader.inactive(Loader.child(effects.gameObject, "Effect" + i, typeof(ParticleSystem)));
-            PlayerSetEffect e = ef.AddComponent<PlayerSetEffect>();
-            Loader.set(e, "m_ps", ef.GetComponent<ParticleSystem>());
-            effectList.Add(e);
-        }
-        Loader.set(effects, "m_effectList", effectList);
+        PlayerSetEffectManager effects = effectSet(saizo, 8);
 
         foreach (MonoBehaviour b in new MonoBehaviour[] { player, ev })
         {
@@ -400,6 +391,22 @@ public static partial class ActionScene
         }
         Loader.set(player, "m_charaDummy", Loader.inactive(Loader.child(saizo, "Dummy", typeof(SpriteRenderer))));
         return saizo;
+    }
+
+    // a character's effects (PlayerSetEffectManager): count placeholder particle effects
+    public static PlayerSetEffectManager effectSet(GameObject chara, int count)
+    {
+        PlayerSetEffectManager effects = Loader.child(chara, "Effect").AddComponent<PlayerSetEffectManager>();
+        List<PlayerSetEffect> effectList = new List<PlayerSetEffect>();
+        for (int i = 0; i < count; i++)
+        {
+            GameObject ef = Loader.inactive(Loader.child(effects.gameObject, "Effect" + i, typeof(ParticleSystem)));
+            PlayerSetEffect e = ef.AddComponent<PlayerSetEffect>();
+            Loader.set(e, "m_ps", ef.GetComponent<ParticleSystem>());
+            effectList.Add(e);
+        }
+        Loader.set(effects, "m_effectList", effectList);
+        return effects;
     }
 
     // a shuriken prefab: a trigger on the player-bullet layer with its attack param

@@ -1,8 +1,17 @@
+using System.Collections.Generic;
 using UnityEngine;
+using Talvenor;
 
 // 才蔵（プレイヤー）
 public class PSaizo : PlayerBase
 {
+    // 召喚キャラのプレハブ（召喚ID順、スキル42～50）
+    [SerializeField]
+    private List<GameObject> m_summonPrefabList;
+
+    // 召喚モーションのイベント待ち（2:カットイン 1:召喚 0:なし）。イベントはPSaizoとPSaizoEvent（こちらへ中継）の両方に届くので一度だけ行う
+    private int m_summonPhase;
+
     void Awake()
     {
         GameSceneManager.m_player = this;
@@ -67,13 +76,45 @@ public class PSaizo : PlayerBase
         m_attackCollision.reset();
     }
 
-    // 召喚（召喚の課題で実装）
-    public void summon()
+    // 召喚の入力（A、PlayerBaseが空けているボタン）: ストックを使って召喚モーションへ
+    void LateUpdate()
     {
+        if(m_state != STATE.NORMAL || !GameSceneManager.checkGamePlay() || !GameSceneManager.SUMMON_POSSIBLE || !checkMoveMotion()) {
+            return;
+        }
+        if(GameSceneManager.SKILL_STOCK <= 0 || GameSceneManager.SKILL_INDEX < 0 || !GameSceneManager.checkSummonID(GameSceneManager.SKILL_INDEX)) {
+            return;
+        }
+        if(StPadController.getTrigger(StPadController.KEY_CUSTOM.A)) {
+            GameSceneManager.SKILL_STOCK--;
+            m_summonPhase = 2;
+            m_animator.Play("shokan_01", 0, 0.0f);
+        }
     }
 
+    // 召喚：リングで選んだキャラをそのレベルで出す
+    public void summon()
+    {
+        if(m_summonPhase != 1) {
+            return;
+        }
+        m_summonPhase = 0;
+
+        GameObject obj = Instantiate(m_summonPrefabList[GameSceneManager.SKILL_INDEX]);
+        obj.transform.SetParent(GameSceneManager.m_mapObjectsParent, false);
+        obj.GetComponent<SummonCharacterBase>().setLv(GameSceneManager.SKILL_LV, GameSceneManager.SKILL_INDEX);
+        GameSceneManager.SUMMON_COUNT++;
+    }
+
+    // 召喚演出：カットイン
     public void summonCutIn()
     {
+        if(m_summonPhase != 2) {
+            return;
+        }
+        m_summonPhase = 1;
+
+        GameSceneManager.m_cutInManager.cutInStart(GameSceneManager.SKILL_INDEX);
     }
 
     // 手裏剣の数（PSaizoEventが投げるたびに数える）
