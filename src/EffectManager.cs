@@ -8,6 +8,8 @@ public class EffectManager : MonoBehaviour
     public const int ITEM_GET       = 20;
     public const int SMOKE = 24;
     public const int MIGAWARI_01 = 25;
+    // indices into m_list; the numbers are those of the names (inferred)
+    public enum EFFECT { EFFECT_10 = 10, EFFECT_16 = 16 }
     [SerializeField]
     List<GameObject> m_effectList = null;
     static List<GameObject> m_list;

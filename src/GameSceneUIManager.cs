@@ -48,6 +48,10 @@ public class GameSceneUIManager : MonoBehaviour
     [SerializeField]
     private Animator m_resultMenu;
 
+    // アイテム取得告知
+    [SerializeField]
+    private ActionUIItemAnnounce m_itemAnnounce;
+
     public void openPauseMenu()
     {
         m_pauseMenu.SetActive(true);
@@ -135,6 +139,11 @@ public class GameSceneUIManager : MonoBehaviour
     public void endAnnounceClear()
     {
         m_announceClear.gameObject.SetActive(false);
+    }
+
+    public void playAnnounceItem(int flag)
+    {
+        m_itemAnnounce.announce(flag);
     }
 
     public void openResultMenu()

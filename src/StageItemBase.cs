@@ -84,6 +84,7 @@ public class StageItemBase : StMonoBehaviourTask
 					GameSceneManager.playSe(38);
 					GameSceneManager.playVoice(55);
 				}
+				GameSceneManager.m_uiManager.playAnnounceItem(FLAG);
 				kill(true);
 				break;
 		}
