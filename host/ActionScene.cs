@@ -65,7 +65,7 @@ public static partial class ActionScene
 
     // the project's layer collision matrix (inferred from LayerManager's layer names): a side's
     // attacks and bullets (player 15/16, enemy 17/18) miss that side (player 9/20/21/28, enemy
-    // 10/19/26) and the invincible layer 13; players and enemies pass through each other
+    // 10/19/26) and the invincible layer 13; players, enemies and layer 13 pass through each other
     public static void collisionMatrix()
     {
         int[] player = { 9, 20, 21, 28 };
@@ -73,6 +73,7 @@ public static partial class ActionScene
         foreach (int a in new[] { 15, 16 }) foreach (int b in player.Concat(new[] { 13, 15, 16 })) Physics.IgnoreLayerCollision(a, b);
         foreach (int a in new[] { 17, 18 }) foreach (int b in enemy.Concat(new[] { 13, 17, 18 })) Physics.IgnoreLayerCollision(a, b);
         foreach (int a in player) foreach (int b in enemy.Concat(new[] { 13 })) Physics.IgnoreLayerCollision(a, b);
+        foreach (int a in enemy) Physics.IgnoreLayerCollision(a, 13);
     }
 
     // the stage's parameters (camera bounds, BGM), as its StageParam asset would hold them
@@ -107,7 +108,7 @@ public static partial class ActionScene
 
         SpiritManager spirit = new GameObject("SpiritManager").AddComponent<SpiritManager>();
         List<GameObject> spirits = new List<GameObject>();
-        foreach (string size in new[] { "S", "M", "L" }) spirits.Add(Engine.NewPrefab("Spirit" + size, typeof(SpriteRenderer), typeof(SpiritBase)));
+        foreach (string size in new[] { "S", "M", "L" }) spirits.Add(Engine.NewPrefab("Spirit" + size, typeof(SpriteRenderer), typeof(ParticleSystem), typeof(SpiritBase)));
         Loader.set(spirit, "m_prefab", spirits);
 
         List<GameObject> effects = new List<GameObject>();

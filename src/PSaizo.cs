@@ -38,6 +38,12 @@ public class PSaizo : PlayerBase
         return m_hpNow <= 0;
     }
 
+    // カメラは常に追従している（弾が当たる）
+    public override bool checkCameraIn()
+    {
+        return true;
+    }
+
     /// <summary>コンティニュー：全回復して再開.</summary>
     public override void revival()
     {

@@ -1,0 +1,11 @@
+// コリジョンのレイヤー
+public class CollisionCustom
+{
+	// layer numbers as EnemyBaseEa.layerControl sets them: 10 ground, 19 air, 13 not hit (inferred)
+	public enum CollisionLayer
+	{
+		enemy = 10,
+		dead = 13,
+		enemyFall = 19,
+	}
+}
