@@ -131,13 +131,11 @@ public static partial class ActionScene
         return list;
     }
 
+    // a shot like Saizo's shuriken, on the given layer
     private static GameObject bullet(string name, System.Type type, int layer)
     {
-        GameObject prefab = Engine.NewPrefab(name, typeof(SpriteRenderer), typeof(SphereCollider));
+        GameObject prefab = shuriken(name, type);
         prefab.layer = layer;
-        prefab.GetComponent<SphereCollider>().isTrigger = true;
-        prefab.GetComponent<SphereCollider>().radius = 0.2f;
-        ((AttackBullet)prefab.AddComponent(type)).m_param = attackParams(name, 1, 3)[0];
         return prefab;
     }
 
