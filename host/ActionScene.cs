@@ -165,7 +165,8 @@ public static partial class ActionScene
     }
 
     // a stage opening: fade, the window in, the talk table's rows first..last, the window out,
-    // the stage title, then play
+    // the stage title, then play (END_STAGE_CONTINUE ends the event; BATTLE_START would keep
+    // it waiting for event enemies, and no later event could run)
     public static EventTalk startEvent(int first, int last)
     {
         EventTalk ev = ScriptableObject.CreateInstance<EventTalk>();
@@ -173,7 +174,7 @@ public static partial class ActionScene
         for (int row = first; row <= last; row++) ev.data.Add(command(EventTalkData.COMMAND.TALK_ID, row));
         ev.data.Add(command(EventTalkData.COMMAND.WINDOW_OUT));
         ev.data.Add(command(EventTalkData.COMMAND.ANNOUNCE_SSTART));
-        ev.data.Add(command(EventTalkData.COMMAND.BATTLE_START));
+        ev.data.Add(command(EventTalkData.COMMAND.END_STAGE_CONTINUE));
         return ev;
     }
 

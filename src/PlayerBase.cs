@@ -169,6 +169,9 @@ public class PlayerBase : CharacterBase
             case STATE.DAMAGE:
                 stateDamage();
                 break;
+            case STATE.EVENT:
+                stateEvent();
+                break;
         }
 
         if(m_shotCount >= m_shotCountMax) {
@@ -720,6 +723,32 @@ public class PlayerBase : CharacterBase
             m_state = STATE.NORMAL;
 
             resetAnim();
+        }
+    }
+
+    /// <summary>イベント：会話の命令（AC_MOVE_X、AC_ANIM）で動く（inferred: EnemyBaseEa.stateEventと同じ）.</summary>
+    public void stateEvent()
+    {
+        m_move.x = EVENT_MOVE.x;
+        EVENT_MOVE = Vector3.zero;
+
+        if(m_isGround && !m_isGroundRay) {
+            m_move.y = 0.0f;
+        }
+
+        if(EVENT_ANIM != string.Empty) {
+            m_animator.Play(EVENT_ANIM, 0, 0.0f);
+            if(EVENT_ANIM == "jump_up") {
+                m_move.y = m_jumpPower;
+            }
+            EVENT_ANIM = string.Empty;
+        }
+
+        m_move.y -= m_gravity * m_deltatime;
+
+        if((m_move.x > 0.0f && m_scale.x < 0.0f) || (m_move.x < 0.0f && m_scale.x > 0.0f)) {
+            m_scale.x *= -1.0f;
+            transform.localScale = m_scale;
         }
     }
 
