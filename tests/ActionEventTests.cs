@@ -35,6 +35,14 @@ public class ActionEventTests : GameTest
         Assert.True(done());
     }
 
+    // A once the line is shown whole
+    private void advance(string line)
+    {
+        Assert.True(m_host.runUntil(() => shown(TALK) == line, 400));
+        m_host.run(10);
+        m_host.press(KeyCode.K);
+    }
+
     private Vector3 pos { get { return ActionScene.m_saizo.transform.position; } }
 
     private static Image image(string path)
@@ -66,5 +74,81 @@ public class ActionEventTests : GameTest
         Assert.False(image("Window/Name").gameObject.activeSelf);
         Assert.Null(shown(TALK + "/Ruby(Clone)"));
         Assert.True(pos.x - x < 0.5f);                              // he stands while they talk
+    }
+
+    private static Animator animator(GameObject go)
+    {
+        return go.GetComponent<Animator>();
+    }
+
+    private static bool inState(GameObject go, string state)
+    {
+        return animator(go).GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer." + state);
+    }
+
+    [Fact]
+    public void the_event_actors_walk_turn_jump_land_and_leave_by_the_commands_with_the_camera_on_its_set_position()
+    {
+        startStage(2, 4);
+        walkIntoEvent();
+        Assert.Equal(new Vector3(26f, 3f, 0f), GameSceneManager.m_cameraShake.getEventCenter());
+        Assert.Null(GameSceneManager.m_cameraShake.m_mainTarget);
+        advance("Mochizuki! Hold on, I'll cut you down.");
+        Assert.True(m_host.runUntil(() => pos.y > 1f, 400));        // he walks on, then jumps
+        Assert.Equal(32f, pos.x, 1);                                // AC_MOVE_X: 6 right of the centre
+        Assert.True(ActionScene.m_saizo.transform.localScale.x < 0); // AC_DIR: back to Mochizuki
+        Assert.True(m_host.runUntil(() => shown(TALK) == "Saizo! I knew you would come for me.", 300));
+        Assert.Equal(0f, pos.y, 2);                                 // the event waited for his landing
+        talkUntil(() => !GameSceneManager.EVENT);
+        Assert.False(ActionEvents.m_mochizuki.activeSelf);          // AC_ACTIVE
+        m_host.run(20, KeyCode.D);
+        Assert.True(pos.x > 33f);                                   // END_STAGE_CONTINUE: play again
+    }
+
+    [Fact]
+    public void mochizuki_is_cut_down_by_his_rescue_animation_and_falls_to_stand_on_the_ground()
+    {
+        startStage(2, 4);
+        walkIntoEvent();
+        GameObject mochizuki = ActionEvents.m_mochizuki;
+        advance("Mochizuki! Hold on, I'll cut you down.");
+        Assert.True(m_host.runUntil(() => pos.y > 1f, 400));
+        Assert.True(inState(mochizuki, "rescue_mochizuki_01"));
+        Assert.Equal(3f, mochizuki.transform.position.y);           // bound: he hangs
+        Assert.True(m_host.runUntil(() => inState(mochizuki, "rescue_mochizuki_02"), 120));
+        Assert.True(m_host.runUntil(() => inState(mochizuki, "wait_01"), 120));
+        Assert.Equal(0f, mochizuki.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void the_stage_gimmick_0504_swaps_the_stage_model_and_hides_the_bound_yukimura()
+    {
+        startStage(5, 4);
+        Assert.NotNull(GameObject.Find("rescue_yukimura"));
+        walkIntoEvent();
+        advance("Lord Yukimura! I have come to free you.");
+        Assert.True(m_host.runUntil(() => GameObject.Find("rescue_yukimura") == null, 200));
+        Transform model = GameObject.Find("StageModel").transform;
+        Assert.False(model.Find("Stage05_04_A").gameObject.activeSelf);
+        Assert.True(model.Find("Stage05_04_B").gameObject.activeSelf);
+        Assert.True(m_host.runUntil(() => shown(TALK) == "Well done, Saizo. Now, to Osaka Castle.", 300));
+    }
+
+    [Fact]
+    public void an_event_ending_in_continue_gives_play_back_and_one_ending_in_clear_clears_the_stage()
+    {
+        startStage(1, 4);
+        walkIntoEvent();
+        advance("The ground rumbles. The river is rising!");
+        GameObject gimmick = GameObject.Find("StageModel/Gimmick01_04");
+        Assert.True(m_host.runUntil(() => animator(gimmick).enabled && inState(gimmick, "Stage01_04_00"), 120));   // 0104's animation
+        advance("To the high ground, now!");
+        Assert.True(m_host.runUntil(() => !GameSceneManager.EVENT, 200));
+        walkIntoEvent();                                            // the second area, further on
+        Assert.True(pos.x > 49f);
+        advance("Made it. The road to Kiso Valley is open.");
+        Assert.True(m_host.runUntil(() => shown("GameSceneUICanvas/AnnounceClear/Title") == "Stage Clear", 200));
+        Assert.True(GameSceneManager.CLEAR);
+        Assert.True(m_host.runUntil(() => shown("GameSceneUICanvas/ResultMenu/Title") == "Results", 400));
     }
 }
