@@ -151,4 +151,58 @@ public class ActionEventTests : GameTest
         Assert.True(GameSceneManager.CLEAR);
         Assert.True(m_host.runUntil(() => shown("GameSceneUICanvas/ResultMenu/Title") == "Results", 400));
     }
+
+    [Fact]
+    public void the_event_battle_gives_play_back_within_the_walls_until_its_order_count_is_met_then_the_talk_goes_on()
+    {
+        startStage(1, 2);
+        walkIntoEvent();
+        advance("Beasts again... The ninjas of Sanada never run!");
+        advance("Two beasts leap down from the rocks and bar the way.");
+        Assert.True(m_host.runUntil(() => !GameSceneManager.EVENT, 200));     // BATTLE_START
+        m_host.run(120, KeyCode.D);
+        Assert.InRange(pos.x, 30f, 31.5f);                          // the right wall holds him
+        GameSceneManager.m_eventManager.eventNextOrder();           // one of the two defeated
+        m_host.run(30);
+        Assert.False(GameSceneManager.EVENT);
+        GameSceneManager.m_eventManager.eventNextOrder();
+        Assert.True(m_host.runUntil(() => GameSceneManager.EVENT, 10));      // BATTLE_END
+        Assert.True(m_host.runUntil(() => shown(TALK) == "That was the last of them. On I go.", 300));
+        Assert.Empty(Object.FindObjectsOfType<StageEventWall>());   // CAMERA_NORMAL took the walls down
+        Assert.Same(ActionScene.m_saizo.transform, GameSceneManager.m_cameraShake.m_mainTarget);
+    }
+
+    // an event actor that flies by the event's moves
+    public class Flyer : CharacterBase
+    {
+        private void Start() { }
+        private void Update()
+        {
+            transform.position += EVENT_MOVE / 60f;
+            m_position = transform.position;
+            EVENT_MOVE = Vector3.zero;
+        }
+    }
+
+    [Fact]
+    public void ac_move_y_goes_up_or_down_to_its_mark_and_wait_order_holds_the_event_until_the_order_comes()
+    {
+        startStage(1, 1);
+        Flyer flyer = new GameObject("Flyer").AddComponent<Flyer>();
+        EventTalk ev = ScriptableObject.CreateInstance<EventTalk>();
+        ev.data = new[] { ActionEvents.cmd(EventTalkData.COMMAND.AC_MOVE_Y, 1, 2f, 3f), ActionEvents.cmd(EventTalkData.COMMAND.AC_WAIT), ActionEvents.cmd(EventTalkData.COMMAND.AC_MOVE_Y, 1, -1f, 3f), ActionEvents.cmd(EventTalkData.COMMAND.AC_WAIT),
+            ActionEvents.cmd(EventTalkData.COMMAND.WAIT_ORDER), ActionEvents.cmd(EventTalkData.COMMAND.END) }.ToList();
+        TalkWindow talk = GameSceneManager.m_eventManager;
+        talk.eventStart(ev);
+        talk.resetActionEventChara();
+        talk.addActionEventChara(GameSceneManager.m_player);
+        talk.addActionEventChara(flyer);
+        Assert.True(m_host.runUntil(() => flyer.transform.position.y == 2f, 60));
+        Assert.True(m_host.runUntil(() => flyer.transform.position.y == -1f, 90));
+        m_host.run(120);
+        Assert.False(talk.checkEventEnd());
+        talk.eventNextOrder();
+        m_host.run(2);
+        Assert.True(talk.checkEventEnd());
+    }
 }
