@@ -205,7 +205,7 @@ public static partial class ActionScene
         Loader.set(generater, "m_maxCreate", 2);
     }
 
-    private static void marker(string name, float x, float y, float dir)
+    public static EnemyCreateMarker marker(string name, float x, float y, float dir)
     {
         EnemyCreateMarker marker = Loader.child(m_placement, "Marker" + name).AddComponent<EnemyCreateMarker>();
         marker.transform.localPosition = new Vector3(x, y, 0f);
@@ -213,6 +213,7 @@ public static partial class ActionScene
         marker.m_name = name;
         marker.m_status = m_enemyStatus[name];
         marker.m_action = m_enemyAction[name];
+        return marker;
     }
 
     // the stage's scrolls and letters low over the ground (Saizo's center is at his feet), with

@@ -48,12 +48,15 @@ public static class ActionEvents
         }
     }
 
-    // 1-2: the walls close around the area, two lines, then the event's enemies are fought
+    // 1-2: the walls close around the area, two lines, then the event's two enemies are fought
     private static void battle()
     {
-        eventArea(24f, Vector3.zero, cmd(C.CAMERA_FIX, 0, -8f, 8f, 6f, 0f), cmd(C.WINDOW_IN), portraits(true, false), cmd(C.TALK_ID, 11), cmd(C.TALK_ID, 12), cmd(C.WINDOW_OUT),
+        StageEventAccess access = eventArea(24f, Vector3.zero, cmd(C.CAMERA_FIX, 0, -8f, 8f, 6f, 0f), cmd(C.WINDOW_IN), portraits(true, false), cmd(C.TALK_ID, 11), cmd(C.TALK_ID, 12), cmd(C.WINDOW_OUT),
             cmd(C.BATTLE_SET_ORDER_COUNT, 2), cmd(C.BATTLE_START), cmd(C.BATTLE_END), cmd(C.CAMERA_NORMAL),
             cmd(C.WINDOW_IN), portraits(true, false), cmd(C.TALK_ID, 13), cmd(C.WINDOW_OUT), cmd(C.END_STAGE_CONTINUE));
+        // the event's enemies: two rabbits that wait for the event, then fight
+        ActionScene.marker("EnemyRabbit", 27f, 0f, -1f).m_event = access;
+        ActionScene.marker("EnemyRabbit", 29f, 0f, -1f).m_event = access;
     }
 
     // 1-4: the river rises (the stage's gimmick animation), play goes on; the clear at the end

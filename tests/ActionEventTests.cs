@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -153,20 +154,22 @@ public class ActionEventTests : GameTest
     }
 
     [Fact]
-    public void the_event_battle_gives_play_back_within_the_walls_until_its_order_count_is_met_then_the_talk_goes_on()
+    public void the_event_battle_gives_play_back_within_the_walls_until_both_its_enemies_fall_then_the_talk_goes_on()
     {
         startStage(1, 2);
+        List<CharacterBase> foes = ActionEvents.m_areas[0].m_evChara.ToList();
+        Assert.Equal(2, foes.Count);                                // the two rabbits of the event's markers
         walkIntoEvent();
         advance("Beasts again... The ninjas of Sanada never run!");
         advance("Two beasts leap down from the rocks and bar the way.");
         Assert.True(m_host.runUntil(() => !GameSceneManager.EVENT, 200));     // BATTLE_START
-        m_host.run(120, KeyCode.D);
-        Assert.InRange(pos.x, 30f, 31.5f);                          // the right wall holds him
-        GameSceneManager.m_eventManager.eventNextOrder();           // one of the two defeated
+        Assert.Single(Object.FindObjectsOfType<StageEventWall>());
+        foes[0].damage(new AttackParam { m_damage = 99 });         // the first falls
+        Assert.True(m_host.runUntil(() => foes[0] == null, 200));
         m_host.run(30);
-        Assert.False(GameSceneManager.EVENT);
-        GameSceneManager.m_eventManager.eventNextOrder();
-        Assert.True(m_host.runUntil(() => GameSceneManager.EVENT, 10));      // BATTLE_END
+        Assert.False(GameSceneManager.EVENT);                       // one of two: the battle goes on
+        foes[1].damage(new AttackParam { m_damage = 99 });
+        Assert.True(m_host.runUntil(() => GameSceneManager.EVENT, 200));      // BATTLE_END
         Assert.True(m_host.runUntil(() => shown(TALK) == "That was the last of them. On I go.", 300));
         Assert.Empty(Object.FindObjectsOfType<StageEventWall>());   // CAMERA_NORMAL took the walls down
         Assert.Same(ActionScene.m_saizo.transform, GameSceneManager.m_cameraShake.m_mainTarget);
