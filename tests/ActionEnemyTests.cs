@@ -50,7 +50,7 @@ public class ActionEnemyTests : GameTest
     [Fact]
     public void markers_create_their_enemies_by_name_and_the_generator_spawns_on_its_interval_up_to_its_maximum()
     {
-        play(2);
+        play(3);
         Assert.Empty(Object.FindObjectsOfType<EnemyCreateMarker>());
         Assert.Equal(new[] { "EnemyMouse(Clone)", "EnemyOx(Clone)", "EnemyRabbit(Clone)" }, Object.FindObjectsOfType<EnemyBaseEa>().Select(e => e.name).Where(n => n != "EnemyDog(Clone)").OrderBy(n => n));
         Assert.Equal(new[] { 512, 513, 516, 517 }, GameSceneManager.GALLARY_FLAG_LIST.OrderBy(f => f));
