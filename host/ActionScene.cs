@@ -73,6 +73,7 @@ public static partial class ActionScene
         foreach (int a in new[] { 15, 16 }) foreach (int b in player.Concat(new[] { 13, 15, 16 })) Physics.IgnoreLayerCollision(a, b);
         foreach (int a in new[] { 17, 18 }) foreach (int b in enemy.Concat(new[] { 13, 17, 18 })) Physics.IgnoreLayerCollision(a, b);
         foreach (int a in player) foreach (int b in enemy.Concat(new[] { 13 })) Physics.IgnoreLayerCollision(a, b);
+        foreach (int b in enemy) Physics.IgnoreLayerCollision(13, b);   // 13 hits nothing (StConstants.LAYERS.HIT_NONE)
     }
 
     // the stage's parameters (camera bounds, BGM), as its StageParam asset would hold them
@@ -107,7 +108,7 @@ public static partial class ActionScene
 
         SpiritManager spirit = new GameObject("SpiritManager").AddComponent<SpiritManager>();
         List<GameObject> spirits = new List<GameObject>();
-        foreach (string size in new[] { "S", "M", "L" }) spirits.Add(Engine.NewPrefab("Spirit" + size, typeof(SpriteRenderer), typeof(SpiritBase)));
+        foreach (string size in new[] { "S", "M", "L" }) spirits.Add(Engine.NewPrefab("Spirit" + size, typeof(SpriteRenderer), typeof(ParticleSystem), typeof(SpiritBase)));
         Loader.set(spirit, "m_prefab", spirits);
 
         List<GameObject> effects = new List<GameObject>();

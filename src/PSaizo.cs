@@ -33,6 +33,12 @@ public class PSaizo : PlayerBase
         GameSceneManager.DAMAGE_COUNT++;
     }
 
+    // 常にカメラ内：敵の弾はカメラ内のキャラにだけ当たる（AttackBullet）(inferred)
+    public override bool checkCameraIn()
+    {
+        return true;
+    }
+
     public override bool checkDeath()
     {
         return m_hpNow <= 0;
