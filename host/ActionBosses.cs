@@ -55,8 +55,7 @@ public static class ActionBosses
     }
 
     // the arena: the ground from -ARENA to ARENA, into the back line, walls at either end;
-    // Saizo starts on the left. Unno dives on the effect layer (11) below the ground, so that
-    // layer passes through it (inferred: his charge ends at y -1.5)
+    // Saizo starts on the left
     private static void arena()
     {
         Transform model = GameObject.Find("StageModel").transform;
@@ -69,7 +68,6 @@ public static class ActionBosses
         CameraShake camera = GameObject.Find("ActionMainCamera").GetComponent<CameraShake>();
         camera.m_limitLeft = -4f;
         camera.m_limitRight = 4f;
-        Physics.IgnoreLayerCollision(11, 8);
     }
 
     // the stage event: fade in, the title, the fight (held until the boss's eventNextOrder),
@@ -144,7 +142,7 @@ public static class ActionBosses
         c.clip("shot_climb_01", 0.4f, "climb_01").on("shot_climb_01", 0.5f, "shot", 0);
         EnemyAction[] ea = {
             action(C.DIR_PLAYER, C.SHOT_01, C.WAIT, C.RANDOM_01, C.ATTACK_02, C.SHOT_01, C.WAIT, C.COMMAND_BACK),
-            action(C.DIR_PLAYER, C.SHOT_02, C.WAIT, C.SHOT_01, C.RANDOM_01, C.ATTACK_02, C.COMMAND_BACK),
+            action(C.DIR_PLAYER, C.SHOT_02, C.WAIT, C.SHOT_01, C.WAIT, C.RANDOM_01, C.ATTACK_02, C.WAIT, C.COMMAND_BACK),
         };
         GameObject boss = prefab<BossSasuke, BossSasukeEvent>("BossSasuke", status("Sasuke", 12, 4f, 6f, 3, 0.3f), c, ea, 8, 4);
         GameObject shadow = bullet("SasukeBunshin", typeof(BossSasukeBunshinBullet), true);
@@ -166,6 +164,7 @@ public static class ActionBosses
             action(C.DIR_PLAYER, C.SHOT_01, C.DIR_PLAYER, C.ATTACK_02, C.COMMAND_BACK),
         };
         GameObject boss = prefab<BossSeikai, BossSeikaiEvent>("BossSeikai", status("Seikai", 12, 2f, 8f, 3, 0.3f), c, ea, 8, 4);
+        boss.GetComponent<BossSeikai>().m_param.m_speed_bullet_1 = 9f;
         boss.GetComponentInChildren<AttackCollision>(true).GetComponent<BoxCollider>().size = new Vector3(2.5f, 1.5f, 2f);
         GameObject isa = Loader.child(boss, "isa", typeof(SpriteRenderer), typeof(Animator));
         isa.transform.localPosition = new Vector3(0.5f, 1.2f, 0f);
@@ -185,14 +184,13 @@ public static class ActionBosses
     // Saizo's double: Saizo's moves (combo, slide, guard and counter, substitute, throw) and shuriken
     private static GameObject saizo()
     {
-        RuntimeAnimatorController c = controller("guard_01", "sliding_01", "sp_mozuotoshi", "jump_up", "jump_down");
+        RuntimeAnimatorController c = controller("guard_01", "sliding_01", "sp_mozuotoshi");
         foreach (string s in new[] { "attack_01", "attack_04", "attack_05", "attack_sp_02", "attack_sp_03" })
         {
             c.clip(s, 0.5f, "idle_01").on(s, 0.2f, "setParam_Attack", 0).on(s, 0.3f, "collision_attack", 0.15f);
         }
         c.clip("shot_01", 0.4f, "idle_01").on("shot_01", 0.3f, "shot", 0);
         c.clip("shot_air_01", 0.4f, "jump_down").on("shot_air_01", 0.3f, "shot", 0);
-        c.to("jump_down", "idle_01", "isGround");
         EnemyAction[] ea = {
             action(C.DIR_PLAYER, C.MOVE_PLAYER, C.ATTACK_01, C.WAIT, C.SHOT_01, C.WAIT, C.COMMAND_BACK),
             action(C.DIR_PLAYER, C.MOVE_PLAYER, C.ATTACK_01, C.ATTACK_01, C.SHOT_01, C.COMMAND_BACK),
@@ -211,12 +209,12 @@ public static class ActionBosses
     // Unno, in the air: dives at Saizo from above (through the ground), shots at him, the back line
     private static GameObject unno()
     {
-        RuntimeAnimatorController c = controller("jump_up", "attack_01");
+        RuntimeAnimatorController c = controller("attack_01");
         c.on("attack_01", 0f, "setParam_Attack", 0).on("attack_01", 0f, "collision_attack", 2f);
         c.clip("shot_02", 0.6f, "idle_01").on("shot_02", 0.5f, "shot", 1);
         EnemyAction[] ea = {
             action(C.RANDOM_01, C.WAIT, C.SHOT_01, C.WAIT, C.MOVE_LINE_FRONT, C.COMMAND_BACK),
-            action(C.RANDOM_01, C.SHOT_02, C.WAIT, C.MOVE_LINE_FRONT, C.SHOT_01, C.COMMAND_BACK),
+            action(C.RANDOM_01, C.WAIT, C.SHOT_02, C.WAIT, C.MOVE_LINE_FRONT, C.SHOT_01, C.WAIT, C.COMMAND_BACK),
         };
         GameObject boss = prefab<BossUnno, BossUnnoEvent>("BossUnno", status("Unno", 12, 2f, 0f, 0, 0f), c, ea, 8, 4);
         Loader.set(boss.GetComponent<BossUnno>(), "m_flying", true);
@@ -295,8 +293,8 @@ public static class ActionBosses
 
     // ---- the parts ----
 
-    // a boss prefab: the boss on the root (CharacterController, its status, action, weaken
-    // thresholds and the actions after them), its sprite with the placeholder controller and the
+    // a boss prefab: the boss on the root (CharacterController, its status, first action script,
+    // weaken thresholds and the scripts after them), its sprite with the placeholder controller and the
     // event first under it, the attack collision two levels down (enemy attack layer 17)
     private static GameObject prefab<TBoss, TEvent>(string name, GameParam_Status status, RuntimeAnimatorController c, EnemyAction[] ea, params int[] weakenHp)
         where TBoss : EnemyBaseEa where TEvent : CharacterEventBase
@@ -320,7 +318,7 @@ public static class ActionBosses
         if (boss is BossBase)
         {
             Loader.set(boss, "m_weakenHpList", new List<int>(weakenHp));
-            Loader.set(boss, "m_weakenEaList", new List<EnemyAction>(ea));
+            Loader.set(boss, "m_weakenEaList", new List<EnemyAction>(ea).GetRange(1, ea.Length - 1));
         }
         GameObject attack = Loader.child(Loader.child(root, "Attack"), "Collision", typeof(BoxCollider));
         attack.layer = 17;
@@ -333,11 +331,13 @@ public static class ActionBosses
         return root;
     }
 
-    // a placeholder controller: idle, damage, the down (its end: downFinish), loops named
+    // a placeholder controller: idle, damage, the down (its end: downFinish), a jump that lands
+    // in idle, loops named
     private static RuntimeAnimatorController controller(params string[] loops)
     {
         RuntimeAnimatorController c = new RuntimeAnimatorController();
         c.clip("idle_01", 1f, null).clip("damage_01", 0.3f, null).clip("down_01", 1f, null).on("down_01", 0.99f, "downFinish");
+        c.clip("jump_up", 0.5f, null).clip("jump_down", 0.5f, null).to("jump_down", "idle_01", "isGround");
         foreach (string loop in loops) c.clip(loop, 0.5f, null);
         return c;
     }

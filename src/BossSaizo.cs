@@ -626,7 +626,7 @@ public class BossSaizo : BossBase
 				m_animator.Play( "attack_04", 0, 0.0f ); 
 				m_time_sp = 1.0f;
 				m_eaAutoAttackPhase = 10;
-				break;
+				return true;	// 10へ（breakでは下の++で11になり進まない）
 			case 2: m_animator.Play( "attack_sp_03", 0, 0.0f ); break;
 			default: m_animator.Play( "attack_01", 0, 0.0f ); break;
 			}
@@ -691,13 +691,13 @@ public class BossSaizo : BossBase
 			case 1:
 				m_animator.Play( "sliding_01", 0, 0.0f ); 
 				m_eaPhase = 10;
-				break;
+				return;	// 10へ（breakでは下の++で11になり進まない）
 			case 2: 
 				m_animator.Play( "guard_01", 0, 0.0f );
 				m_time_sp = 0.0f;
 				m_guard_hit = false;
 				m_eaPhase = 20;
-				break;
+				return;	// 20へ
 			default: m_animator.Play( "attack_01", 0, 0.0f ); break;
 			}
 
