@@ -42,15 +42,15 @@ public class PSaizo : PlayerBase
         GameSceneManager.DAMAGE_COUNT++;
     }
 
-    public override bool checkDeath()
-    {
-        return m_hpNow <= 0;
-    }
-
-    // カメラは常に追従している（弾が当たる）
+    // 常にカメラ内：敵の弾はカメラ内のキャラにだけ当たる（AttackBullet）(inferred)
     public override bool checkCameraIn()
     {
         return true;
+    }
+
+    public override bool checkDeath()
+    {
+        return m_hpNow <= 0;
     }
 
     /// <summary>コンティニュー：全回復して再開.</summary>
