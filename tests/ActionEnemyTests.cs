@@ -229,9 +229,16 @@ public class ActionEnemyTests : GameTest
     }
 
     [Fact]
-    public void an_item_whose_flag_the_slot_holds_is_gone_on_the_visit()
+    public void an_item_taken_is_saved_by_the_result_and_gone_on_the_next_visit()
     {
-        play(1, () => LocalSaveManager.setFlag(851, 1));         // the scroll, as a result saves it
+        play();
+        m_host.run(198, KeyCode.D);                             // the scroll (x 24), short of the letter
+        GameSceneManager.EVENT = true;                          // the stage's last event area, and its clear
+        GameSceneManager.CLEAR = true;
+        Assert.True(m_host.runUntil(() => shown("GameSceneUICanvas/ResultMenu/Title") == "Results", 400));
+        Assert.True(m_host.runUntil(LocalSaveManager.checkSaveLoadEnd, 60));
+        int slot = LocalSaveManager.SAVE_FILE_ACTIVE_NUM;
+        play(1, () => { LocalSaveManager.loadData(slot); Assert.True(m_host.runUntil(LocalSaveManager.checkSaveLoadEnd, 60)); });
         Assert.Equal(new[] { "LETTER_601" }, Object.FindObjectsOfType<StageItemBase>().Select(i => i.name));
         m_host.run(215, KeyCode.D);
         Assert.Equal(new[] { 601 }, GameSceneManager.ITEM_FLAG_LIST);
