@@ -3,19 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// an enemy standing on the ground in the front line (a solid on the enemy layer), registered as
-// the enemies' files register theirs; it counts the blows it takes
-public class StandingEnemy : CharacterBase
-{
-    public int m_hits;
-    private void Start() { }
-    private void Update() { }
-    public override bool checkCameraIn() { return true; }
-    public override bool isGround() { return true; }
-    public override Vector3 getCenter() { return transform.position + Vector3.up * 0.5f; }
-    public override void damage(AttackParam ap) { m_hits++; }
-}
-
 public class ActionSummonTests : GameTest
 {
     // into stage 1-1 with the summons' skill levels (skills 42-50, summon ids 0-8) and three
@@ -40,14 +27,14 @@ public class ActionSummonTests : GameTest
 
     private static SummonCharacterBase[] allies() { return Object.FindObjectsOfType<SummonCharacterBase>(); }
 
-    private static StandingEnemy enemy(float dx)
+    // the host's dog, made dx ahead of Saizo as a stage marker makes it (its migawari off)
+    private static EnemyBaseEa enemy(float dx)
     {
-        GameObject go = new GameObject("StandingEnemy", typeof(BoxCollider));
-        go.layer = LayerManager.ENEMY;
-        go.transform.position = new Vector3(saizoX + dx, 0.5f, 0f);
-        StandingEnemy e = go.AddComponent<StandingEnemy>();
-        GameSceneManager.registEnemy(true, e);
-        return e;
+        ActionScene.m_enemyStatus["EnemyDog"].m_valueI_1 = 0;
+        GameObject dog = Object.Instantiate(GameSceneManager.m_enemyManager.getEnemyPrefab("EnemyDog"));
+        dog.transform.position = new Vector3(saizoX + dx, 0f, 0f);
+        dog.GetComponent<EnemyBaseEa>().setEnemyData(ActionScene.m_enemyStatus["EnemyDog"], ActionScene.m_enemyAction["EnemyDog"]);
+        return dog.GetComponent<EnemyBaseEa>();
     }
 
     // turns the ring to the summon id (ZR), then A
@@ -87,7 +74,7 @@ public class ActionSummonTests : GameTest
     public void a_with_a_stock_calls_the_ally_with_its_cut_in_who_fights_follows_and_leaves_in_time()
     {
         startStage(0, 0, 0, 0, 0, 0, 0, 1);
-        StandingEnemy target = enemy(3f);
+        EnemyBaseEa target = enemy(3f);
         int start = mark();
         m_host.press(KeyCode.K);
         m_host.run(10);
@@ -98,7 +85,7 @@ public class ActionSummonTests : GameTest
         Assert.True(Mathf.Abs(allies()[0].transform.position.x - saizoX) <= 1.5f);
         Assert.Equal(2, GameSceneManager.SKILL_STOCK);
         Assert.Equal(1, GameSceneManager.SUMMON_COUNT);
-        Assert.True(m_host.runUntil(() => target.m_hits > 0, 300));
+        Assert.True(m_host.runUntil(() => target.getHpNow() < 6, 300));
         Assert.True(new[] { "901", "902", "903" }.Any(v => loggedSince(start, "[Voice] " + v)));
         GameSceneManager.registOutEnemy(true, target);
         Object.Destroy(target.gameObject);
@@ -115,10 +102,10 @@ public class ActionSummonTests : GameTest
         startStage(1, 1, 0, 1, 1, 1, 2, 1, 1);
         foreach (int id in new[] { 0, 1, 3, 4, 5, 6, 7, 8 })
         {
-            StandingEnemy target = enemy(id == 4 ? 1f : 3f);
             GameSceneManager.SKILL_STOCK = 1;
             summon(id);
-            Assert.True(m_host.runUntil(() => target.m_hits > 0, 600), ActionScene.ALLIES[id]);
+            EnemyBaseEa target = enemy(id == 4 ? 1f : 3f);          // after the summon, lest it strike Saizo first
+            Assert.True(m_host.runUntil(() => target.getHpNow() < 6, 600), ActionScene.ALLIES[id]);
             Assert.Equal(id == 6 ? "SummonJuzo2(Clone)" : "Summon" + ActionScene.ALLIES[id] + "(Clone)", allies().Single().name);
             GameSceneManager.registOutEnemy(true, target);
             Object.Destroy(target.gameObject);
