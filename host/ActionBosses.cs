@@ -9,10 +9,11 @@ using C = EnemyActionData.COMMAND;
 // (StageSelectUI.checkDevImplementedStage: 3-4, 4-3, 4-4, 5-4) and the last of areas 1-2 hold a
 // boss; which boss where is inferred: 1-4 Juzo, 2-4 Sasuke, 3-4 Seikai with Isa, 4-3 Saizo,
 // 4-4 Unno, 5-4 Ieyasu. The bosses' code places them around x = 0 (move points, pillars, lines
-// at z 2-5.3), so a boss stage's arena spans x -13..13 with ground into the back line. Each boss
-// is a prefab (its event on the sprite, attack collision, bullets, targets), placed in the
-// placement as an event character; the start event fights it (BATTLE_START waits for its
-// eventNextOrder), then clears the stage. Its HP bar is the canvas's "EnemyParam".
+// at z 2-5.3), so a boss stage is a corridor from x -60 and then the arena, x -13..13 with ground
+// into the back line. Each boss is a prefab (its event on the sprite, attack collision, bullets,
+// targets), placed in the placement; the event area a few steps into the arena (the boss then on
+// camera) fights the boss as its event character (BATTLE_START waits for its eventNextOrder),
+// then clears the stage. Its HP bar is the canvas's "EnemyParam". A stage without a boss ends at its goal.
 public static partial class ActionScene
 {
     static partial void addBosses()
@@ -24,6 +25,7 @@ public static partial class ActionScene
 public static class ActionBosses
 {
     public const float ARENA = 13f;
+    public const float CORRIDOR = -60f;
 
     // what build made, for the tests
     public static BossBase m_boss;
@@ -40,7 +42,7 @@ public static class ActionBosses
             case 43: prefab = saizo; break;
             case 44: prefab = unno; break;
             case 54: prefab = ieyasu; break;
-            default: return;
+            default: ActionEvents.goal(); return;
         }
         arena();
         GameObject boss = UnityEngine.Object.Instantiate(prefab());
@@ -48,40 +50,40 @@ public static class ActionBosses
         boss.transform.SetParent(ActionScene.m_placement.transform, false);
         m_boss = boss.GetComponent<BossBase>();
         Loader.set(m_boss, "m_eventEnemyFlag", true);
-        Loader.set(ActionScene.m_setter, "m_event", fight());
-        Loader.set(ActionScene.m_setter, "m_eventChara", new List<CharacterBase> { m_boss });
+        ActionEvents.eventArea(-6f, Vector3.zero, fight(stage)).addEventChara(m_boss);
         hpBar();
         cutIn();
     }
 
-    // the arena: the ground from -ARENA to ARENA, into the back line, walls at either end;
-    // Saizo starts on the left
+    // the corridor and the arena: the ground from CORRIDOR to ARENA, into the back line, walls at
+    // either end; Saizo starts at the corridor's left
     private static void arena()
     {
         Transform model = GameObject.Find("StageModel").transform;
-        model.Find("Ground").position = new Vector3(0f, -1f, 2.5f);
-        model.Find("Ground").GetComponent<BoxCollider>().size = new Vector3(2f * ARENA + 4f, 2f, 11f);
-        model.Find("WallL").position = new Vector3(-ARENA - 1f, 5f, 2.5f);
+        model.Find("Ground").position = new Vector3((CORRIDOR + ARENA) / 2f, -1f, 2.5f);
+        model.Find("Ground").GetComponent<BoxCollider>().size = new Vector3(ARENA - CORRIDOR + 4f, 2f, 11f);
+        model.Find("WallL").position = new Vector3(CORRIDOR - 1f, 5f, 2.5f);
         model.Find("WallR").position = new Vector3(ARENA + 1f, 5f, 2.5f);
         foreach (string wall in new[] { "WallL", "WallR" }) model.Find(wall).GetComponent<BoxCollider>().size = new Vector3(2f, 14f, 11f);
-        ActionScene.m_placement.transform.Find("StartPoint").position = new Vector3(-8f, 0f, 0f);
+        ActionScene.m_placement.transform.Find("StartPoint").position = new Vector3(CORRIDOR + ActionScene.START_X, 0f, 0f);
         CameraShake camera = GameObject.Find("ActionMainCamera").GetComponent<CameraShake>();
-        camera.m_limitLeft = -4f;
+        camera.m_limitLeft = CORRIDOR + 8f;
         camera.m_limitRight = 4f;
     }
 
-    // the stage event: fade in, the title, the fight (held until the boss's eventNextOrder),
-    // then the event again and the clear
-    private static EventTalk fight()
+    // the fight's event: the fight (held until the boss's eventNextOrder), then the event again,
+    // on 5-4 Lord Yukimura freed, and the clear. The arena stays open behind Saizo: CAMERA_FIX's
+    // event walls (layer 23) stop the boss without being the walls it turns at (layers 8, 25)
+    private static EventTalkData[] fight(int stage)
     {
-        EventTalk ev = ScriptableObject.CreateInstance<EventTalk>();
-        ev.data = new List<EventTalkData>
+        List<EventTalkData> ev = new List<EventTalkData>
         {
-            ActionScene.command(EventTalkData.COMMAND.FADE_IN, 0, 0.5f), ActionScene.command(EventTalkData.COMMAND.ANNOUNCE_SSTART),
             ActionScene.command(EventTalkData.COMMAND.BATTLE_START), ActionScene.command(EventTalkData.COMMAND.BATTLE_END),
-            ActionScene.command(EventTalkData.COMMAND.WAIT, 0, 3f), ActionScene.command(EventTalkData.COMMAND.END_STAGE_CLEAR),
+            ActionScene.command(EventTalkData.COMMAND.WAIT, 0, 3f),
         };
-        return ev;
+        if (stage == 54) ev.AddRange(ActionEvents.yukimuraFreed());
+        ev.Add(ActionScene.command(EventTalkData.COMMAND.END_STAGE_CLEAR));
+        return ev.ToArray();
     }
 
     // the boss HP bar (GameEnemyParamUI, hidden until a fight shows it): a 400 px gauge

@@ -6,8 +6,9 @@ using C = EventTalkData.COMMAND;
 // ActionScene's stage events, as the stage placements hold them: event areas (StageEventAccess
 // with its EventTalk made in code from the event commands), the walls TalkWindow puts up for
 // CAMERA_FIX, the stages' "GimmickController", the rescued Mochizuki and the talk window's ruby.
-// Stages: 1-2 an event battle, 1-4 the gimmick 0104 and the clear, 2-4 Mochizuki's rescue with
-// the event actors, 5-4 the gimmick 0504 (stage model swap, "rescue_yukimura") and the clear.
+// Stages: 1-2 an event battle, 1-4 the gimmick 0104 in the corridor before the boss's arena,
+// 2-3 Mochizuki's rescue with the event actors, 5-4 the gimmick 0504 (stage model swap,
+// "rescue_yukimura") after the boss. A stage without a boss has a goal near its right end.
 public static partial class ActionScene
 {
     static partial void addEvents()
@@ -43,7 +44,7 @@ public static class ActionEvents
         {
             case 12: battle(); break;
             case 14: gimmick0104(); break;
-            case 24: rescue(); break;
+            case 23: rescue(); break;
             case 54: gimmick0504(); break;
         }
     }
@@ -59,7 +60,7 @@ public static class ActionEvents
         ActionScene.marker("EnemyRabbit", 29f, 0f, -1f).m_event = access;
     }
 
-    // 1-4: the river rises (the stage's gimmick animation), play goes on; the clear at the end
+    // 1-4: in the corridor the river rises (the stage's gimmick animation), play goes on
     private static void gimmick0104()
     {
         GameObject model = Loader.child(GameObject.Find("StageModel"), "Gimmick01_04", typeof(Animator));
@@ -68,12 +69,17 @@ public static class ActionEvents
         animator.enabled = false;
         Loader.set(Loader.child(ActionScene.m_placement, "GimmickController").AddComponent<StageGimmickController0104>(), "m_animartor", animator);
 
-        eventArea(20f, Vector3.zero, cmd(C.WINDOW_IN), portraits(true, false), cmd(C.TALK_ID, 17), cmd(C.WINDOW_OUT),
+        eventArea(-40f, Vector3.zero, cmd(C.WINDOW_IN), portraits(true, false), cmd(C.TALK_ID, 17), cmd(C.WINDOW_OUT),
             cmd(C.STAGE_GIMMICK, 0), cmd(C.WAIT, 0, 1f), cmd(C.WINDOW_IN), cmd(C.TALK_ID, 18), cmd(C.WINDOW_OUT), cmd(C.END_STAGE_CONTINUE));
-        eventArea(50f, Vector3.zero, cmd(C.WINDOW_IN), portraits(true, false), cmd(C.TALK_ID, 19), cmd(C.WINDOW_OUT), cmd(C.END_STAGE_CLEAR));
     }
 
-    // 2-4: Saizo walks past the bound Mochizuki, turns, jumps to cut him down and lands; he drops
+    // a stage's goal near its right end: a line, then the clear
+    public static void goal()
+    {
+        eventArea(ActionScene.RIGHT - 4f, Vector3.zero, cmd(C.WINDOW_IN), portraits(true, false), cmd(C.TALK_ID, 9), cmd(C.WINDOW_OUT), cmd(C.END_STAGE_CLEAR));
+    }
+
+    // 2-3: Saizo walks past the bound Mochizuki, turns, jumps to cut him down and lands; he drops
     // (his rescue animation), speaks and goes; the camera holds its set position
     private static void rescue()
     {
@@ -87,18 +93,22 @@ public static class ActionEvents
         access.addEventChara(m_mochizuki.GetComponent<ResucueCharacterMochizuki>());
     }
 
-    // 5-4: Lord Yukimura freed; in the fade the stage model changes and his bound figure goes
+    // 5-4: the stage model and the bound Lord Yukimura at the back of the arena
     private static void gimmick0504()
     {
         GameObject stage = GameObject.Find("StageModel");
         GameObject before = Loader.child(stage, "Stage05_04_A", typeof(MeshRenderer));
         GameObject after = Loader.inactive(Loader.child(stage, "Stage05_04_B", typeof(MeshRenderer)));
         Loader.set(Loader.child(ActionScene.m_placement, "GimmickController").AddComponent<StageGimmickController0504>(), "m_stageModel", new List<GameObject> { before, after });
-        Loader.child(ActionScene.m_placement, "rescue_yukimura", typeof(SpriteRenderer)).transform.position = new Vector3(40f, 3f, 0f);
+        Loader.child(ActionScene.m_placement, "rescue_yukimura", typeof(SpriteRenderer)).transform.position = new Vector3(10f, 3f, 0f);
+    }
 
-        eventArea(36f, Vector3.zero, cmd(C.WINDOW_IN), portraits(true, false), cmd(C.TALK_ID, 20), cmd(C.WINDOW_OUT),
+    // Lord Yukimura freed, after the boss: in the fade the stage model changes and his bound figure goes
+    public static List<EventTalkData> yukimuraFreed()
+    {
+        return new List<EventTalkData> { cmd(C.WINDOW_IN), portraits(true, false), cmd(C.TALK_ID, 20), cmd(C.WINDOW_OUT),
             cmd(C.FADE_OUT, 0, 0.5f), cmd(C.STAGE_GIMMICK, 0), cmd(C.FADE_IN, 0, 0.5f),
-            cmd(C.WINDOW_IN), cmd(C.TALK_ID, 21), cmd(C.WINDOW_OUT), cmd(C.END_STAGE_CLEAR));
+            cmd(C.WINDOW_IN), cmd(C.TALK_ID, 21), cmd(C.WINDOW_OUT) };
     }
 
     // an event area at x: a trigger across the stage's height that Saizo walks into

@@ -59,8 +59,8 @@ public static partial class ActionScene
 
         addEnemies();
         addSummons();
-        addBosses();
         addEvents();
+        addBosses();
         if (ActionBundles.LOAD_ASSET_BUNDLE) ActionBundles.pack();
     }
 

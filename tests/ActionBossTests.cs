@@ -8,7 +8,8 @@ public class ActionBossTests : GameTest
     private static BossBase boss { get { return ActionBosses.m_boss; } }
     private static PSaizo saizo { get { return ActionScene.m_saizo.GetComponent<PSaizo>(); } }
 
-    // into a boss stage (a slot that has cleared 1-1) until the fight starts: the HP bar shows
+    // into a boss stage (a slot that has cleared 1-1), through the start talk, then Saizo (set
+    // near the corridor's end) walks into the arena until the fight starts: the HP bar shows
     private void startBoss(int area, int stage)
     {
         startTitle();
@@ -16,15 +17,19 @@ public class ActionBossTests : GameTest
         GameSceneManager.AREA_ID = area;
         GameSceneManager.STAGE_ID = stage;
         CommonSystem.changeScene("ActionScene");
-        Assert.True(m_host.runUntil(() => boss != null && !GameSceneManager.EVENT, 600), "start");
+        Assert.True(m_host.runUntil(() => boss != null, 120), "start");
+        for (int i = 0; i < 20 && !m_host.runUntil(() => !GameSceneManager.EVENT, 60); i++) m_host.press(KeyCode.K);
+        saizo.transform.position = new Vector3(-16f, 0.05f, 0f);
+        for (int i = 0; i < 300 && !GameSceneManager.EVENT; i++) m_host.run(1, KeyCode.D);
+        Assert.True(GameSceneManager.EVENT && m_host.runUntil(() => !GameSceneManager.EVENT, 120), "fight");
         Assert.True(m_host.runUntil(() => GameObject.Find("GameSceneUICanvas/EnemyParam") != null, 60), "bar");
     }
 
     // a boss stage from the start to the result: the boss attacks Saizo (who walks up to it);
     // his sword, from its inner side whenever it stands still in the front line (in the air too),
     // weakens it at each threshold of its HP (8, 4: its damage motion) and breaks it at 0 with
-    // the finish (slow motion); then its kill, its spirits and the stage event's clear. Saizo has
-    // HP for a long fight.
+    // the finish (slow motion); then its kill, its spirits and the fight event's clear (A through
+    // its talk on 5-4). Saizo has HP for a long fight.
     private void defeat(int area, int stage)
     {
         startBoss(area, stage);
@@ -69,7 +74,8 @@ public class ActionBossTests : GameTest
         Assert.Equal(0, weakened[2]);
         Assert.True(slow && logged("[SE] 66") && logged("[Voice] 17"), "the finish");
         Assert.True(m_host.runUntil(() => GameSceneManager.KILL_COUNT == kills + 1 && GameSceneManager.SPIRIT_COUNT >= 100, 60 * 40), "kill " + GameSceneManager.KILL_COUNT + " spirits " + GameSceneManager.SPIRIT_COUNT);
-        Assert.True(m_host.runUntil(() => shown("GameSceneUICanvas/ResultMenu/Title") == "Results", 60 * 10), "result");
+        for (int i = 0; i < 20 && !m_host.runUntil(() => shown("GameSceneUICanvas/ResultMenu/Title") == "Results", 60); i++) m_host.press(KeyCode.K);
+        Assert.True(shown("GameSceneUICanvas/ResultMenu/Title") == "Results", "result");
     }
 
     // one blow past both thresholds (12 -> 3): two weakenings in turn, the first moving to the

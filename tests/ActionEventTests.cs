@@ -90,7 +90,7 @@ public class ActionEventTests : GameTest
     [Fact]
     public void the_event_actors_walk_turn_jump_land_and_leave_by_the_commands_with_the_camera_on_its_set_position()
     {
-        startStage(2, 4);
+        startStage(2, 3);
         walkIntoEvent();
         Assert.Equal(new Vector3(26f, 3f, 0f), GameSceneManager.m_cameraShake.getEventCenter());
         Assert.Null(GameSceneManager.m_cameraShake.m_mainTarget);
@@ -109,7 +109,7 @@ public class ActionEventTests : GameTest
     [Fact]
     public void mochizuki_is_cut_down_by_his_rescue_animation_and_falls_to_stand_on_the_ground()
     {
-        startStage(2, 4);
+        startStage(2, 3);
         walkIntoEvent();
         GameObject mochizuki = ActionEvents.m_mochizuki;
         advance("Mochizuki! Hold on, I'll cut you down.");
@@ -122,35 +122,38 @@ public class ActionEventTests : GameTest
     }
 
     [Fact]
-    public void the_stage_gimmick_0504_swaps_the_stage_model_and_hides_the_bound_yukimura()
+    public void the_stage_gimmick_0504_after_the_last_boss_swaps_the_stage_model_and_hides_the_bound_yukimura()
     {
         startStage(5, 4);
         Assert.NotNull(GameObject.Find("rescue_yukimura"));
-        walkIntoEvent();
+        ActionScene.m_saizo.transform.position = new Vector3(-16f, 0.05f, 0f);   // near the corridor's end
+        walkIntoEvent();                                            // the fight, in the arena
+        Assert.True(m_host.runUntil(() => !GameSceneManager.EVENT, 120));
+        ActionBosses.m_boss.damage(new AttackParam { m_damage = 99 });
+        Assert.True(m_host.runUntil(() => shown(TALK) != null, 60 * 20), "the boss falls");
         advance("Lord Yukimura! I have come to free you.");
         Assert.True(m_host.runUntil(() => GameObject.Find("rescue_yukimura") == null, 200));
         Transform model = GameObject.Find("StageModel").transform;
         Assert.False(model.Find("Stage05_04_A").gameObject.activeSelf);
         Assert.True(model.Find("Stage05_04_B").gameObject.activeSelf);
-        Assert.True(m_host.runUntil(() => shown(TALK) == "Well done, Saizo. Now, to Osaka Castle.", 300));
+        advance("Well done, Saizo. Now, to Osaka Castle.");
+        Assert.True(m_host.runUntil(() => GameSceneManager.CLEAR, 200));
     }
 
+    // END_STAGE_CLEAR (a stage's goal) is played in ActionResultTests
     [Fact]
-    public void an_event_ending_in_continue_gives_play_back_and_one_ending_in_clear_clears_the_stage()
+    public void an_event_ending_in_continue_gives_play_back()
     {
         startStage(1, 4);
-        walkIntoEvent();
+        walkIntoEvent();                                            // in the corridor before the arena
         advance("The ground rumbles. The river is rising!");
         GameObject gimmick = GameObject.Find("StageModel/Gimmick01_04");
         Assert.True(m_host.runUntil(() => animator(gimmick).enabled && inState(gimmick, "Stage01_04_00"), 120));   // 0104's animation
         advance("To the high ground, now!");
         Assert.True(m_host.runUntil(() => !GameSceneManager.EVENT, 200));
-        walkIntoEvent();                                            // the second area, further on
-        Assert.True(pos.x > 49f);
-        advance("Made it. The road to Kiso Valley is open.");
-        Assert.True(m_host.runUntil(() => shown("GameSceneUICanvas/AnnounceClear/Title") == "Stage Clear", 200));
-        Assert.True(GameSceneManager.CLEAR);
-        Assert.True(m_host.runUntil(() => shown("GameSceneUICanvas/ResultMenu/Title") == "Results", 400));
+        float x = pos.x;
+        m_host.run(20, KeyCode.D);
+        Assert.True(pos.x > x + 1f);
     }
 
     [Fact]

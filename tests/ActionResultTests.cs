@@ -36,16 +36,17 @@ public class ActionResultTests : GameTest
         CommonSystem.changeScene("ActionScene");
         Assert.True(m_host.runUntil(() => logged("[scene] ActionScene"), 120));
         for (int i = 0; i < 20 && !m_host.runUntil(() => !GameSceneManager.EVENT, 60); i++) m_host.press(KeyCode.K);
-        m_host.run(200);
+        // Saizo walks to the stage's goal: its line, then END_STAGE_CLEAR clears the stage
+        for (int i = 0; i < 900 && !GameSceneManager.EVENT; i++) m_host.run(1, KeyCode.D);
         GameSceneManager.spiritAdd(300);
         GameSceneManager.comboAdd(30);
         GameSceneManager.killCountAdd(5);
-        // the stage's last event area starts its event, and END_STAGE_CLEAR clears the stage
-        GameSceneManager.EVENT = true;
-        GameSceneManager.CLEAR = true;
-        Assert.True(m_host.runUntil(() => shown("GameSceneUICanvas/AnnounceClear/Title") == "Stage Clear", 60));
+        Assert.True(m_host.runUntil(() => shown("TalkWindow/Window/Text") == "The way ahead is clear. On to the castle!", 300));
+        m_host.run(10);
+        press(KeyCode.K);
+        Assert.True(m_host.runUntil(() => shown("GameSceneUICanvas/AnnounceClear/Title") == "Stage Clear", 200));
         Assert.True(m_host.runUntil(() => shown(RESULT + "Title") == "Results", 300));
-        Assert.Equal(new[] { "0:03", "5", "30", "300" }, new[] { shown(RESULT + "Time/Value"), shown(RESULT + "Kill/Value"), shown(RESULT + "Combo/Value"), shown(RESULT + "Spirit/Value") });
+        Assert.Equal(new[] { "0:08", "5", "30", "300" }, new[] { shown(RESULT + "Time/Value"), shown(RESULT + "Kill/Value"), shown(RESULT + "Combo/Value"), shown(RESULT + "Spirit/Value") });
         m_host.run(120);
         press(KeyCode.K);
         Assert.True(m_host.runUntil(() => logged("[scene] MenuScene"), 200));
@@ -54,7 +55,7 @@ public class ActionResultTests : GameTest
         LocalSaveManager.loadData(0);
         Assert.True(m_host.runUntil(LocalSaveManager.checkSaveLoadEnd, 60));
         Assert.Equal(1, LocalSaveManager.getFlagStageClear(1, 1, 0));
-        Assert.Equal(new[] { 3, 30, 5, 300 }, new[] { LocalSaveManager.getRacordTime(1, 1, 0), LocalSaveManager.getRacordCombo(1, 1, 0), LocalSaveManager.getRacordKill(1, 1, 0), LocalSaveManager.getRacordSpirit(1, 1, 0) });
+        Assert.Equal(new[] { 8, 30, 5, 300 }, new[] { LocalSaveManager.getRacordTime(1, 1, 0), LocalSaveManager.getRacordCombo(1, 1, 0), LocalSaveManager.getRacordKill(1, 1, 0), LocalSaveManager.getRacordSpirit(1, 1, 0) });
         Assert.Equal(new[] { 1, 1, 1 }, missions(1));
         Assert.Equal(1000 + 300 + 500 + 600 + 800, LocalSaveManager.getSpirit());
         m_host.run(150);
