@@ -139,7 +139,7 @@ namespace UnityEngine
             return Engine.liveObjects().SelectMany(g => g.GetComponents<Collider>()).Where(c => c.live);
         }
 
-        internal static IEnumerable<Collider> solids(int layer) { return colliders().Where(c => !c.isTrigger && !GetIgnoreLayerCollision(layer, c.gameObject.layer)); }
+        internal static IEnumerable<Collider> solids(int layer) { return colliders().Where(c => !c.isTrigger && !ignored(layer, c.gameObject.layer)); }
 
         // the project's layer collision matrix (the host sets it, as Unity's physics settings hold it)
         private static HashSet<int> s_ignore = new HashSet<int>();
@@ -153,7 +153,7 @@ namespace UnityEngine
             }
         }
 
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return s_ignore.Contains(layer1 * 32 + layer2); }
+        private static bool ignored(int layer1, int layer2) { return s_ignore.Contains(layer1 * 32 + layer2); }
 
         public static bool Linecast(Vector3 start, Vector3 end, int layerMask = -1)
         {
@@ -223,7 +223,7 @@ namespace UnityEngine
             {
                 foreach (Collider b in all)
                 {
-                    if (a == b || !(a.isTrigger || b.isTrigger) || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer) || !a.bounds.Intersects(b.bounds)) continue;
+                    if (a == b || !(a.isTrigger || b.isTrigger) || ignored(a.gameObject.layer, b.gameObject.layer) || !a.bounds.Intersects(b.bounds)) continue;
                     if (!now.ContainsKey(a)) now[a] = new HashSet<Collider>();
                     now[a].Add(b);
                 }
