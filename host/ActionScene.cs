@@ -74,7 +74,7 @@ public static partial class ActionScene
         foreach (int a in new[] { 15, 16 }) foreach (int b in player.Concat(new[] { 13, 15, 16 })) Physics.IgnoreLayerCollision(a, b);
         foreach (int a in new[] { 17, 18 }) foreach (int b in enemy.Concat(new[] { 13, 17, 18 })) Physics.IgnoreLayerCollision(a, b);
         foreach (int a in player) foreach (int b in enemy.Concat(new[] { 13 })) Physics.IgnoreLayerCollision(a, b);
-        foreach (int b in enemy) Physics.IgnoreLayerCollision(13, b);   // 13 hits nothing (StConstants.LAYERS.HIT_NONE)
+        foreach (int b in enemy.Concat(new[] { 13 })) Physics.IgnoreLayerCollision(13, b);   // 13 hits nothing (StConstants.LAYERS.HIT_NONE)
         foreach (int b in new[] { 8, 17, 18 }) Physics.IgnoreLayerCollision(11, b);   // Unno's charge (11) dives below the ground, past his own attacks
     }
 

@@ -178,6 +178,22 @@ public class ActionEventTests : GameTest
         Assert.Same(ActionScene.m_saizo.transform, GameSceneManager.m_cameraShake.m_mainTarget);
     }
 
+    [Fact]
+    public void a_shot_stopped_by_the_ground_on_a_dying_enemy_does_not_keep_it_from_dying()
+    {
+        startStage(1, 2);
+        List<CharacterBase> foes = ActionEvents.m_areas[0].m_evChara.ToList();
+        walkIntoEvent();
+        talkUntil(() => !GameSceneManager.EVENT);                  // BATTLE_START
+        foes[0].damage(new AttackParam { m_damage = 99 });         // down, on the invincible layer 13
+        m_host.run(2);
+        Object.FindObjectsOfType<EnemyBullet>().Single().bullet(0, Vector3.down, 10f, 3f, foes[0].getPosition() + Vector3.up * 0.3f);
+        Assert.True(m_host.runUntil(() => foes[0] == null, 200)); // the shot lies on it on layer 13 too
+        Assert.Equal(1, GameSceneManager.KILL_COUNT);
+        foes[1].damage(new AttackParam { m_damage = 99 });
+        Assert.True(m_host.runUntil(() => GameSceneManager.EVENT, 200));      // its order counted: BATTLE_END
+    }
+
     // an event actor that flies by the event's moves
     public class Flyer : CharacterBase
     {
