@@ -37,6 +37,9 @@ public class LocalSaveEncrypt
 		csEncrypt.Write(toEncryptArray, 0, toEncryptArray.Length);
 		csEncrypt.FlushFinalBlock();
 		encrypted = msEncrypt.ToArray();
+		csEncrypt.Close();
+		encryptor.Dispose();
+		rj256.Clear();
 		return System.Convert.ToBase64String(encrypted);
 	}
 
@@ -53,11 +56,14 @@ public class LocalSaveEncrypt
 		byte[] IV = Encoding.UTF8.GetBytes(sIV);
 		ICryptoTransform decryptor = rj256.CreateDecryptor(key, IV);
 		byte[] tmp = System.Convert.FromBase64String(sEncryptedString);
-		byte[] original = new byte[tmp.Length];
+		MemoryStream original = new MemoryStream();
 		MemoryStream ms = new MemoryStream(tmp);
 		CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Read);
-		cs.Read(original, 0, original.Length);
-		return Encoding.UTF8.GetString(original);
+		cs.CopyTo(original);
+		cs.Close();
+		decryptor.Dispose();
+		rj256.Clear();
+		return Encoding.UTF8.GetString(original.ToArray());
 	}
 	public static byte[] encryptRJ256(byte[] param)
 	{
@@ -82,6 +88,9 @@ public class LocalSaveEncrypt
 		csEncrypt.Write(toEncryptArray, 0, toEncryptArray.Length);
 		csEncrypt.FlushFinalBlock();
 		encrypted = msEncrypt.ToArray();
+		csEncrypt.Close();
+		encryptor.Dispose();
+		rj256.Clear();
 		return encrypted;
 	}
 
@@ -98,11 +107,14 @@ public class LocalSaveEncrypt
 		byte[] IV = Encoding.UTF8.GetBytes(sIV);
 		ICryptoTransform decryptor = rj256.CreateDecryptor(key, IV);
 		byte[] tmp = sEncryptedString;
-		byte[] original = new byte[tmp.Length];
+		MemoryStream original = new MemoryStream();
 		MemoryStream ms = new MemoryStream(tmp);
 		CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Read);
-		cs.Read(original, 0, original.Length);
+		cs.CopyTo(original);
+		cs.Close();
+		decryptor.Dispose();
+		rj256.Clear();
 		
-		return original;
+		return original.ToArray();
 	}
 }

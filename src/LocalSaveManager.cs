@@ -41,7 +41,7 @@ public class LocalSaveManager : MonoBehaviour
 
 	public static StringBuilder m_sb = null;
 
-	public LocalSaveManager m_instance = null;
+	public static LocalSaveManager m_instance = null;
 
 	public static int m_error = 0;
 	public static int m_errorRtn = 0;
@@ -119,7 +119,11 @@ public class LocalSaveManager : MonoBehaviour
 				break;
 			case 12:
 				{
+					LocalSaveManager.m_errorRtn = LocalSaveManager.m_error;
 
+					m_phase = 0;
+					m_error = 0;
+					m_state = STATE.WAIT;
 				}
 				break;
 			case 20:
@@ -152,10 +156,17 @@ public class LocalSaveManager : MonoBehaviour
 				break;
 			case 22:
 				{
-					if (LocalSaveManager.m_error == NORMAL_FILE_MAX)
+					if (LocalSaveManager.m_error != 0)
 					{
 						LocalSaveManager.m_errorRtn = LocalSaveManager.m_error;
-						SAVE_DATA = new SaveData();
+						if (LocalSaveManager.SAVE_FILE_NUM >= 0)
+						{
+							SAVE_DATA = new SaveData();
+						}
+						else
+						{
+							SAVE_DATA_SYSTEM = new SaveDataSystem();
+						}
 
 						m_phase = 0;
 						m_error = 0;
@@ -313,6 +324,7 @@ public class LocalSaveManager : MonoBehaviour
 	private static bool saveFileStreamJsonStr(string path, string json)
 	{
 		int len2 = 0;
+		FileStream stream = null;
 		
 		try
 		{
@@ -345,7 +357,7 @@ public class LocalSaveManager : MonoBehaviour
 
 			string sPath = string.Format("{0}/{1}/{2}", PATH_SAVE_FOLDER, PATH_SAVE_MOUNT, path);
 
-			FileStream stream = new FileStream(sPath, FileMode.Create, FileAccess.Write);
+			stream = new FileStream(sPath, FileMode.Create, FileAccess.Write);
 
 			w =new BinaryWriter(stream);
 			w.Write(len2);
@@ -356,6 +368,10 @@ public class LocalSaveManager : MonoBehaviour
 		}
 		catch (Exception)
 		{
+			if (stream != null)
+			{
+				stream.Close();
+			}
 			return false;
 		}
 		
@@ -367,6 +383,7 @@ public class LocalSaveManager : MonoBehaviour
 		byte[] bytesSecret = null;
 		byte[] bytesDecrypted = null;
 		string ret = null;
+		FileStream stream = null;
 
 		try
 		{
@@ -382,7 +399,7 @@ public class LocalSaveManager : MonoBehaviour
 				return ret;
 			}
 
-			FileStream stream = new FileStream(sPath, FileMode.Open, FileAccess.Read);
+			stream = new FileStream(sPath, FileMode.Open, FileAccess.Read);
 
 			// Unicode用にバイトデータを作成
 			BinaryReader reader = new BinaryReader(stream);
@@ -416,6 +433,10 @@ public class LocalSaveManager : MonoBehaviour
 		}
 		catch (Exception)
 		{
+			if (stream != null)
+			{
+				stream.Close();
+			}
 			return null;
 		}
 

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -32,5 +33,40 @@ public class SaveTests : GameTest
         byte[] file = File.ReadAllBytes("SaveData/save02");
         Assert.Equal(file.Length - 4, System.BitConverter.ToInt32(file, 0));
         Assert.Equal(0, (file.Length - 4) % 32);
+
+        // the plain bytes back, without the cipher's padding block
+        Assert.Equal(file.Length - 4 - 32, LocalSaveEncrypt.decryptRJ256(file.Skip(4).ToArray()).Length);
+        Assert.Equal("Saizo", LocalSaveEncrypt.decryptRJ256(LocalSaveEncrypt.encryptRJ256("Saizo")));
+    }
+
+    [Fact]
+    public void a_corrupt_slot_and_system_file_load_as_new_and_the_slot_is_written_again()
+    {
+        Directory.CreateDirectory("SaveData");
+        File.WriteAllBytes("SaveData/save02", new byte[] { 1, 2, 3 });
+        File.WriteAllBytes("SaveData/saveSys", new byte[] { 4, 0, 0, 0, 1, 2, 3, 4 });
+        startTitle();
+        Assert.Equal(2, LocalSaveManager.checkError());
+        Assert.Equal(5, StSoundManager.getVolumeIntBgm());
+        press(KeyCode.K);
+        Assert.Equal("--------", shown("SaveDataCanvas/Record3/Date"));
+
+        LocalSaveManager.initParam();
+        LocalSaveManager.addSpirit(77);
+        save(2);
+        LocalSaveManager.loadData(2);
+        Assert.True(m_host.runUntil(LocalSaveManager.checkSaveLoadEnd, 60));
+        Assert.Equal(77, LocalSaveManager.getSpirit());
+    }
+
+    [Fact]
+    public void a_save_that_cannot_be_written_ends_with_its_error()
+    {
+        startTitle();
+        Directory.CreateDirectory("SaveData/save01");
+        save(1);
+        Assert.Equal(2, LocalSaveManager.checkError());
+        save(0);
+        Assert.Equal(0, LocalSaveManager.checkError());
     }
 }
