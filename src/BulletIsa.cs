@@ -201,6 +201,7 @@ public class BulletIsa : MonoBehaviour
 			
 		} else {
 			m_phase = 20;
+			m_retrunTime = 0.0f;
 		}
 	}
 
