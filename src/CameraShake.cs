@@ -100,8 +100,8 @@ public class CameraShake : MonoBehaviour
         {
             m_shakeTime -= StTime.DELTA_TIME;
 
-            m_shake.x = Random.Range(-m_shakeSize, +m_shakeSize) / 100.0f;
-            m_shake.y = Random.Range(-m_shakeSize, +m_shakeSize) / 100.0f;
+            m_shake.x = Random.Range(-m_shakeSize, +m_shakeSize + 1) / 100.0f;
+            m_shake.y = Random.Range(-m_shakeSize, +m_shakeSize + 1) / 100.0f;
 
             if (m_shakeTime <= 0.0f)
             {
