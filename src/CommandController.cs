@@ -94,7 +94,7 @@ public class CommandController
         int sameCount = 0;
         int successCount = 0;
 
-        int start = m_list.Count - 20;
+        int start = m_list.Count - frame;
         if(start < 0)
         {
             start = 0;
