@@ -778,7 +778,7 @@ public class PlayerBase : CharacterBase
 
         position.y += offset;
 
-        if(Physics.Linecast(m_position, m_position + vecRight * RAY_GRAB, 16777216)) {
+        if(Physics.Linecast(position, position + vecRight * RAY_GRAB, 16777216)) {
             return true;
         }
 
