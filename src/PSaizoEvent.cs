@@ -360,7 +360,7 @@ public class PSaizoEvent : CharacterEventBase {
         if ( 1 < m_backEnemyPosList.Count )
         {
             m_backEnemyPosList.Sort( ( Vector3 a,  Vector3 b ) => {
-                return (int)Vector3.Distance( myPos, a ) - (int)Vector3.Distance( myPos, b );
+                return Vector3.Distance( myPos, a ).CompareTo( Vector3.Distance( myPos, b ) );
             } );
         }
     }
