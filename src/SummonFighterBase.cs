@@ -292,10 +292,10 @@ public class SummonFighterBase : SummonCharacterBase
     public virtual bool checkRayHitCelling( float size=1.5f )
     {
         float cs = m_cc.radius;
-        Vector3 position = m_position;//右方向
-        Vector3 position2 = m_position;//左方向
-        position.x += cs;
-        position2.x -= cs;
+        Vector3 position = m_position;//左方向
+        Vector3 position2 = m_position;//右方向
+        position.x -= cs;
+        position2.x += cs;
 
         Vector3 camDir = new Vector3(0,size,0);
         int mask=(1<<8);
