@@ -535,7 +535,7 @@ public class RoomTalkWindow : TalkWindow
                 break;
             }
         }
-        return true;
+        return false;
     }
 
     // 話している人を明るくする

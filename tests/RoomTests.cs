@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -102,6 +103,25 @@ public class RoomTests : RoomTest
         Assert.True(m_host.runUntil(() => reached(m, "ActionScene"), 300));
         Assert.Equal(1, GameSceneManager.AREA_ID);
         Assert.Equal(1, GameSceneManager.STAGE_ID);
+    }
+
+    [Fact]
+    public void a_talk_whose_last_rows_are_commands_runs_them_and_ends()
+    {
+        startTitle();
+        press(KeyCode.K, KeyCode.K, KeyCode.K);
+        Assert.True(m_host.runUntil(() => talk() == "Saizo. You came.", 300));
+        EventTalk ev = ScriptableObject.CreateInstance<EventTalk>();
+        ev.data = new List<EventTalkData> {
+            new EventTalkData { m_command = EventTalkData.COMMAND.TALK_ID },
+            new EventTalkData { m_command = EventTalkData.COMMAND.END },
+        };
+        UnityEngine.Object.FindObjectsOfType<RoomTalkWindow>().Single().eventStartEvent(ev, new List<DB_RoomTalkInfo> {
+            new DB_RoomTalkInfo { m_charaID = 1, m_text = "One more thing." },
+            new DB_RoomTalkInfo { m_text = "[SCENE_MENU]" },
+        });
+        int m = mark();
+        Assert.True(holdB(() => reached(m, "MenuScene"), 300));
     }
 
     [Fact]
