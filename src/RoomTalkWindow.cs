@@ -558,7 +558,7 @@ public class RoomTalkWindow : TalkWindow
         color.g = COLOR_N.g;
         color.b = COLOR_N.b;
 
-        m_bsList[pointID].color = COLOR_N;
+        m_bsList[pointID].color = color;
     }
 
     public void setSpriteList(List<Sprite> list)
