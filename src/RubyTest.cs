@@ -61,8 +61,9 @@ public class RubyTest : MonoBehaviour
     {
         m_baseText = txt;
         m_rubyCutText = txt;
+        m_rubyList.Clear();
 
-        int start_index = m_rubyCutText.IndexOf("〇");
+        int start_index = m_rubyCutText.IndexOf("〇", StringComparison.Ordinal);
         int end_index = 0;
         string dt;
         RubyData temp;
@@ -84,7 +85,7 @@ public class RubyTest : MonoBehaviour
 
             m_rubyCutText = m_rubyCutText.Remove(start_index, end_index - start_index + 1);
 
-            start_index = m_rubyCutText.IndexOf("〇");
+            start_index = m_rubyCutText.IndexOf("〇", StringComparison.Ordinal);
         }
 
 

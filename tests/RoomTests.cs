@@ -161,4 +161,24 @@ public class RoomTests : RoomTest
         Assert.True(loggedSince(m, "[SE] 2"));
         Assert.True(m_host.runUntil(() => reached(m, "MenuScene"), 120));
     }
+
+    // the ruby text RubyTest on a TextMesh
+    private RubyTest rubyTest()
+    {
+        m_host.start();
+        GameObject go = new GameObject("RubyTest");
+        go.AddComponent<TextMesh>();
+        RubyTest ruby = go.AddComponent<RubyTest>();
+        m_host.run(1);
+        Assert.Equal("ふぉあこえがえｒｇこあえｒごあへあｒｈ", go.GetComponent<TextMesh>().text);
+        return ruby;
+    }
+
+    [Fact]
+    public void a_second_ruby_text_places_only_its_own_ruby()
+    {
+        RubyTest ruby = rubyTest();
+        ruby.enterText("〇1:x●ab");
+        Assert.Equal("ab", ruby.GetComponent<TextMesh>().text);
+    }
 }
