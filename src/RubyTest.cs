@@ -91,6 +91,7 @@ public class RubyTest : MonoBehaviour
 
         if (m_rubyList.Count <= 0)
         {
+            m_textMesh.text = m_rubyCutText;
             return;
         }
 

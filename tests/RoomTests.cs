@@ -181,4 +181,12 @@ public class RoomTests : RoomTest
         ruby.enterText("〇1:x●ab");
         Assert.Equal("ab", ruby.GetComponent<TextMesh>().text);
     }
+
+    [Fact]
+    public void a_text_without_ruby_is_shown()
+    {
+        RubyTest ruby = rubyTest();
+        ruby.enterText("plain");
+        Assert.Equal("plain", ruby.GetComponent<TextMesh>().text);
+    }
 }
