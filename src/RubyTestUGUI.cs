@@ -149,6 +149,7 @@ public class RubyTestUGUI : MonoBehaviour
 			m_rubyList[i].m_obj.SetActive(true);
 		}
 		m_text.text = m_rubyCutText;
+		m_showIndex = m_rubyCutText.Length;
 	}
 	public virtual bool isActive()
 	{

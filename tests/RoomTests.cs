@@ -162,7 +162,7 @@ public class RoomTests : RoomTest
         Assert.True(m_host.runUntil(() => reached(m, "MenuScene"), 120));
     }
 
-    // the ruby text RubyTest on a TextMesh
+    // the ruby texts: RubyTest on a TextMesh, RubyTestUGUI (the talk's TalkText) on a Text
     private RubyTest rubyTest()
     {
         m_host.start();
@@ -188,5 +188,22 @@ public class RoomTests : RoomTest
         RubyTest ruby = rubyTest();
         ruby.enterText("plain");
         Assert.Equal("plain", ruby.GetComponent<TextMesh>().text);
+    }
+
+    [Fact]
+    public void show_all_during_the_reveal_keeps_the_whole_text_and_ends_it()
+    {
+        m_host.start();
+        GameObject go = new GameObject("Ruby", typeof(RectTransform));
+        Text text = go.AddComponent<Text>();
+        RubyTestUGUI ruby = go.AddComponent<RubyTestUGUI>();
+        m_host.run(1);
+        ruby.enterText("Shinobi");
+        ruby.showStart();
+        m_host.run(6);
+        ruby.showAll();
+        m_host.run(6);
+        Assert.Equal("Shinobi", text.text);
+        Assert.False(ruby.isActive());
     }
 }
