@@ -5,8 +5,8 @@ public class Easing
     public static float InOutQuart(float t, float totaltime, float max, float min)
     {
         max -= min;
-        t /= totaltime;
-        if (t / 2 < 1)
+        t /= totaltime / 2;
+        if (t < 1)
         {
             return max / 2 * t * t * t * t + min;
         }

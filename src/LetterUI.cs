@@ -77,7 +77,7 @@ public class LetterUI : MonoBehaviour {
 				}
 			}
 		}
-		float percent = Easing.InOutQuart(time, SCROLL_TIME, 1920 * 2, 0.0f);
+		float percent = Easing.InOutQuart(time, SCROLL_TIME, 1920, 0.0f);
 		switch (scrollMode) {
 		default: break;
 		case 1:

@@ -85,4 +85,18 @@ public class GalleryLetterTests : RoomTest
         Assert.True(m_host.runUntil(() => shown("LetterCanvas/Title") == "Masayuki's Letter    36/36", 120));
         Assert.Equal(1, LocalSaveManager.getFlagCharacter((int)DB_KyoukanInfoType.ID.TOMONARI));
     }
+
+    [Fact]
+    public void a_page_turn_eases_in_and_out_half_way_at_half_its_time()
+    {
+        startMenu();
+        enterRoom();
+        talkInRoom();
+        press(KeyCode.U);
+        Assert.True(m_host.runUntil(() => shown("LetterCanvas/Title") != null, 120));
+        press(KeyCode.RightArrow);
+        m_host.run(6);
+        // 15 of its 30 frames
+        Assert.Equal(960f, GameObject.Find("LetterCanvas/Page 2").transform.localPosition.x, 1);
+    }
 }
