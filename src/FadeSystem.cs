@@ -40,7 +40,7 @@ public class FadeSystem : MonoBehaviour
                 {
                     m_alpha = 0.0f;
                     m_phase = 0;
-                    m_filterImage.gameObject.SetActive(true);
+                    m_filterImage.gameObject.SetActive(false);
                 }
                 m_filterColor.a = m_alpha;
                 m_filterImage.color = m_filterColor;

@@ -89,7 +89,7 @@ public class RoomTests : RoomTest
         Assert.Equal(Color.white, portrait(0).color);
 
         // the window closes, the screen goes black, the background changes and it comes back
-        Image filter = GameObject.Find("Filter").GetComponent<Image>();
+        Image filter = GameObject.Find("CommonSystem/CommonCanvas").transform.Find("Filter").GetComponent<Image>();
         bool black = false;
         Assert.True(holdB(() => { black |= filter.color.a >= 1f; return talk() == "Kirigakure Saizo, setting out!"; }, 900));
         Assert.True(black);
