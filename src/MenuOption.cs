@@ -103,10 +103,10 @@ public class MenuOption : MonoBehaviour {
             int max = StSoundManager.getSeMaxID();
             if (max < 0) { break; }
             if (Talvenor.StPadController.getTrigger(Talvenor.StPadController.KEY.LEFT)) {
-                m_selectSeID = (m_selectSeID - 1 + max) % max;
+                m_selectSeID = (m_selectSeID + max) % (max + 1);
                 updateSelectSE();
             } else if (Talvenor.StPadController.getTrigger(Talvenor.StPadController.KEY.RIGHT)) {
-                m_selectSeID = (m_selectSeID + 1) % max;
+                m_selectSeID = (m_selectSeID + 1) % (max + 1);
                 updateSelectSE();
             } else if (Talvenor.StPadController.getTrigger(Talvenor.StPadController.KEY.A)) {
                 StSoundManager.playSe(m_selectSeID);
