@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -88,7 +89,7 @@ public class RoomTests : RoomTest
         Assert.Equal(Color.white, portrait(0).color);
 
         // the window closes, the screen goes black, the background changes and it comes back
-        Image filter = GameObject.Find("Filter").GetComponent<Image>();
+        Image filter = GameObject.Find("CommonSystem/CommonCanvas").transform.Find("Filter").GetComponent<Image>();
         bool black = false;
         Assert.True(holdB(() => { black |= filter.color.a >= 1f; return talk() == "Kirigakure Saizo, setting out!"; }, 900));
         Assert.True(black);
@@ -102,6 +103,25 @@ public class RoomTests : RoomTest
         Assert.True(m_host.runUntil(() => reached(m, "ActionScene"), 300));
         Assert.Equal(1, GameSceneManager.AREA_ID);
         Assert.Equal(1, GameSceneManager.STAGE_ID);
+    }
+
+    [Fact]
+    public void a_talk_whose_last_rows_are_commands_runs_them_and_ends()
+    {
+        startTitle();
+        press(KeyCode.K, KeyCode.K, KeyCode.K);
+        Assert.True(m_host.runUntil(() => talk() == "Saizo. You came.", 300));
+        EventTalk ev = ScriptableObject.CreateInstance<EventTalk>();
+        ev.data = new List<EventTalkData> {
+            new EventTalkData { m_command = EventTalkData.COMMAND.TALK_ID },
+            new EventTalkData { m_command = EventTalkData.COMMAND.END },
+        };
+        UnityEngine.Object.FindObjectsOfType<RoomTalkWindow>().Single().eventStartEvent(ev, new List<DB_RoomTalkInfo> {
+            new DB_RoomTalkInfo { m_charaID = 1, m_text = "One more thing." },
+            new DB_RoomTalkInfo { m_text = "[SCENE_MENU]" },
+        });
+        int m = mark();
+        Assert.True(holdB(() => reached(m, "MenuScene"), 300));
     }
 
     [Fact]
@@ -140,5 +160,50 @@ public class RoomTests : RoomTest
         press(KeyCode.J);
         Assert.True(loggedSince(m, "[SE] 2"));
         Assert.True(m_host.runUntil(() => reached(m, "MenuScene"), 120));
+    }
+
+    // the ruby texts: RubyTest on a TextMesh, RubyTestUGUI (the talk's TalkText) on a Text
+    private RubyTest rubyTest()
+    {
+        m_host.start();
+        GameObject go = new GameObject("RubyTest");
+        go.AddComponent<TextMesh>();
+        RubyTest ruby = go.AddComponent<RubyTest>();
+        m_host.run(1);
+        Assert.Equal("ふぉあこえがえｒｇこあえｒごあへあｒｈ", go.GetComponent<TextMesh>().text);
+        return ruby;
+    }
+
+    [Fact]
+    public void a_second_ruby_text_places_only_its_own_ruby()
+    {
+        RubyTest ruby = rubyTest();
+        ruby.enterText("〇1:x●ab");
+        Assert.Equal("ab", ruby.GetComponent<TextMesh>().text);
+    }
+
+    [Fact]
+    public void a_text_without_ruby_is_shown()
+    {
+        RubyTest ruby = rubyTest();
+        ruby.enterText("plain");
+        Assert.Equal("plain", ruby.GetComponent<TextMesh>().text);
+    }
+
+    [Fact]
+    public void show_all_during_the_reveal_keeps_the_whole_text_and_ends_it()
+    {
+        m_host.start();
+        GameObject go = new GameObject("Ruby", typeof(RectTransform));
+        Text text = go.AddComponent<Text>();
+        RubyTestUGUI ruby = go.AddComponent<RubyTestUGUI>();
+        m_host.run(1);
+        ruby.enterText("Shinobi");
+        ruby.showStart();
+        m_host.run(6);
+        ruby.showAll();
+        m_host.run(6);
+        Assert.Equal("Shinobi", text.text);
+        Assert.False(ruby.isActive());
     }
 }
