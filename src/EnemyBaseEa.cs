@@ -1546,6 +1546,12 @@ public class EnemyBaseEa : CharacterBase {
 				{
 					m_eaNow = m_ea.data[ m_eaIndex ];
 				}
+				else
+				{
+					// 列の終わりで行動停止
+					m_eaEnd = true;
+					break;
+				}
 				
 				// 移動系アクションは少しランダム待機値を設ける
 				if( checkMoveEa( m_eaNow.m_command ) && m_ea.RANDOM_TIME_MOVE > 0 )

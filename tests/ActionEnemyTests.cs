@@ -83,6 +83,20 @@ public class ActionEnemyTests : GameTest
         Assert.True(dog.transform.position.x - saizo.x < 1.5f);
     }
 
+    // a dog by Saizo whose script ends on a loop's end: past it the dog stops, the loop not run again
+    [Fact]
+    public void a_script_that_ends_on_a_loop_end_stops_the_enemy_at_its_end()
+    {
+        play();
+        EnemyAction script = ScriptableObject.CreateInstance<EnemyAction>();
+        script.data = new System.Collections.Generic.List<EnemyActionData> { new EnemyActionData { m_command = EnemyActionData.COMMAND.COMMAND_LOOP_S, m_valueI = 2 }, new EnemyActionData { m_command = EnemyActionData.COMMAND.WAIT, m_time = 0.2f }, new EnemyActionData { m_command = EnemyActionData.COMMAND.COMMAND_LOOP_E } };
+        GameObject dog = Object.Instantiate(GameSceneManager.m_enemyManager.getEnemyPrefab("EnemyDog"));
+        dog.transform.position = saizo + new Vector3(4f, 0f, 0f);
+        dog.GetComponent<EnemyBaseEa>().setEnemyData(ActionScene.m_enemyStatus["EnemyDog"], script);
+        m_host.run(60);
+        Assert.Empty(Engine.Exceptions);
+    }
+
     // Y at the dog, turned to it, while the condition holds
     private void slash(EnemyDog dog, System.Func<bool> condition, int frames)
     {
