@@ -448,6 +448,10 @@ public class EnemyBase : PlayerBase {
 
                 m_eaNow = m_ea.data[m_eaIndex];
 
+            } else {
+
+                m_eaEnd = true;
+
             }
 
         }
