@@ -40,6 +40,8 @@ public class DamageManager : MonoBehaviour
         DamageNum dn = null;
 
         int dmg = damage;
+        //表示は2桁まで
+        if (99 < dmg) dmg = 99;
         int id = (critical) ? 1 : 0;
 
         //プールされているものを探す

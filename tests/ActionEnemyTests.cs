@@ -137,6 +137,19 @@ public class ActionEnemyTests : GameTest
         Assert.Equal("1", digit(HUD + "Counter/Kill/Num0"));
     }
 
+    // a blow of 100 or more pops the most its two digits show, 99
+    [Fact]
+    public void a_hit_of_100_or_more_pops_99()
+    {
+        play();
+        ActionScene.m_enemyStatus["EnemyDog"].m_valueI_1 = 0;
+        Object.FindObjectsOfType<EnemyDog>().Single().damage(new AttackParam { m_damage = 120 });
+        System.Reflection.BindingFlags own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        Sprite nine = ((System.Collections.Generic.List<Sprite>)typeof(DamageManager).GetField("SPRITE_DAMAGE_NUM", own).GetValue(GameSceneManager.m_damageManager))[9];
+        DamageNum num = Object.FindObjectsOfType<DamageNum>().Single(n => n.gameObject.activeSelf);
+        Assert.All((System.Collections.Generic.List<SpriteRenderer>)typeof(DamageNum).GetField("m_numSR", own).GetValue(num), r => Assert.Same(nine, r.sprite));
+    }
+
     [Fact]
     public void the_combo_shows_and_runs_out_after_seven_seconds_plus_skill_41_and_the_max_is_kept()
     {
