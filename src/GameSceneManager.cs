@@ -731,7 +731,7 @@ public class GameSceneManager : MonoBehaviour
         {
             for (int i = 0; i < m_summonActList.Count; i++)
             {
-                if (id == m_summonIDLst[i])
+                if (id == m_summonActList[i].getSummonID())
                 {
                     m_summonActList[i].forcedReturn();
                 }
