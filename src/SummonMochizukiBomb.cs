@@ -45,7 +45,8 @@ public class SummonMochizukiBomb : AttackBullet
 			{
 				Destroy(gameObject);
 			}
-			if(m_time_live <= 1.0f)
+			// 爆発の当たり判定は前半の0.5秒だけ（推定値）
+			if(m_time_live <= 0.5f)
 			{
 				m_bCollider.enabled = false;
 			}

@@ -114,6 +114,21 @@ public class ActionSummonTests : GameTest
         }
     }
 
+    // Mochizuki's bomb bursts on the dog it meets; the burst strikes the dog standing just behind it too
+    [Fact]
+    public void mochizukis_burst_strikes_the_dog_behind_the_one_it_meets()
+    {
+        startStage(0, 1);
+        EnemyAction stand = ScriptableObject.CreateInstance<EnemyAction>();
+        stand.data = new System.Collections.Generic.List<EnemyActionData> { new EnemyActionData { m_command = EnemyActionData.COMMAND.WAIT, m_time = 60f } };
+        EnemyBaseEa[] dogs = { enemy(3f), enemy(3.6f) };
+        foreach (EnemyBaseEa dog in dogs) dog.setEnemyData(ActionScene.m_enemyStatus["EnemyDog"], stand);
+        summon(1);
+        Assert.True(m_host.runUntil(() => dogs.Any(d => d.getHpNow() < 6), 600));
+        m_host.run(5);
+        Assert.All(dogs, d => Assert.True(d.getHpNow() < 6));
+    }
+
     [Fact]
     public void seikai_jinpachi_and_kosuke_recall_their_partners_and_play_the_combination()
     {
