@@ -205,9 +205,11 @@ public static partial class ActionScene
         Loader.set(generater, "m_maxCreate", 2);
     }
 
+    // a marker timed for its first Update: in the scene GameSceneManager finds EnemyManager only at its Start
     public static EnemyCreateMarker marker(string name, float x, float y, float dir)
     {
         EnemyCreateMarker marker = Loader.child(m_placement, "Marker" + name).AddComponent<EnemyCreateMarker>();
+        marker.m_timing = EnemyCreateMarker.TIMING.UPDATE;
         marker.transform.localPosition = new Vector3(x, y, 0f);
         marker.transform.localScale = new Vector3(dir, 1f, 1f);
         marker.m_name = name;

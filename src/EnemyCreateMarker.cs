@@ -29,7 +29,7 @@ public class EnemyCreateMarker : MonoBehaviour
 		}
 	}
 
-	void Star()
+	void Start()
 	{
 		if(m_timing == TIMING.START)
 		{
@@ -39,7 +39,10 @@ public class EnemyCreateMarker : MonoBehaviour
 
 	void Update()
 	{
-		create();
+		if(m_timing == TIMING.UPDATE)
+		{
+			create();
+		}
 	}
 
 	public void create()

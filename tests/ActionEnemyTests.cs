@@ -63,6 +63,16 @@ public class ActionEnemyTests : GameTest
         Assert.Equal(2, Object.FindObjectsOfType<EnemyDog>().Length);
     }
 
+    // a marker timed for its Start creates its enemy there, and only there
+    [Fact]
+    public void a_marker_timed_for_start_creates_its_enemy_once()
+    {
+        play();
+        ActionScene.marker("EnemyDog", 10f, 0f, 1f).m_timing = EnemyCreateMarker.TIMING.START;
+        m_host.run(5);
+        Assert.Equal(2, Object.FindObjectsOfType<EnemyDog>().Length);
+    }
+
     [Fact]
     public void enemies_turn_walk_strike_and_shoot_at_saizo_and_each_hit_costs_hp_and_the_combo()
     {
