@@ -42,7 +42,7 @@ public class BossSeikaiIsa : MonoBehaviour
 		if (!gameObject.activeSelf) {
 			return;
 		}
-		m_animator.CrossFadeInFixedTime (m_stateName, t, 0, 0);
+		m_animator.Play (m_stateName, 0, t);
 	}
 
 	public void linkAnim(string name)

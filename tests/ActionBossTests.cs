@@ -100,6 +100,16 @@ public class ActionBossTests : GameTest
         Assert.True(m_host.runUntil(() => GameSceneManager.SPIRIT_COUNT == 149, 60 * 20), "spirits " + GameSceneManager.SPIRIT_COUNT);
     }
 
+    // Seikai's staff set to a time of its state goes there, not back to its start
+    [Fact]
+    public void seikais_staff_forced_to_a_normalized_time_is_at_that_time()
+    {
+        startBoss(3, 4);
+        BossSeikaiIsa isa = ((BossSeikai)boss).getIsa();
+        isa.setForceStateNormalizedTime(0.5f);
+        Assert.Equal(0.5f, isa.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime);
+    }
+
     [Fact] public void juzo_at_1_4() { defeat(1, 4); }
     [Fact] public void sasuke_at_2_4() { defeat(2, 4); }
     [Fact] public void seikai_with_isa_at_3_4() { defeat(3, 4); }
