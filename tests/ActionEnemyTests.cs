@@ -63,6 +63,16 @@ public class ActionEnemyTests : GameTest
         Assert.Equal(2, Object.FindObjectsOfType<EnemyDog>().Length);
     }
 
+    // a marker timed for its Start creates its enemy there, and only there
+    [Fact]
+    public void a_marker_timed_for_start_creates_its_enemy_once()
+    {
+        play();
+        ActionScene.marker("EnemyDog", 10f, 0f, 1f).m_timing = EnemyCreateMarker.TIMING.START;
+        m_host.run(5);
+        Assert.Equal(2, Object.FindObjectsOfType<EnemyDog>().Length);
+    }
+
     [Fact]
     public void enemies_turn_walk_strike_and_shoot_at_saizo_and_each_hit_costs_hp_and_the_combo()
     {
@@ -81,6 +91,20 @@ public class ActionEnemyTests : GameTest
         Assert.True(m_host.runUntil(() => GameSceneManager.m_player.getHpNow() < 37, 600));
         Assert.Equal(34, GameSceneManager.m_player.getHpNow()); // the dog came and struck
         Assert.True(dog.transform.position.x - saizo.x < 1.5f);
+    }
+
+    // a dog by Saizo whose script ends on a loop's end: past it the dog stops, the loop not run again
+    [Fact]
+    public void a_script_that_ends_on_a_loop_end_stops_the_enemy_at_its_end()
+    {
+        play();
+        EnemyAction script = ScriptableObject.CreateInstance<EnemyAction>();
+        script.data = new System.Collections.Generic.List<EnemyActionData> { new EnemyActionData { m_command = EnemyActionData.COMMAND.COMMAND_LOOP_S, m_valueI = 2 }, new EnemyActionData { m_command = EnemyActionData.COMMAND.WAIT, m_time = 0.2f }, new EnemyActionData { m_command = EnemyActionData.COMMAND.COMMAND_LOOP_E } };
+        GameObject dog = Object.Instantiate(GameSceneManager.m_enemyManager.getEnemyPrefab("EnemyDog"));
+        dog.transform.position = saizo + new Vector3(4f, 0f, 0f);
+        dog.GetComponent<EnemyBaseEa>().setEnemyData(ActionScene.m_enemyStatus["EnemyDog"], script);
+        m_host.run(60);
+        Assert.Empty(Engine.Exceptions);
     }
 
     // Y at the dog, turned to it, while the condition holds
@@ -121,6 +145,19 @@ public class ActionEnemyTests : GameTest
         Assert.True(loggedSince(since, "[SE] 16"));
         m_host.run(10);
         Assert.Equal("1", digit(HUD + "Counter/Kill/Num0"));
+    }
+
+    // a blow of 100 or more pops the most its two digits show, 99
+    [Fact]
+    public void a_hit_of_100_or_more_pops_99()
+    {
+        play();
+        ActionScene.m_enemyStatus["EnemyDog"].m_valueI_1 = 0;
+        Object.FindObjectsOfType<EnemyDog>().Single().damage(new AttackParam { m_damage = 120 });
+        System.Reflection.BindingFlags own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        Sprite nine = ((System.Collections.Generic.List<Sprite>)typeof(DamageManager).GetField("SPRITE_DAMAGE_NUM", own).GetValue(GameSceneManager.m_damageManager))[9];
+        DamageNum num = Object.FindObjectsOfType<DamageNum>().Single(n => n.gameObject.activeSelf);
+        Assert.All((System.Collections.Generic.List<SpriteRenderer>)typeof(DamageNum).GetField("m_numSR", own).GetValue(num), r => Assert.Same(nine, r.sprite));
     }
 
     [Fact]
