@@ -57,6 +57,20 @@ public class AssetBundleTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void a_bundle_queued_after_the_groups_are_deleted_loads_and_its_asset_is_found()
+    {
+        startTitle();
+        StAssetBundleManager.deleteGroupAll();
+        string other = StAssetBundleManager.AssetsBundlePath + "other";
+        File.WriteAllBytes(other, new byte[0]);
+        GameObject mine = Engine.NewPrefab("Other");
+        Engine.RegisterAsset(other, "Assets/Other.prefab", mine);
+        StAssetBundleManager.addLoadList(other);
+        Assert.True(m_host.runUntil(StAssetBundleManager.checkFinishLoad, 10));
+        Assert.Same(mine, StAssetBundleManager.getAsset<GameObject>("Assets/Other.prefab"));
+    }
+
+    [Fact]
     public void leaving_the_title_unloads_its_bundles_and_coming_back_loads_them_again()
     {
         startTitle();

@@ -187,7 +187,7 @@ namespace Talvenor
 			StAssetBundleCache abc		= new StAssetBundleCache();
 			abc.m_name					= path;
 			abc.m_nameGroup				= m_currentGroupName;
-			abc.m_group					= m_currentAssetBundleCacheGroup;
+			abc.m_group					= createNewGroup( m_currentGroupName );// 削除済みなら作り直す
 			StAssetBundleLoadWorks	abw	= new StAssetBundleLoadWorks();
 			abw.m_abChache				= abc;
 			m_assetBundleCacheLoadWorksList.Add( abw );
