@@ -71,6 +71,20 @@ public class AssetBundleTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void a_download_that_fails_in_load_is_an_error_and_after_the_reset_the_loading_finishes()
+    {
+        startTitle();
+        StAssetBundleManager manager = UnityEngine.Object.FindObjectsOfType<StAssetBundleManager>()[0];
+        StAssetBundleManager.addLoadList(StAssetBundleManager.AssetsBundlePath + "missing");
+        manager.load();
+        manager.load();
+        Assert.True(StAssetBundleManager.checkErrorLoad());
+        StAssetBundleManager.resetError();
+        manager.load();
+        Assert.True(StAssetBundleManager.checkFinishLoad());
+    }
+
+    [Fact]
     public void leaving_the_title_unloads_its_bundles_and_coming_back_loads_them_again()
     {
         startTitle();

@@ -262,6 +262,11 @@ namespace Talvenor
 						m_abcRequest		= AssetBundle.LoadFromMemoryAsync(abw.m_www.bytes);
 						abw.m_state			= StAssetBundleLoadWorks.STATE.EXPANSION_AB;
 						m_phaseLoad++;
+					}else if( abw.m_state == StAssetBundleLoadWorks.STATE.ERROR ){
+						//　ダウンロード失敗（エラーリストには登録済み）
+						abw.m_www.Dispose();
+						m_assetBundleCacheLoadWorksList.Remove( abw );
+						m_assetBundleCacheLoadWorksBusyList.Remove( abw );
 					}
 					break;
 				case 1:
