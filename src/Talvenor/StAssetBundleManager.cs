@@ -220,7 +220,7 @@ namespace Talvenor
 			}
 			//　現在ロード中のリストに項目を追加
 			if( m_assetBundleCacheLoadWorksBusyList.Count < m_simultaneousMax ){
-				for( int i=0; i<workCount; i++ ){
+				for( int i=0; i<workCount && m_assetBundleCacheLoadWorksBusyList.Count < m_simultaneousMax; i++ ){
 					if( m_assetBundleCacheLoadWorksList[i].m_state == StAssetBundleLoadWorks.STATE.WAIT ){
 						m_assetBundleCacheLoadWorksBusyList.Add( m_assetBundleCacheLoadWorksList[i] );
 					}
@@ -290,8 +290,10 @@ namespace Talvenor
 					break;
 				//　エラーがあるなら、そう教える。
 				case 10:
+					abw.m_www.Dispose();
 					m_assetBundleCacheErrorList.Add( abw.m_abChache );
 					m_assetBundleCacheLoadWorksList.Remove( abw ); 
+					m_assetBundleCacheLoadWorksBusyList.Remove( abw );
 					m_phaseLoad	= 0;
 					break;
 			}
