@@ -258,6 +258,19 @@ public class TaskTests : GameTest
         Assert.False(box.gameObject.activeSelf);
         Assert.True(box != null);
     }
+
+    [Fact]
+    public void removing_a_task_already_killed_leaves_the_others_of_its_order_running()
+    {
+        startGroup();
+        task("a", 1);
+        task("b", 1);
+        Task c = task("c", 1);
+        c.kill(false);
+        Assert.Equal("a b exit c", frame());
+        StMonoBehaviourTaskManager.removeTask(c);
+        Assert.Equal("a b", frame());
+    }
 }
 
 public class EncryptedCsvTests

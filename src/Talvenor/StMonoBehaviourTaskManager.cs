@@ -302,6 +302,12 @@ namespace Talvenor
 		/// <param name="task">削除対象のタスク</param>
 		public static void removeTask(StMonoBehaviourTask task)
 		{
+			//未登録なら削除作業はしない（Updateで始末済みなど）
+			if (!task.m_registFlag)
+			{
+				return;
+			}
+
 			//タスクグループ検索
 			int gCont = m_groupList.Count;
 			StMonoBehaviourTaskGroup group = null;
