@@ -325,7 +325,7 @@ namespace Talvenor
 			{
 				task.m_taskPreb.m_taskNext = task.m_taskNext;
 			}
-			else
+			else if (group != null)//グループ削除済みならオーダーリストは無い
 			{
 				group.m_orderS[task.m_taskID] = task.m_taskNext;
 			}
@@ -335,7 +335,7 @@ namespace Talvenor
 			{
 				task.m_taskNext.m_taskPreb = task.m_taskPreb;
 			}
-			else
+			else if (group != null)
 			{
 				group.m_orderE[task.m_taskID] = task.m_taskPreb;
 			}
