@@ -4,7 +4,7 @@ using Xunit;
 public class DatabaseTests
 {
     [Fact]
-    public void the_csv_reader_skips_the_header_splits_crlf_rows_restores_commas_and_counts_rows_by_position()
+    public void the_csv_reader_skips_the_header_splits_crlf_or_lf_rows_restores_commas_and_counts_rows_by_position()
     {
         DB_Word db = new DB_Word();
         db.init(Encoding.UTF8.GetBytes("id,text\r\n0,zero\r\n1,one，two\r\n7,\"seven\"\r\n3,＠\r\n"));
@@ -17,6 +17,7 @@ public class DatabaseTests
 
         DB_Word lf = new DB_Word();
         lf.init(Encoding.UTF8.GetBytes("id,text\n0,zero\n1,one\n"));
-        Assert.Equal(0, lf.getDataCount());
+        Assert.Equal(2, lf.getDataCount());
+        Assert.Equal("one", lf.getData(1).m_text);
     }
 }

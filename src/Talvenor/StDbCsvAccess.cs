@@ -41,6 +41,9 @@ namespace Talvenor
 			//----------------------------
 			itemString	= itemString.Replace( "\"", string.Empty );	// "削除
 			itemString	= itemString.Replace( "\r\n", "\r" );	// 改行二回になる\r\nは面倒なので、CRにしちゃう
+			if( itemString.IndexOf( '\r' ) < 0 ){
+				itemString	= itemString.Replace( "\n", "\r" );	// LFだけの改行のファイルも、CRにしちゃう
+			}
 			m_data		= new List<string>( itemString.Split( new char[]{ ',', '\r' } ) ); // 登録
 			string[]	recordString	= itemString.Split( new char[]{ '\r' } ); // 行だけに分ける
 			string[]	itemArray		= recordString[0].Split( new char[]{ ',' } );//　1行目項目数だけ
