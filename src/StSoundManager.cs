@@ -300,6 +300,7 @@ public class StSoundManager : MonoBehaviour {
     public static void stopBgm(float fadetime = 0.0f) {
         if (fadetime != 0.0f) {
             fadeOutBgm(fadetime, 0.0f);
+            m_bgmKeepID = -1;//止めた曲は次のplayBgmで最初から
         }
         else {
             m_bgmID = -100;

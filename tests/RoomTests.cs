@@ -105,6 +105,18 @@ public class RoomTests : RoomTest
     }
 
     [Fact]
+    public void stage_1_1_after_the_opening_plays_its_bgm_though_the_talk_faded_the_same_bgm_out()
+    {
+        startTitle();
+        press(KeyCode.K, KeyCode.K, KeyCode.K);
+        int m = mark();
+        Assert.True(holdB(() => reached(m, "ActionScene"), 1500));
+        m_host.run(60);
+        // the talk's BGM 2, faded out at its end, then the stage's
+        Assert.Equal(2, m_host.m_log.Skip(m).Count(l => l.EndsWith("[BGM] 2")));
+    }
+
+    [Fact]
     public void the_how_to_play_shows_its_boards_and_returns_to_the_stage_select()
     {
         startMenu();
