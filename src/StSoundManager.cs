@@ -153,7 +153,7 @@ public class StSoundManager : MonoBehaviour {
             case 0:
                 break;
             case 10://Bgmフェードイン 
-                m_bgmVolume += m_bgmFadeSubVolume * m_bgmFadeTime * m_deltaTime;
+                m_bgmVolume += m_bgmFadeSubVolume / m_bgmFadeTime * m_deltaTime;
                 if (m_bgmVolume >= m_bgmFadeAimVolume) {
                     m_bgmVolume = m_bgmFadeAimVolume;
                     m_phaseBgmFade = 0;
@@ -161,7 +161,7 @@ public class StSoundManager : MonoBehaviour {
                 m_audioSourceBgm.volume = m_bgmVolume;
                 break;
             case 20://Bgmフェードアウト
-                m_bgmVolume += m_bgmFadeSubVolume * m_bgmFadeTime * m_deltaTime;
+                m_bgmVolume += m_bgmFadeSubVolume / m_bgmFadeTime * m_deltaTime;
                 if (m_bgmVolume <= m_bgmFadeAimVolume) {
                     m_bgmVolume = m_bgmFadeAimVolume;
                     m_phaseBgmFade++;

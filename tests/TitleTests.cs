@@ -153,6 +153,19 @@ public class TitleOptionTests : GameTest
         Assert.Equal("0100", shown("DebugSoundTest/Voice/Num"));
         Assert.True(logged("[Voice] 100"));
     }
+
+    [Fact]
+    public void a_bgm_stopped_with_a_four_second_fade_is_at_three_quarters_after_one_second()
+    {
+        startTitle();
+        AudioSource bgm = GameObject.Find("BGM").GetComponent<AudioSource>();
+        float volume = bgm.volume;
+        StSoundManager.stopBgm(4f);
+        m_host.run(60);
+        Assert.Equal(volume * 0.75f, bgm.volume, 2);
+        m_host.run(200);
+        Assert.False(bgm.isPlaying);
+    }
 }
 
 public class TitleRuleTests
