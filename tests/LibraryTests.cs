@@ -161,6 +161,16 @@ public class PadTests : GameTest
     }
 
     [Fact]
+    public void down_held_on_its_other_key_r_repeats_as_the_arrow_does()
+    {
+        startTitle();
+        press(KeyCode.K);
+        int m = mark();
+        m_host.run(48, KeyCode.R);
+        Assert.Equal(4, m_host.m_log.Skip(m).Count(l => l.EndsWith("[SE] 5")));
+    }
+
+    [Fact]
     public void plugging_and_unplugging_a_pad_changes_the_count_for_one_frame()
     {
         m_host.start();

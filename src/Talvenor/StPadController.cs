@@ -380,7 +380,8 @@ namespace Talvenor
 				}
 				//	ﾃﾞﾊﾞｲｽを保持
 				m_inputDevice[padID,supportKeyId] = dev;
-			} else {
+			} else if( ( m_holdFlagOld[padID]&(uint)( 1 << supportKeyId ) ) == 0 || Input.GetKeyUp( code ) ) {
+				//	代替ｷｰで同じｷｰを押し続けている間は戻さない
 				m_reptFrame[padID,supportKeyId] = REPEAT_INTERVAL_FIRST;
 			}
 			//	release
