@@ -57,6 +57,34 @@ public class AssetBundleTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void a_bundle_queued_after_the_groups_are_deleted_loads_and_its_asset_is_found()
+    {
+        startTitle();
+        StAssetBundleManager.deleteGroupAll();
+        string other = StAssetBundleManager.AssetsBundlePath + "other";
+        File.WriteAllBytes(other, new byte[0]);
+        GameObject mine = Engine.NewPrefab("Other");
+        Engine.RegisterAsset(other, "Assets/Other.prefab", mine);
+        StAssetBundleManager.addLoadList(other);
+        Assert.True(m_host.runUntil(StAssetBundleManager.checkFinishLoad, 10));
+        Assert.Same(mine, StAssetBundleManager.getAsset<GameObject>("Assets/Other.prefab"));
+    }
+
+    [Fact]
+    public void a_download_that_fails_in_load_is_an_error_and_after_the_reset_the_loading_finishes()
+    {
+        startTitle();
+        StAssetBundleManager manager = UnityEngine.Object.FindObjectsOfType<StAssetBundleManager>()[0];
+        StAssetBundleManager.addLoadList(StAssetBundleManager.AssetsBundlePath + "missing");
+        manager.load();
+        manager.load();
+        Assert.True(StAssetBundleManager.checkErrorLoad());
+        StAssetBundleManager.resetError();
+        manager.load();
+        Assert.True(StAssetBundleManager.checkFinishLoad());
+    }
+
+    [Fact]
     public void leaving_the_title_unloads_its_bundles_and_coming_back_loads_them_again()
     {
         startTitle();
@@ -130,6 +158,16 @@ public class PadTests : GameTest
         List<int> frames = m_host.m_log.Skip(m).Where(l => l.EndsWith("[SE] 5")).Select(l => int.Parse(l.Substring(0, 6))).ToList();
         // 30 frames held (0.5 s), then 0.1 s counted down in float at 1/60 s a frame, which ends on the 7th
         Assert.Equal(new[] { 29, 7, 7 }, frames.Skip(1).Select((f, i) => f - frames[i]));
+    }
+
+    [Fact]
+    public void down_held_on_its_other_key_r_repeats_as_the_arrow_does()
+    {
+        startTitle();
+        press(KeyCode.K);
+        int m = mark();
+        m_host.run(48, KeyCode.R);
+        Assert.Equal(4, m_host.m_log.Skip(m).Count(l => l.EndsWith("[SE] 5")));
     }
 
     [Fact]
@@ -229,6 +267,19 @@ public class TaskTests : GameTest
         m_host.press(KeyCode.B);
         Assert.False(box.gameObject.activeSelf);
         Assert.True(box != null);
+    }
+
+    [Fact]
+    public void removing_a_task_already_killed_leaves_the_others_of_its_order_running()
+    {
+        startGroup();
+        task("a", 1);
+        task("b", 1);
+        Task c = task("c", 1);
+        c.kill(false);
+        Assert.Equal("a b exit c", frame());
+        StMonoBehaviourTaskManager.removeTask(c);
+        Assert.Equal("a b", frame());
     }
 }
 

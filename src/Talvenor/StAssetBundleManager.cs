@@ -187,7 +187,7 @@ namespace Talvenor
 			StAssetBundleCache abc		= new StAssetBundleCache();
 			abc.m_name					= path;
 			abc.m_nameGroup				= m_currentGroupName;
-			abc.m_group					= m_currentAssetBundleCacheGroup;
+			abc.m_group					= createNewGroup( m_currentGroupName );// 削除済みなら作り直す
 			StAssetBundleLoadWorks	abw	= new StAssetBundleLoadWorks();
 			abw.m_abChache				= abc;
 			m_assetBundleCacheLoadWorksList.Add( abw );
@@ -220,7 +220,7 @@ namespace Talvenor
 			}
 			//　現在ロード中のリストに項目を追加
 			if( m_assetBundleCacheLoadWorksBusyList.Count < m_simultaneousMax ){
-				for( int i=0; i<workCount; i++ ){
+				for( int i=0; i<workCount && m_assetBundleCacheLoadWorksBusyList.Count < m_simultaneousMax; i++ ){
 					if( m_assetBundleCacheLoadWorksList[i].m_state == StAssetBundleLoadWorks.STATE.WAIT ){
 						m_assetBundleCacheLoadWorksBusyList.Add( m_assetBundleCacheLoadWorksList[i] );
 					}
@@ -262,6 +262,11 @@ namespace Talvenor
 						m_abcRequest		= AssetBundle.LoadFromMemoryAsync(abw.m_www.bytes);
 						abw.m_state			= StAssetBundleLoadWorks.STATE.EXPANSION_AB;
 						m_phaseLoad++;
+					}else if( abw.m_state == StAssetBundleLoadWorks.STATE.ERROR ){
+						//　ダウンロード失敗（エラーリストには登録済み）
+						abw.m_www.Dispose();
+						m_assetBundleCacheLoadWorksList.Remove( abw );
+						m_assetBundleCacheLoadWorksBusyList.Remove( abw );
 					}
 					break;
 				case 1:
@@ -285,8 +290,10 @@ namespace Talvenor
 					break;
 				//　エラーがあるなら、そう教える。
 				case 10:
+					abw.m_www.Dispose();
 					m_assetBundleCacheErrorList.Add( abw.m_abChache );
 					m_assetBundleCacheLoadWorksList.Remove( abw ); 
+					m_assetBundleCacheLoadWorksBusyList.Remove( abw );
 					m_phaseLoad	= 0;
 					break;
 			}

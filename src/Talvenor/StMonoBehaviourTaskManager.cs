@@ -302,6 +302,12 @@ namespace Talvenor
 		/// <param name="task">削除対象のタスク</param>
 		public static void removeTask(StMonoBehaviourTask task)
 		{
+			//未登録なら削除作業はしない（Updateで始末済みなど）
+			if (!task.m_registFlag)
+			{
+				return;
+			}
+
 			//タスクグループ検索
 			int gCont = m_groupList.Count;
 			StMonoBehaviourTaskGroup group = null;
@@ -319,7 +325,7 @@ namespace Talvenor
 			{
 				task.m_taskPreb.m_taskNext = task.m_taskNext;
 			}
-			else
+			else if (group != null)//グループ削除済みならオーダーリストは無い
 			{
 				group.m_orderS[task.m_taskID] = task.m_taskNext;
 			}
@@ -329,7 +335,7 @@ namespace Talvenor
 			{
 				task.m_taskNext.m_taskPreb = task.m_taskPreb;
 			}
-			else
+			else if (group != null)
 			{
 				group.m_orderE[task.m_taskID] = task.m_taskPreb;
 			}
