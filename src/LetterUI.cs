@@ -29,7 +29,7 @@ public class LetterUI : MonoBehaviour {
 		}
 		
 		GameObject piece2 = page2.transform.Find("Piece").gameObject;
-		for (int i = 18; i < 36; i++) {
+		for (int i = 18; i < LETTER_MAX; i++) {
 			string name = (i+1).ToString("D2");
 			GameObject letter = piece2.transform.Find(name).gameObject;
 			byte flag = LocalSaveManager.getFlagLetter(i+1);

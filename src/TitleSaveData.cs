@@ -263,7 +263,7 @@ public class TitleSaveData : MonoBehaviour
     // データ選択ダイアログ
     public void selectData(int index)
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < SAVE_MAX; i++)
         {
             m_windowList[i].transform.SetSiblingIndex(0);
         }
@@ -293,7 +293,7 @@ public class TitleSaveData : MonoBehaviour
     // データ選択ダイアログ（削除）
     public void selectDataDelete(int index)
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < SAVE_MAX; i++)
         {
             m_windowList[i].transform.SetSiblingIndex(0);
         }
