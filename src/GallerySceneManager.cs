@@ -170,6 +170,6 @@ public class GallerySceneManager :MonoBehaviour {
         // オブジェクトの作成
         objPath = "Assets/GameResource/GallerySceneResources/GalleryAll.prefab";
         prefab = Talvenor.StAssetBundleManager.getAsset<GameObject>( objPath );
-        go = (GameObject)GameObject.Instantiate(prefab);
+        go = GameObject.Instantiate(prefab);
     }
 }

@@ -126,7 +126,7 @@ public class RubyTestUGUI : MonoBehaviour
 			m_rubyList[i].m_y = v.y;
 			m_rubyList[i].m_x *= rx;
 			m_rubyList[i].m_y *= ry;
-			m_rubyList[i].m_obj = Instantiate(PREFAB_RUBY) as GameObject;
+			m_rubyList[i].m_obj = Instantiate(PREFAB_RUBY);
 			m_rubyList[i].m_obj.transform.SetParent(transform,false);
 			m_rubyList[i].m_obj.transform.localPosition = new Vector3(m_rubyList[i].m_x,m_rubyList[i].m_y-4,0);
 			m_rubyList[i].m_obj.GetComponent<Text>().text = m_rubyList[i].m_text;

@@ -140,7 +140,7 @@ public class SkillDetailText : MonoBehaviour
 			v.x *= _rx;
 			v.y *= _ry;
 			m_itemList[i].m_pos = v;
-			m_itemList[i].m_obj = GameObject.Instantiate(m_itemPrefab[m_itemList[i].m_id]) as GameObject;
+			m_itemList[i].m_obj = GameObject.Instantiate(m_itemPrefab[m_itemList[i].m_id]);
 			m_itemList[i].m_obj.transform.SetParent(transform,false);
 			m_itemList[i].m_obj.transform.localPosition = new Vector3(v.x+29,v.y-43,0);
 			m_itemList[i].m_obj.transform.localScale = new Vector3(1.4f,1.4f,1);

@@ -317,7 +317,7 @@ public class SkillTree : MonoBehaviour
 	public void efLvUp(Vector2 pos,int type)
 	{
 		{
-			GameObject obj = Instantiate(m_prefabUpEffect) as GameObject;
+			GameObject obj = Instantiate(m_prefabUpEffect);
 			if(m_treeObjRtList == null){
 				obj.transform.SetParent(this.transform,false);
 			}
@@ -343,7 +343,7 @@ public class SkillTree : MonoBehaviour
 	public void efUnlock(Vector2 pos)
 	{
 		{
-			GameObject obj = Instantiate(m_prefabUnlockEffet) as GameObject;
+			GameObject obj = Instantiate(m_prefabUnlockEffet);
 			if(m_treeObjRtList == null){
 				obj.transform.SetParent(this.transform,false);
 			}

@@ -187,7 +187,7 @@ public class SkillTreeSceneManager : MonoBehaviour {
         assetName = "Assets/GameResource/SkillTreeSceneResources/SkillTreeAll_ver3.prefab";
         asset = StAssetBundleManager.getAsset<GameObject>(assetName);
 
-        go = Instantiate(asset) as GameObject;
+        go = Instantiate(asset);
         m_skillTree = go.transform.Find("MAP").GetComponent<SkillTree>();
     }
 

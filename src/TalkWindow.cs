@@ -372,7 +372,7 @@ public class TalkWindow : MonoBehaviour {
                         break;
                     //-----
                     case EventTalkData.COMMAND.CAMERA_FIX:
-                        GameObject wall = (GameObject)Instantiate(m_eventWallPrefab);
+                        GameObject wall = Instantiate(m_eventWallPrefab);
                         m_eventWall = wall.GetComponent<StageEventWall>();
                         m_eventWall.setup(GameSceneManager.m_cameraShake.getEventCenter(),data.m_valueF_1,data.m_valueF_2, data.m_valueF_3 + 4.5f);
                         //-----
@@ -739,7 +739,7 @@ public class TalkWindow : MonoBehaviour {
             Destroy(tr.GetChild(0).gameObject);
         }
         //-----
-        GameObject obj = (GameObject)Instantiate(m_bgPrefabList[id]);
+        GameObject obj = Instantiate(m_bgPrefabList[id]);
         obj.transform.SetParent(tr,false);
     }
 }
