@@ -41,9 +41,9 @@ public class TreeLine : MonoBehaviour
 
 		m_efPosition = m_lineData.m_points[0];
 
-		var a = m_traceEf.emission;
+		var emission = m_traceEf.emission;
 
-		m_rateOverDistance = a.rateOverDistance.constant;
+		m_rateOverDistance = emission.rateOverDistance.constant;
 
 		// ベースのポイントをセーブ
 		for (int i = 0; i < m_lineData.m_points.Count; i++)
@@ -57,8 +57,8 @@ public class TreeLine : MonoBehaviour
 	/// </summary>
 	private void Update ()
 	{
-		var a = m_traceEf.emission;
-		a.rateOverDistance = m_rateOverDistance;
+		var emission = m_traceEf.emission;
+		emission.rateOverDistance = m_rateOverDistance;
 
 		switch (m_phaseT)
 		{
@@ -117,11 +117,11 @@ public class TreeLine : MonoBehaviour
 		switch (m_phaseTrace)
 		{
 			case 0:
-				s = m_lineData.m_points[m_lineIndex + 1];
-				e = m_lineData.m_points[m_lineIndex];
+				e = m_lineData.m_points[m_lineIndex + 1];
+				s = m_lineData.m_points[m_lineIndex];
 			
 				// 始点から終点の向きを求める
-				Vector3 v = s - e;
+				Vector3 v = e - s;
 			
 				// 正規化（向きのみにする）
 				v.Normalize();
@@ -130,9 +130,9 @@ public class TreeLine : MonoBehaviour
 				m_efPosition += v * StTime.DELTA_TIME * m_speed;
 
 				// 次のポイントに行くかの判定
-				if (Vector2.Distance(m_efPosition, s) <= StTime.DELTA_TIME * m_speed)
+				if (Vector2.Distance(m_efPosition, e) <= StTime.DELTA_TIME * m_speed)
 				{
-					m_efPosition = s;
+					m_efPosition = e;
 
 					isNextPoint = true;
 				}
@@ -150,8 +150,8 @@ public class TreeLine : MonoBehaviour
 				m_lineIndex = 0;
 				m_efPosition = m_lineData.m_points[m_lineIndex];
 
-				var a = m_traceEf.emission;
-				a.rateOverDistance = 0.0f;
+				var emission = m_traceEf.emission;
+				emission.rateOverDistance = 0.0f;
 			}
 		}
 
