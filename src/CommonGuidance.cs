@@ -120,27 +120,27 @@ public class CommonGuidance : MonoBehaviour
 		float rateH = 1080.0f / Screen.height;
 		GuidanceStrItem newItem = null;
 		string newStr = str;
-		int num = 0;
+		int strPos = 0;
 		for (int i = 0; i < ITEM_TARGET.Length; i++)
 		{
 			newStr = newStr.Replace(ITEM_TARGET[i], ITEM_TEMP[i]);
 		}
 		for (int i = 0; i < ITEM_TARGET.Length; i++)
 		{
-			num = 0;
+			strPos = 0;
 			for (; ; )
 			{
-				num = newStr.IndexOf(ITEM_TEMP[i],num);
-				if (num < 0)
+				strPos = newStr.IndexOf(ITEM_TEMP[i],strPos);
+				if (strPos < 0)
 				{
 					break;
 				}
 				newItem = new GuidanceStrItem();
 				newItem.m_target = ITEM_TARGET[i];
 				newItem.m_id = i;
-				newItem.m_strNum = num;
+				newItem.m_strNum = strPos;
 				m_itemList.Add(newItem);
-				num++;
+				strPos++;
 			}
 			newStr = newStr.Replace(ITEM_TEMP[i],"　");
 		}

@@ -66,7 +66,7 @@ public class RubyTest : MonoBehaviour
         int start_index = m_rubyCutText.IndexOf("〇", StringComparison.Ordinal);
         int end_index = 0;
         string dt;
-        RubyData temp;
+        RubyData ruby;
         while (start_index >= 0)
         {
             end_index = m_rubyCutText.IndexOf("●");
@@ -76,12 +76,12 @@ public class RubyTest : MonoBehaviour
             }
             dt = m_rubyCutText.Substring(start_index + 1, end_index - start_index - 1);
 
-            temp = new RubyData();
-            temp.m_text = dt.Substring(2);
-            temp.m_start = start_index;
-            temp.m_len = int.Parse(dt.Substring(0, 1));
+            ruby = new RubyData();
+            ruby.m_text = dt.Substring(2);
+            ruby.m_start = start_index;
+            ruby.m_len = int.Parse(dt.Substring(0, 1));
 
-            m_rubyList.Add(temp);
+            m_rubyList.Add(ruby);
 
             m_rubyCutText = m_rubyCutText.Remove(start_index, end_index - start_index + 1);
 
