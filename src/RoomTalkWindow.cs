@@ -56,15 +56,15 @@ public class RoomTalkWindow : TalkWindow
     }
 
     // キャラクター画像の取得
-    public Sprite getCharacterSprite(int cid, int num)
+    public Sprite getCharacterSprite(int cid, int bsID)
     {
         if (m_bsTexList[cid] == null) return null;
-        if (num > 3)
+        if (bsID > 3)
         {
-            return Sprite.Create(m_bsTexList[cid + 30], SPRITE_RECT[num % 4], new Vector2(0.5f, 0f));
+            return Sprite.Create(m_bsTexList[cid + 30], SPRITE_RECT[bsID % 4], new Vector2(0.5f, 0f));
         }
 
-        return Sprite.Create(m_bsTexList[cid], SPRITE_RECT[num], new Vector2(0.5f, 0f));
+        return Sprite.Create(m_bsTexList[cid], SPRITE_RECT[bsID], new Vector2(0.5f, 0f));
     }
 
     //----------------------------------
@@ -72,7 +72,7 @@ public class RoomTalkWindow : TalkWindow
     //----------------------------------
 
     // イベント開始
-    public void eventStartEvent(EventTalk e, List<DB_RoomTalkInfo> takinfo)
+    public void eventStartEvent(EventTalk e, List<DB_RoomTalkInfo> talkInfo)
     {
         m_event = e;
         // 終了フラグ
@@ -80,7 +80,7 @@ public class RoomTalkWindow : TalkWindow
 
         m_eventIndex = 0;
 
-        m_talkInfoList = takinfo;
+        m_talkInfoList = talkInfo;
         m_talkInfoIndex = 0;
         m_talkInfoIndexMax = m_talkInfoList.Count;
 
@@ -499,9 +499,9 @@ public class RoomTalkWindow : TalkWindow
 
                 case "[BS_DIR]":
                     {
-                        Vector3 tmp = m_bsList[tk.m_pointID].transform.localScale;
-                        tmp.x *= -1;
-                        m_bsList[tk.m_pointID].transform.localScale = tmp;
+                        Vector3 scale = m_bsList[tk.m_pointID].transform.localScale;
+                        scale.x *= -1;
+                        m_bsList[tk.m_pointID].transform.localScale = scale;
                     }
                     break;
 
@@ -570,8 +570,8 @@ public class RoomTalkWindow : TalkWindow
     {
         Transform parent = m_bgObj.transform;
 
-        int num = parent.childCount;
-        if (num > 0)
+        int childCount = parent.childCount;
+        if (childCount > 0)
         {
             Destroy(parent.GetChild(0).gameObject);
         }
@@ -587,8 +587,8 @@ public class RoomTalkWindow : TalkWindow
     {
         Transform parent = m_boardObj.transform;
 
-        int num = parent.childCount;
-        if (num > 0)
+        int childCount = parent.childCount;
+        if (childCount > 0)
         {
             Destroy(parent.GetChild(0).gameObject);
         }
