@@ -313,11 +313,11 @@ public class SSelectController : MonoBehaviour {
 	public void startOpen() {
 		m_phase = 20;
 
-		bool flag = false;
+		bool area1Clear = false;
 		if( LocalSaveManager.getFlagStageClear( 1, 4, -1 ) > 0 ) {
-			flag = true;
+			area1Clear = true;
 		}
-		if( flag ) {
+		if( area1Clear ) {
 			CommonSystem.guidance( 20 );
 		}
 		else {
@@ -326,7 +326,7 @@ public class SSelectController : MonoBehaviour {
 		// ウィンドウガイダンス疑似消し
 		if( LocalSaveManager.checkNewSKill() ) {
 			if( StLanguage.getGameLanguage() == StLanguage.LANGUAGE.JAPANESE ) {
-				if( flag ) {
+				if( area1Clear ) {
 					CommonSystem.guidanceNewIcon( -288f );
 				}
 				else {
@@ -334,7 +334,7 @@ public class SSelectController : MonoBehaviour {
 				}
 			}
 			else {
-				if( flag ) {
+				if( area1Clear ) {
 					CommonSystem.guidanceNewIcon( -340f );
 				}
 				else {
