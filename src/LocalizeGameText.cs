@@ -17,21 +17,15 @@ public class LocalizeGameText
     }
     public static string getComboNum(int c)
     {
-        string str = string.Empty;
-        str = c.ToString() + "連撃";
-        return str;
+        return c.ToString() + "連撃";
     }
     public static string getKillNum(int c)
     {
-        string str = string.Empty;
-        str = c.ToString() + "撃破";
-        return str;
+        return c.ToString() + "撃破";
     }
     public static string getSpiritNum(int c)
     {
-        string str = string.Empty;
-        str = c.ToString() + "魂";
-        return str;
+        return c.ToString() + "魂";
     }
 
 }

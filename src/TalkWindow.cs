@@ -176,8 +176,7 @@ public class TalkWindow : MonoBehaviour {
     }
     //-----
     public string[] eventOrderStr(EventTalkData data){
-        string[] str = data.m_text.Split(',');
-        return str;
+        return data.m_text.Split(',');
     }
     //------------------------------------------------
     public void eventStart(EventTalk e){
