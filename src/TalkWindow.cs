@@ -176,8 +176,7 @@ public class TalkWindow : MonoBehaviour {
     }
     //-----
     public string[] eventOrderStr(EventTalkData data){
-        string[] str = data.m_text.Split(',');
-        return str;
+        return data.m_text.Split(',');
     }
     //------------------------------------------------
     public void eventStart(EventTalk e){
@@ -372,7 +371,7 @@ public class TalkWindow : MonoBehaviour {
                         break;
                     //-----
                     case EventTalkData.COMMAND.CAMERA_FIX:
-                        GameObject wall = (GameObject)Instantiate(m_eventWallPrefab);
+                        GameObject wall = Instantiate(m_eventWallPrefab);
                         m_eventWall = wall.GetComponent<StageEventWall>();
                         m_eventWall.setup(GameSceneManager.m_cameraShake.getEventCenter(),data.m_valueF_1,data.m_valueF_2, data.m_valueF_3 + 4.5f);
                         //-----
@@ -739,7 +738,7 @@ public class TalkWindow : MonoBehaviour {
             Destroy(tr.GetChild(0).gameObject);
         }
         //-----
-        GameObject obj = (GameObject)Instantiate(m_bgPrefabList[id]);
+        GameObject obj = Instantiate(m_bgPrefabList[id]);
         obj.transform.SetParent(tr,false);
     }
 }
