@@ -110,7 +110,7 @@ public class BossSasuke : BossBase
 		base.stateNormal();
 
 		if (checkDamageMotionPossible() == true) {
-			if (m_nextWeakenHp >= getHpNow() || m_damageAttribute == 100) {
+			if (m_nextWeakenHp >= getHpNow() || m_damageAttribute == DamageAttribute.STUN) {
 				m_state = STATE.DAMAGE;
 			}
 		}

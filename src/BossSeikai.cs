@@ -109,7 +109,7 @@ public class BossSeikai : BossBase
 		}
 
 		if (checkDamageMotionPossible() == true) {
-			if (m_nextWeakenHp >= getHpNow() || m_damageAttribute == 100) {
+			if (m_nextWeakenHp >= getHpNow() || m_damageAttribute == DamageAttribute.STUN) {
 				m_state = STATE.DAMAGE;
 			}
 		}

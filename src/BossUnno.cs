@@ -28,7 +28,7 @@ public class BossUnno : BossBase
 
 		//ダメージ処理
 		if (checkDamageMotionPossible ()) {
-			if (m_nextWeakenHp >= this.getHpNow () || m_damageAttribute == 100) {
+			if (m_nextWeakenHp >= this.getHpNow () || m_damageAttribute == DamageAttribute.STUN) {
 				m_state = STATE.DAMAGE;
 			}
 		}
