@@ -191,7 +191,7 @@ public class BossSasuke : BossBase
 			// 許フェーズ 0.
 
 			regist(false);
-			setLayer(13);
+			setLayer(LayerManager.INVINCIBLE);
 
 			m_move.x = 0.0f;
 			m_move.y = 0.0f;
@@ -258,7 +258,7 @@ public class BossSasuke : BossBase
 	/// <returns><c>true</c>, if damage motion possible was checked, <c>false</c> otherwise.</returns>
 	public override bool checkDamageMotionPossible()
 	{
-		if (gameObject.layer == 13) {
+		if (gameObject.layer == LayerManager.INVINCIBLE) {
 			// あたらないようす.
 			return false;
 		}
@@ -447,7 +447,7 @@ public class BossSasuke : BossBase
 			// フェーズ 130.
 			// プレイヤーの方向に地面を自動で進む.
 			dirPlayer();
-			gameObject.layer = 13;	// 無敵にする.
+			gameObject.layer = LayerManager.INVINCIBLE;	// 無敵にする.
 			m_eaPhase++;
 			break;
 
@@ -465,7 +465,7 @@ public class BossSasuke : BossBase
 				m_bunshinBullet.Clear();
 
 				m_animator.Play("idle_01", 0, 0f);
-				gameObject.layer = 10;	// 無敵を解除.
+				gameObject.layer = LayerManager.ENEMY;	// 無敵を解除.
 
 				// 待機に移行.
 				m_eaShitNext = true;
@@ -674,7 +674,7 @@ public class BossSasuke : BossBase
 			// フェーズ 1.
 			// 音.
 			GameSceneManager.playSe(12);
-			setLayer(13);
+			setLayer(LayerManager.INVINCIBLE);
 
 			m_animator.Play("moveLine_01", 0, 0f);
 			m_eaPhase++;
@@ -709,7 +709,7 @@ public class BossSasuke : BossBase
 			// フェーズ 4.
 			// 終り.
 			if( checkAnimEnd() == true ){
-				setLayer(10);
+				setLayer(LayerManager.ENEMY);
 
 				m_animator.Play("idle_01", 0, 0f);
 				m_eaShitNext = true;

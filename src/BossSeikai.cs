@@ -35,22 +35,22 @@ public class BossSeikai : BossBase
 		m_isGroundRay = false;
 		if (m_isGround == false)
 		{
-			if (Physics.Linecast(m_transform.position, m_transform.position - m_transform.up * 0.1f, 1 << 22 | 1 << 8))
+			if (Physics.Linecast(m_transform.position, m_transform.position - m_transform.up * 0.1f, 1 << LayerManager.GROUND_THROUGH | 1 << LayerManager.GROUND))
 			{
 				m_isGround = true;
 				m_isGroundRay = true;
 			}
 		}
 
-		if( gameObject.layer != 13 ){
+		if( gameObject.layer != LayerManager.INVINCIBLE ){
 			if( m_isGround == true ){
-				gameObject.layer = 10;
+				gameObject.layer = LayerManager.ENEMY;
 			} else if( m_move.y > 0 ){
 				// 上に移動中.
-				gameObject.layer = 19;
+				gameObject.layer = LayerManager.ENEMY_AIR_DOWN;
 			} else {
 				// 下に移動中.
-				gameObject.layer = 19;
+				gameObject.layer = LayerManager.ENEMY_AIR_DOWN;
 			}
 		}
 
@@ -209,7 +209,7 @@ public class BossSeikai : BossBase
 				break;
 			} else {
 				// レイヤー変更.
-				gameObject.layer = 13;
+				gameObject.layer = LayerManager.INVINCIBLE;
 
 				m_animator.Play("down_01", 0, 0f);
 
@@ -259,7 +259,7 @@ public class BossSeikai : BossBase
 	/// <returns><c>true</c>, if damage motion possible was checked, <c>false</c> otherwise.</returns>
 	public override bool checkDamageMotionPossible()
 	{
-		if (gameObject.layer == 13) {
+		if (gameObject.layer == LayerManager.INVINCIBLE) {
 			// あたらないようす.
 			return false;
 		}

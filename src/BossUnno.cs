@@ -84,7 +84,7 @@ public class BossUnno : BossBase
 		case 0:
 			regist (false);
 
-			gameObject.layer = 11;
+			gameObject.layer = LayerManager.EFFECT_B;
 
 			m_move.x = 0.0f;
 			m_move.y = 0.0f;
@@ -219,7 +219,7 @@ public class BossUnno : BossBase
 	public override bool checkDamageMotionPossible ()
 	{
 		//ダメージを受け付けないフェイズならば帰る
-		if (gameObject.layer == 13) {
+		if (gameObject.layer == LayerManager.INVINCIBLE) {
 			return false;
 		}
 
@@ -236,9 +236,9 @@ public class BossUnno : BossBase
 	//レイヤー制御
 	public override void layerControl ()
 	{
-		if (gameObject.layer != 11 && gameObject.layer != 13)
+		if (gameObject.layer != LayerManager.EFFECT_B && gameObject.layer != LayerManager.INVINCIBLE)
 		{
-			gameObject.layer = 26;
+			gameObject.layer = LayerManager.ENEMY_AIR_UP;
 		}
 	}
 
@@ -351,8 +351,8 @@ public class BossUnno : BossBase
 				m_unno_act_pos_keep = m_position;
 
 				//攻撃準備
-				gameObject.layer = 11;
-				m_charaEvent.setLayer (12);
+				gameObject.layer = LayerManager.EFFECT_B;
+				m_charaEvent.setLayer (LayerManager.EFFECT_F);
 
 				GameSceneManager.playSe (18);
 				m_animator.Play ("jump_up", 0, 0.0f);
@@ -425,10 +425,10 @@ public class BossUnno : BossBase
 				Vector3 posTarget = m_unno_act_pos_keep;
 				posTarget.y = 10.0f;
 				m_cc.Move (posTarget - m_position);
-				m_charaEvent.setLayer (10);
+				m_charaEvent.setLayer (LayerManager.ENEMY);
 				m_spriteTransform.localEulerAngles = new Vector3 (0.0f, 0.0f, 0.0f);
 				m_animator.Play ("idle_01", 0, 0.0f);
-				gameObject.layer = 26;
+				gameObject.layer = LayerManager.ENEMY_AIR_UP;
 				m_eaPhase++;
 			}
 			break;
@@ -455,8 +455,8 @@ public class BossUnno : BossBase
 				m_unno_act_pos_keep = m_position;
 
 				//攻撃準備
-				gameObject.layer = 11;
-				m_charaEvent.setLayer (12);
+				gameObject.layer = LayerManager.EFFECT_B;
+				m_charaEvent.setLayer (LayerManager.EFFECT_F);
 
 				GameSceneManager.playSe (18);
 				m_animator.Play ("jump_up", 0, 0.0f);
@@ -565,10 +565,10 @@ public class BossUnno : BossBase
 				Vector3 posTarget = m_unno_act_pos_keep;
 				posTarget.y = 10.0f;
 				m_cc.Move (posTarget - m_position);
-				m_charaEvent.setLayer (10);
+				m_charaEvent.setLayer (LayerManager.ENEMY);
 				m_spriteTransform.localEulerAngles = new Vector3 (0.0f, 0.0f, 0.0f);
 				m_animator.Play ("idle_01", 0, 0.0f);
-				gameObject.layer = 26;
+				gameObject.layer = LayerManager.ENEMY_AIR_UP;
 				m_eaPhase++;
 			}
 			break;
