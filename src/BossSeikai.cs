@@ -231,7 +231,7 @@ public class BossSeikai : BossBase
 
 		case 50:
 			// フェーズ 50.
-			EffectManager.playOneShot(24, m_position);
+			EffectManager.playOneShot(EffectManager.SMOKE, m_position);
 			m_phaseDeath++;
 			break;
 		case 51 :

@@ -149,7 +149,7 @@ public class BossUnno : BossBase
 			break;
 
 		case 50:
-			EffectManager.playOneShot (24, m_position);
+			EffectManager.playOneShot (EffectManager.SMOKE, m_position);
 			m_phaseDeath++;
 			break;
 		case 51:
