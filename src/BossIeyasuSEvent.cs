@@ -80,7 +80,7 @@ public class BossIeyasuSEvent : EnemyEventBase
             bulletGo.transform.position = this.m_attackCollision.transform.position;
             bulletSc = bulletGo.GetComponent<AttackBullet>();
             bulletSc.setupPowPlus(moveDir, moveSpeed, 3, m_charaBase.getPowAdd());
-            Talvenor.StMonoBehaviourTaskManager.addTaskTail(bulletSc as StMonoBehaviourTask, 1);
+            Talvenor.StMonoBehaviourTaskManager.addTaskTail(bulletSc, 1);
         }
         else if (id == 1)
         {
@@ -103,7 +103,7 @@ public class BossIeyasuSEvent : EnemyEventBase
                 bulletSc = bulletGo.GetComponent<BossIeyasuSEnemyLeaf>();
                 bulletSc.setup(startOffsetPositionArray[i], moveSpeed, 3);
                 bulletSc.setEnemy(m_summonEnemy[Random.Range(0, 4)], transform.parent.parent, m_charaBase);
-                Talvenor.StMonoBehaviourTaskManager.addTaskTail(bulletSc as StMonoBehaviourTask, 1);
+                Talvenor.StMonoBehaviourTaskManager.addTaskTail(bulletSc, 1);
             }
 
             GameSceneManager.playSe(19);
@@ -118,7 +118,7 @@ public class BossIeyasuSEvent : EnemyEventBase
             bulletGo.transform.position = this.m_attackCollision.transform.position;
             m_gomonAttack = bulletGo.GetComponent<BossIeyasuSGomonAttack>();
             m_gomonAttack.setupPowPlus(startOffsetPos, 0, 0, m_charaBase.getPowAdd());
-            Talvenor.StMonoBehaviourTaskManager.addTaskTail(m_gomonAttack as StMonoBehaviourTask, 1);
+            Talvenor.StMonoBehaviourTaskManager.addTaskTail(m_gomonAttack, 1);
         }
     }
 

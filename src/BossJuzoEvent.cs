@@ -80,7 +80,7 @@ public class BossJuzoEvent : EnemyEventBase
                 bulletGo.transform.position = this.m_attackCollision.transform.position;
                 bulletSc = bulletGo.GetComponent<AttackBullet>();
                 bulletSc.setup(startOffsetPositionArray[i], moveSpeed, 3, m_sendParamF);
-                Talvenor.StMonoBehaviourTaskManager.addTaskTail(bulletSc as StMonoBehaviourTask, 1);
+                Talvenor.StMonoBehaviourTaskManager.addTaskTail(bulletSc, 1);
             }
         }
         else
@@ -106,7 +106,7 @@ public class BossJuzoEvent : EnemyEventBase
             bulletGo.transform.position = this.m_attackCollision.transform.position;
             bulletSc = bulletGo.GetComponent<AttackBullet>();
             bulletSc.setup(moveDir, moveSpeed, 3, m_sendParamB);
-            Talvenor.StMonoBehaviourTaskManager.addTaskTail(bulletSc as StMonoBehaviourTask, 1);
+            Talvenor.StMonoBehaviourTaskManager.addTaskTail(bulletSc, 1);
         }
         GameSceneManager.playSe(59);
     }

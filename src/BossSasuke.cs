@@ -772,7 +772,7 @@ public class BossSasuke : BossBase
 		}
 
 		for( int i = 0 ; i < 2 ; i++ ){
-			prefab = (GameObject)Instantiate(bulletPrefab);
+			prefab = Instantiate(bulletPrefab);
 			prefab.transform.SetParent(GameSceneManager.m_mapObjectsParent, false);
 			prefab.transform.localPosition = m_transform.position + m_bunshinPos[i+(type*2)];
 			bullet = prefab.GetComponent<BossSasukeBunshinBullet>(); 
@@ -1085,7 +1085,7 @@ public class BossSasukeEvent : EnemyEventBase
 
 		AttackBullet ab = null;
 		GameObject prefab;
-		prefab = (GameObject)Instantiate(m_bulletList[1]);
+		prefab = Instantiate(m_bulletList[1]);
 		prefab.transform.SetParent(GameSceneManager.m_mapObjectsParent, false);
 		prefab.transform.position = m_attackCollision.transform.position;
 		ab = prefab.GetComponent<AttackBullet>(); 
