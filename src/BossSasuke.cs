@@ -761,23 +761,23 @@ public class BossSasuke : BossBase
 		ap.m_damage += getPowAdd();
 
 		GameObject bulletPrefab = charaEvent.getBulletPrefab(0);
-		GameObject prefab;
+		GameObject bulletGo;
 		BossSasukeBunshinBullet bullet;
 
-		Vector3 v1;
-		v1 = new Vector3(1, 0, 0);
+		Vector3 dir;
+		dir = new Vector3(1, 0, 0);
 		if( m_scale.x < 0 ){
 			// 左向き
-			v1.x = -1;
+			dir.x = -1;
 		}
 
 		for( int i = 0 ; i < 2 ; i++ ){
-			prefab = Instantiate(bulletPrefab);
-			prefab.transform.SetParent(GameSceneManager.m_mapObjectsParent, false);
-			prefab.transform.localPosition = m_transform.position + m_bunshinPos[i+(type*2)];
-			bullet = prefab.GetComponent<BossSasukeBunshinBullet>(); 
+			bulletGo = Instantiate(bulletPrefab);
+			bulletGo.transform.SetParent(GameSceneManager.m_mapObjectsParent, false);
+			bulletGo.transform.localPosition = m_transform.position + m_bunshinPos[i+(type*2)];
+			bullet = bulletGo.GetComponent<BossSasukeBunshinBullet>(); 
 			bullet.setMaster( this );
-			bullet.setup(v1, getSpeedBullet1(), SASUKE_LINE_BACK_Z, ap);
+			bullet.setup(dir, getSpeedBullet1(), SASUKE_LINE_BACK_Z, ap);
 			Talvenor.StMonoBehaviourTaskManager.addTaskTail(bullet, 1);
 			m_bunshinBullet.Add(bullet);
 		}
@@ -1076,19 +1076,19 @@ public class BossSasukeEvent : EnemyEventBase
 
 		// 移動方向.
 		Vector3 moveV = new Vector3(0, 0, 1); // 前.
-		Vector3 tV = m_attackCollision.transform.position;
+		Vector3 createPos = m_attackCollision.transform.position;
 
 		if (GameSceneManager.m_player != null) {
-			moveV = (GameSceneManager.m_player.getCenter() - tV);
+			moveV = (GameSceneManager.m_player.getCenter() - createPos);
 			moveV.Normalize();
 		}
 
 		AttackBullet ab = null;
-		GameObject prefab;
-		prefab = Instantiate(m_bulletList[1]);
-		prefab.transform.SetParent(GameSceneManager.m_mapObjectsParent, false);
-		prefab.transform.position = m_attackCollision.transform.position;
-		ab = prefab.GetComponent<AttackBullet>(); 
+		GameObject bulletGo;
+		bulletGo = Instantiate(m_bulletList[1]);
+		bulletGo.transform.SetParent(GameSceneManager.m_mapObjectsParent, false);
+		bulletGo.transform.position = m_attackCollision.transform.position;
+		ab = bulletGo.GetComponent<AttackBullet>(); 
 		ab.setup(moveV, moveSpeed, 3f, ap);
 		Talvenor.StMonoBehaviourTaskManager.addTaskTail(ab, 1);
 
