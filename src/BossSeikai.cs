@@ -280,14 +280,14 @@ public class BossSeikai : BossBase
 	public void shotIsa()
 	{
 		float speed = getSpeedBullet1();
-		Vector3 macStay = m_scale;
+		Vector3 scale = m_scale;
 		Vector3 from = m_isa.transform.position;
 		Vector3 to = GameSceneManager.m_player.getCenter();
 		from.z = 0;
 		to.z = 0;
 		Vector3 v = to - from;
 		v.Normalize();
-		if (macStay.x > 0) {
+		if (scale.x > 0) {
 			if (v.x < 0) {
 				v.x = 1;
 				v.y = 0;

@@ -33,8 +33,8 @@ public class BossUnnoEvent : EnemyEventBase
 			apShot.m_damage += m_charaBase.getPowAdd();
 			speed = m_charaBase.getSpeedBullet1();
 			Vector3 dir = new Vector3(0, 0, 1);
-			Vector3 d0 = m_attackCollision.transform.position;
-			dir = GameSceneManager.m_player.getCenter() - d0;
+			Vector3 createPos = m_attackCollision.transform.position;
+			dir = GameSceneManager.m_player.getCenter() - createPos;
 			dir.Normalize();
 			GameObject obj = GameObject.Instantiate(m_bulletList[0]);
 			obj.transform.SetParent(GameSceneManager.m_mapObjectsParent, false);
@@ -50,8 +50,8 @@ public class BossUnnoEvent : EnemyEventBase
 			apShot.m_damage += m_charaBase.getPowAdd();
 			speed = m_charaBase.getSpeedBullet2();
 			Vector3 dir = new Vector3(0, 0, 1);
-			Vector3 d0 = m_attackCollision.transform.position;
-			dir = GameSceneManager.m_player.getCenter() - d0;
+			Vector3 createPos = m_attackCollision.transform.position;
+			dir = GameSceneManager.m_player.getCenter() - createPos;
 			dir.Normalize();
 			GameObject obj = GameObject.Instantiate(m_bulletList[1]);
 			obj.transform.SetParent(GameSceneManager.m_mapObjectsParent, false);
