@@ -110,7 +110,7 @@ public class BossSasuke : BossBase
 		base.stateNormal();
 
 		if (checkDamageMotionPossible() == true) {
-			if (m_nextWeakenHp >= getHpNow() || m_damageAttribute == 100) {
+			if (m_nextWeakenHp >= getHpNow() || m_damageAttribute == DamageAttribute.STUN) {
 				m_state = STATE.DAMAGE;
 			}
 		}
@@ -191,7 +191,7 @@ public class BossSasuke : BossBase
 			// 許フェーズ 0.
 
 			regist(false);
-			setLayer(13);
+			setLayer(LayerManager.INVINCIBLE);
 
 			m_move.x = 0.0f;
 			m_move.y = 0.0f;
@@ -258,7 +258,7 @@ public class BossSasuke : BossBase
 	/// <returns><c>true</c>, if damage motion possible was checked, <c>false</c> otherwise.</returns>
 	public override bool checkDamageMotionPossible()
 	{
-		if (gameObject.layer == 13) {
+		if (gameObject.layer == LayerManager.INVINCIBLE) {
 			// あたらないようす.
 			return false;
 		}
@@ -447,7 +447,7 @@ public class BossSasuke : BossBase
 			// フェーズ 130.
 			// プレイヤーの方向に地面を自動で進む.
 			dirPlayer();
-			gameObject.layer = 13;	// 無敵にする.
+			gameObject.layer = LayerManager.INVINCIBLE;	// 無敵にする.
 			m_eaPhase++;
 			break;
 
@@ -465,7 +465,7 @@ public class BossSasuke : BossBase
 				m_bunshinBullet.Clear();
 
 				m_animator.Play("idle_01", 0, 0f);
-				gameObject.layer = 10;	// 無敵を解除.
+				gameObject.layer = LayerManager.ENEMY;	// 無敵を解除.
 
 				// 待機に移行.
 				m_eaShitNext = true;
@@ -674,7 +674,7 @@ public class BossSasuke : BossBase
 			// フェーズ 1.
 			// 音.
 			GameSceneManager.playSe(12);
-			setLayer(13);
+			setLayer(LayerManager.INVINCIBLE);
 
 			m_animator.Play("moveLine_01", 0, 0f);
 			m_eaPhase++;
@@ -709,7 +709,7 @@ public class BossSasuke : BossBase
 			// フェーズ 4.
 			// 終り.
 			if( checkAnimEnd() == true ){
-				setLayer(10);
+				setLayer(LayerManager.ENEMY);
 
 				m_animator.Play("idle_01", 0, 0f);
 				m_eaShitNext = true;
@@ -761,23 +761,23 @@ public class BossSasuke : BossBase
 		ap.m_damage += getPowAdd();
 
 		GameObject bulletPrefab = charaEvent.getBulletPrefab(0);
-		GameObject prefab;
+		GameObject bulletGo;
 		BossSasukeBunshinBullet bullet;
 
-		Vector3 v1;
-		v1 = new Vector3(1, 0, 0);
+		Vector3 dir;
+		dir = new Vector3(1, 0, 0);
 		if( m_scale.x < 0 ){
 			// 左向き
-			v1.x = -1;
+			dir.x = -1;
 		}
 
 		for( int i = 0 ; i < 2 ; i++ ){
-			prefab = (GameObject)Instantiate(bulletPrefab);
-			prefab.transform.SetParent(GameSceneManager.m_mapObjectsParent, false);
-			prefab.transform.localPosition = m_transform.position + m_bunshinPos[i+(type*2)];
-			bullet = prefab.GetComponent<BossSasukeBunshinBullet>(); 
+			bulletGo = Instantiate(bulletPrefab);
+			bulletGo.transform.SetParent(GameSceneManager.m_mapObjectsParent, false);
+			bulletGo.transform.localPosition = m_transform.position + m_bunshinPos[i+(type*2)];
+			bullet = bulletGo.GetComponent<BossSasukeBunshinBullet>(); 
 			bullet.setMaster( this );
-			bullet.setup(v1, getSpeedBullet1(), SASUKE_LINE_BACK_Z, ap);
+			bullet.setup(dir, getSpeedBullet1(), SASUKE_LINE_BACK_Z, ap);
 			Talvenor.StMonoBehaviourTaskManager.addTaskTail(bullet, 1);
 			m_bunshinBullet.Add(bullet);
 		}
@@ -1076,19 +1076,19 @@ public class BossSasukeEvent : EnemyEventBase
 
 		// 移動方向.
 		Vector3 moveV = new Vector3(0, 0, 1); // 前.
-		Vector3 tV = m_attackCollision.transform.position;
+		Vector3 createPos = m_attackCollision.transform.position;
 
 		if (GameSceneManager.m_player != null) {
-			moveV = (GameSceneManager.m_player.getCenter() - tV);
+			moveV = (GameSceneManager.m_player.getCenter() - createPos);
 			moveV.Normalize();
 		}
 
 		AttackBullet ab = null;
-		GameObject prefab;
-		prefab = (GameObject)Instantiate(m_bulletList[1]);
-		prefab.transform.SetParent(GameSceneManager.m_mapObjectsParent, false);
-		prefab.transform.position = m_attackCollision.transform.position;
-		ab = prefab.GetComponent<AttackBullet>(); 
+		GameObject bulletGo;
+		bulletGo = Instantiate(m_bulletList[1]);
+		bulletGo.transform.SetParent(GameSceneManager.m_mapObjectsParent, false);
+		bulletGo.transform.position = m_attackCollision.transform.position;
+		ab = bulletGo.GetComponent<AttackBullet>(); 
 		ab.setup(moveV, moveSpeed, 3f, ap);
 		Talvenor.StMonoBehaviourTaskManager.addTaskTail(ab, 1);
 
