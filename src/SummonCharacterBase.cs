@@ -127,16 +127,16 @@ public class SummonCharacterBase : MonoBehaviour {
     public virtual bool calcCameraIn()
     {
         Vector3 pos = m_position;
-        var expr = GameSceneManager.m_cameraShake.MATRIX_VP * new Vector4(pos.x, pos.y, pos.z, 1.0f);
+        var clipPos = GameSceneManager.m_cameraShake.MATRIX_VP * new Vector4(pos.x, pos.y, pos.z, 1.0f);
 
-        if (expr.w == 0f)
+        if (clipPos.w == 0f)
         {
             return false;
         }
 
-        float x = expr.x / expr.w;
-        float y = expr.y / expr.w;
-        float z = expr.z / expr.w;
+        float x = clipPos.x / clipPos.w;
+        float y = clipPos.y / clipPos.w;
+        float z = clipPos.z / clipPos.w;
 
         float limit = 1.5f;
         if (x < -limit)
