@@ -69,7 +69,7 @@ public class StageItemBase : StMonoBehaviourTask
 				break;
 			case 1:
 				GameSceneManager.ITEM_FLAG_LIST.Add (FLAG);
-				EffectManager.playOneShot(20, transform.localPosition);
+				EffectManager.playOneShot(EffectManager.ITEM_GET, transform.localPosition);
 				if (TYPE == ITEM_TYPE.MAKIMONO)
 				{
 					GameSceneManager.ITEM_SKILL_ID = SKILL_ID;

@@ -720,7 +720,7 @@ public class SummonFighterBase : SummonCharacterBase
             m_forcedConveneFlag = false;
 
             //エフェクト
-            EffectManager.playOneShot( 24,m_position );
+            EffectManager.playOneShot( EffectManager.SMOKE,m_position );
             m_renderer.enabled = false;
             gameObject.layer = (int)ECOLLISION.NULL;//判定をなくす
 

@@ -164,7 +164,7 @@ public class SummonSasuke : SummonFighterBase
                 break;
             case 1:
                 m_forcedConveneFlag = false;
-                EffectManager.playOneShot(24, m_position);
+                EffectManager.playOneShot(EffectManager.SMOKE, m_position);
                 m_renderer.enabled = false;
                 gameObject.layer = StConstant.LAYER_DEACTIVE_MAP_OBJECT;
                 Vector3 playerPos = m_player.getCenter();

@@ -214,7 +214,7 @@ public class SummonUnno : SummonFighterBase
 		case 1:
 			//ワープ離脱
 			m_forcedConveneFlag = false;
-			EffectManager.playOneShot(24,m_position);
+			EffectManager.playOneShot(EffectManager.SMOKE,m_position);
 			m_renderer.enabled = false;
 			gameObject.layer = Layer.HIDE;
 
@@ -409,7 +409,7 @@ public class SummonUnno : SummonFighterBase
 			m_intervalAttack += m_deltatime;
 			if( m_intervalAttack > 1.0f )
 			{
-				EffectManager.playOneShot(24,m_position);
+				EffectManager.playOneShot(EffectManager.SMOKE,m_position);
 				m_phaseActAttack++;
 			}
 			return true;
