@@ -120,7 +120,7 @@ public class SummonFighterBase : SummonCharacterBase
         m_followPositionID = GameSceneManager.getNextSummonFollowPositionID();
         m_waitPlayerDist = 2.5f + m_followPositionID * 1f;
 
-        GameSceneManager.playSe(26);
+        GameSceneManager.playSe(SE.WARP1);
     }
 
     // Update is called once per frame
@@ -742,7 +742,7 @@ public class SummonFighterBase : SummonCharacterBase
             //召喚エフェクト
             m_renderer.enabled = true;
             gameObject.layer = (int)ECOLLISION.COLLISION_SUMMON_GROUND;//判定の復活
-            GameSceneManager.playSe(26);
+            GameSceneManager.playSe(SE.WARP1);
             m_charaEvent.effect(0);
             m_phaseActMove = 0;//進行を戻す
             break;

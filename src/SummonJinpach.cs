@@ -20,7 +20,7 @@ public class SummonJinpach : SummonCharacterBase
 
         m_transform.localPosition = GameSceneManager.m_player.transform.localPosition;
         m_transform.localPosition += new Vector3(0,0,-0.01f);
-        GameSceneManager.playSe(26);
+        GameSceneManager.playSe(SE.WARP1);
 
         //リザレクションとの組み合わせ確認（ここからスタート）
         if( GameSceneManager.checkSummonActive( 5 ) && GameSceneManager.checkSummonActive( 6 ) )

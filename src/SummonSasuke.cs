@@ -177,7 +177,7 @@ public class SummonSasuke : SummonFighterBase
             case 2:
                 m_renderer.enabled = true;
                 gameObject.layer = StConstant.LAYER_OBJECT;
-                GameSceneManager.playSe(26);
+                GameSceneManager.playSe(SE.WARP1);
                 m_charaEvent.effect(0);
 
                 m_phaseActMove = 0;
@@ -263,7 +263,7 @@ public class SummonSasuke : SummonFighterBase
             case 2:
                 m_renderer.enabled = true;
                 gameObject.layer = StConstant.LAYER_OBJECT;
-                GameSceneManager.playSe(26);
+                GameSceneManager.playSe(SE.WARP1);
                 m_charaEvent.effect(0);
 
                 m_phaseActMove = 0;

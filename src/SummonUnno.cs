@@ -44,7 +44,7 @@ public class SummonUnno : SummonFighterBase
 		m_center = m_position;
 
 		//召喚音
-		GameSceneManager.playSe(26);
+		GameSceneManager.playSe(SE.WARP1);
 
 		m_intervalAttack = 2.0f;
 	}
@@ -228,7 +228,7 @@ public class SummonUnno : SummonFighterBase
 			//ワープ登場
 			m_renderer.enabled = true;
 			gameObject.layer = Layer.SUMMON;
-			GameSceneManager.playSe(26);
+			GameSceneManager.playSe(SE.WARP1);
 			m_charaEvent.effect(0);
 			m_phaseActMove = 0;
 			break;
@@ -482,7 +482,7 @@ public class SummonUnno : SummonFighterBase
 			newPos.y += 1.5f;
 			m_cc.Move(newPos-m_center);
 			m_center = newPos;
-			GameSceneManager.playSe(26);
+			GameSceneManager.playSe(SE.WARP1);
 			m_charaEvent.effect(0);
 			m_lineFront = true;
 			
