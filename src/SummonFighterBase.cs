@@ -141,7 +141,7 @@ public class SummonFighterBase : SummonCharacterBase
             m_isGround = m_cc.isGrounded;
             m_isGroundRay = false;
 
-            if( !m_isGround && Physics.Linecast(m_position, m_position - VEC_UP*0.1f,((1<<8)|(1<<22))) )
+            if( !m_isGround && Physics.Linecast(m_position, m_position - VEC_UP*0.1f,GameSceneManager.LAYER_MASK_GROUND) )
             {
                 m_isGround = true;//つめの着地補助
                 m_isGroundRay = true;
@@ -268,7 +268,7 @@ public class SummonFighterBase : SummonCharacterBase
             dir.x *= -1;
         }
 
-        int mask=(1<<8)|(1<<25);
+        int mask=(1<<LayerManager.GROUND)|(1<<LayerManager.WALL_AREA);
         if( Physics.Linecast( position,position + dir*hitSize ,mask) ) {return true;}//衝突確認
 
         return false;
@@ -282,7 +282,7 @@ public class SummonFighterBase : SummonCharacterBase
 
         Vector3 camDir = new Vector3(0,-dsize,0);
 
-        int mask=((1<<8)|(1<<22));
+        int mask=GameSceneManager.LAYER_MASK_GROUND;
         if( Physics.Linecast( position,position + camDir ,mask) ) {return true;}//衝突確認
 
         return false;
@@ -298,7 +298,7 @@ public class SummonFighterBase : SummonCharacterBase
         position2.x += cs;
 
         Vector3 camDir = new Vector3(0,size,0);
-        int mask=(1<<8);
+        int mask=(1<<LayerManager.GROUND);
 
         if( Physics.Linecast(position, position + camDir, mask) ) {return true;}//衝突確認
         if( Physics.Linecast(position2, position2 + camDir, mask) ) {return true;}//衝突確認
@@ -320,7 +320,7 @@ public class SummonFighterBase : SummonCharacterBase
             dir.x *= -1;
         }
 
-		int mask=(1<<10)|(1<<19)|(1<<26);
+		int mask=(1<<LayerManager.ENEMY)|(1<<LayerManager.ENEMY_AIR_DOWN)|(1<<LayerManager.ENEMY_AIR_UP);
         if( Physics.Linecast( position,position + dir*hitSize ,mask) ) {return true;}//衝突確認
 
         return false;
@@ -328,19 +328,19 @@ public class SummonFighterBase : SummonCharacterBase
 
     public bool checkRayThroughGround()
     {
-        if( Physics.Linecast(m_position,m_position+VEC_UP*RAY_HEAD,((1<<22))) ) {return true;}
+        if( Physics.Linecast(m_position,m_position+VEC_UP*RAY_HEAD,(1<<LayerManager.GROUND_THROUGH)) ) {return true;}
 		return false;
 	}
 
 	public bool checkRayGroundPosition(Vector3 pos,float rayScale=1.0f )
     {
-		if( Physics.Linecast( pos,pos-VEC_UP*rayScale,((1<<8)|(1<<22))) ) {return true;}//真下に衝突判定
+		if( Physics.Linecast( pos,pos-VEC_UP*rayScale,GameSceneManager.LAYER_MASK_GROUND) ) {return true;}//真下に衝突判定
 		return false;
 	}
 
 	public bool checkRayHitSummonHindrance( Vector3 pos,Vector3 dir,float len )
     {
-        if( Physics.Linecast( pos,pos + dir*len ,((1<<8)|(1<<22)|(1<<23)|(1<<25))) ) {return true;}//衝突確認
+        if( Physics.Linecast( pos,pos + dir*len ,GameSceneManager.CHARALAYER_FORBID_SUMMON) ) {return true;}//衝突確認
         return false;
     }
 

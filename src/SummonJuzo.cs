@@ -76,7 +76,7 @@ public class SummonJuzo : SummonFighterBase
 			dir.x *= -1;
 		}
 
-		int mask=(1<<10)|(1<<19)|(1<<26);
+		int mask=(1<<LayerManager.ENEMY)|(1<<LayerManager.ENEMY_AIR_DOWN)|(1<<LayerManager.ENEMY_AIR_UP);
 		if( Physics.Linecast( position,position + dir*hitSize ,mask) ) {return true;}//衝突確認
 
 		return false;

@@ -89,10 +89,10 @@ public class SummonSasuke : SummonFighterBase
 
     public bool checkSpcialAttack(Vector3 pos)
     {
-		if(!Physics.Linecast (pos,pos-VEC_UP,(1 << 8) | (1 << 22))){
+		if(!Physics.Linecast (pos,pos-VEC_UP,GameSceneManager.LAYER_MASK_GROUND)){
 			return false;
 		}
-        if (Physics.Linecast(m_center, pos, (1 << 8) | (1 << 22)))
+        if (Physics.Linecast(m_center, pos, GameSceneManager.LAYER_MASK_GROUND))
         {
             return false;
         }

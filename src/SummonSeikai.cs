@@ -55,7 +55,7 @@ public class SummonSeikai : SummonCharacterBase
                     {
                         if (m_transform.localPosition.y - m_transformPlayer.localPosition.y <= 2.0f)
                         {
-                            gameObject.layer = 13;
+                            gameObject.layer = LayerManager.INVINCIBLE;
                             m_changeLayer = true;
                         }
                     }

@@ -59,7 +59,7 @@ public class SummonUnno : SummonFighterBase
 		if( m_phaseActAttack != 2 ){
 			return;
 		}
-		if (col.gameObject.layer == 8)
+		if (col.gameObject.layer == LayerManager.GROUND)
 		{
 			//地面に激突
 			m_intervalAttack = 99.0f;

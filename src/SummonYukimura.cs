@@ -19,13 +19,13 @@ public class SummonYukimura : SummonFighterBase
 	//=============================================
 	public override void updateLayer()
 	{
-		if( gameObject.layer != Layer.HIDE && gameObject.layer != 13 ){
+		if( gameObject.layer != Layer.HIDE && gameObject.layer != LayerManager.INVINCIBLE ){
 			if( m_isGround ){
-				gameObject.layer = 9;
+				gameObject.layer = LayerManager.PLAYER;
 			}else if( m_move.y > 0.0f || checkRayThroughGround() ){
 				gameObject.layer = Layer.SUMMON;
 			}else{
-				gameObject.layer = 21;
+				gameObject.layer = LayerManager.PLAYER_AIR_DOWN;
 			}
 		}
 	}
@@ -148,7 +148,7 @@ public class SummonYukimura : SummonFighterBase
 			//攻撃開始
 			if( checkAnimEnd() )
 			{
-				gameObject.layer = 13;
+				gameObject.layer = LayerManager.INVINCIBLE;
 				m_charaEvent.spriteRenderEnable(false);
 				m_attackPositionOld = m_position;
 				m_attackTime = 0.0f;
@@ -182,7 +182,7 @@ public class SummonYukimura : SummonFighterBase
 			m_charaEvent.setCollisionScale(new Vector3(distX,1.0f,1.0f));
 			
 			m_knockBackEnable = true;
-			gameObject.layer = 9;
+			gameObject.layer = LayerManager.PLAYER;
 			m_charaEvent.spriteRenderEnable(true);
 			
 			m_animator.Play("attack_01_02",0,0.0f);
