@@ -873,7 +873,7 @@ public class GameSceneManager : MonoBehaviour
         target = "character/action";
         StAssetBundleManager.addLoadList(path + target);
 
-        if ((int)StLanguage.getGameLanguage() == (int)StLanguage.LANGUAGE.JAPANESE)
+        if (StLanguage.getGameLanguage() == StLanguage.LANGUAGE.JAPANESE)
         {
             target = "actionsceneresources/action_localize.jp";
             StAssetBundleManager.addLoadList(path + target);
@@ -941,8 +941,8 @@ public class GameSceneManager : MonoBehaviour
         obj = GameObject.Find("GameParamManager");
         if (obj != null) m_paramManager = obj.GetComponent<GameParamManager>();
 
-        var mainCamera = "Assets/GameResource/ActionSceneResources/ActionMainCamera.prefab";
-        prefab = StAssetBundleManager.getAsset<GameObject>(mainCamera);
+        file = "Assets/GameResource/ActionSceneResources/ActionMainCamera.prefab";
+        prefab = StAssetBundleManager.getAsset<GameObject>(file);
         obj = GameObject.Instantiate(prefab);
         m_cameraShake = obj.GetComponent<CameraShake>();
 
@@ -957,9 +957,9 @@ public class GameSceneManager : MonoBehaviour
         m_playerDev = obj.transform.Find("Saizo").gameObject;
         m_lockOnDev = obj.transform.Find("LockOn").gameObject;
 
-        var uiCamera = "Assets/GameResource/ActionSceneResources/ActionSceneUICamera.prefab";
+        file = "Assets/GameResource/ActionSceneResources/ActionSceneUICamera.prefab";
 
-        prefab = StAssetBundleManager.getAsset<GameObject>(uiCamera);
+        prefab = StAssetBundleManager.getAsset<GameObject>(file);
         obj = GameObject.Instantiate(prefab);
         m_uiManager = obj.transform.Find("GameSceneUICanvas").GetComponent<GameSceneUIManager>();
         m_eventManager = obj.transform.Find("GameSceneUICanvas2").Find("TalkWindow").GetComponent<TalkWindow>();
