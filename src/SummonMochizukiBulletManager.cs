@@ -17,10 +17,8 @@ public class SummonMochizukiBulletManager : BulletManager
 	// idの弾を発射
 	public override GameObject bullet(int id, Vector3 dir, float speed, float time, Vector3 pos)
 	{
-		int e_id = id;
-
 		AttackBullet bullet = null;
-		GameObject go_b = Instantiate(m_list[e_id]);
+		GameObject go_b = Instantiate(m_list[id]);
 		go_b.transform.SetParent(GameSceneManager.m_mapObjectsParent, false);
 		go_b.transform.position = pos;
 		bullet = go_b.GetComponent<AttackBullet>();
