@@ -12,9 +12,9 @@ public class SummonSasukeEvent : SummonCharacterEventBase
 
     public override void setParam_Attack(int paramIndex)
     {
-        int parmaId = paramIndex + (m_charaBase.getLv()-1) * 10;
+        int paramId = paramIndex + (m_charaBase.getLv()-1) * 10;
         AttackParam param = new AttackParam();
-        param.setup(m_apList[parmaId]);
+        param.setup(m_apList[paramId]);
         if (m_charaBase.getScale().x < 0)
         {
             param.m_pushBack.x *= -1;

@@ -17,15 +17,15 @@ public class SummonSeikaiEvent : SummonCharacterEventBase
 
     public override void setParam_Attack(int paramIndex)
     {
-        int parmaId = m_charaBase.getLv()-1;
+        int paramId = m_charaBase.getLv()-1;
         AttackParam param = new AttackParam();
-        param.setup(m_apList[parmaId]);
+        param.setup(m_apList[paramId]);
         if (m_charaBase.getScale().x < 0)
         {
             param.m_pushBack.x *= -1;
         }
         m_attackCollision.setAttackParam(param);
-        setCollisionScale(m_hitScale[parmaId]);
+        setCollisionScale(m_hitScale[paramId]);
     }
     public override void collision_attack(float time)
     {
