@@ -65,18 +65,18 @@ public class GamePlayerParamUI : MonoBehaviour
         }
 
         execHpGauge();
-        execSkilGauge();
+        execSkillGauge();
         execSkillCount();
     }
 
     //スキルゲージ
-    public void execSkilGauge()
+    public void execSkillGauge()
     {
         //プレイヤー生成後
         startupSkillGauge();
 
-        float skillGagugef = (GameSceneManager.SKILL_GAUGE_MAX * 10);
-        float skillGagug = (GameSceneManager.SKILL_GAUGE * 10);
+        float skillGaugeMax = (GameSceneManager.SKILL_GAUGE_MAX * 10);
+        float skillGaugeNow = (GameSceneManager.SKILL_GAUGE * 10);
 
         if (GameSceneManager.SKILL_STOCK >= GameSceneManager.SKILL_STOCK_MAX && m_stock >= GameSceneManager.SKILL_STOCK_MAX)
         {
@@ -104,7 +104,7 @@ public class GamePlayerParamUI : MonoBehaviour
             }
         }
 
-        if (m_viewSkill >= skillGagugef)
+        if (m_viewSkill >= skillGaugeMax)
         {
             //スキルストック追加
             GameSceneManager.SKILL_STOCK++;
@@ -129,12 +129,12 @@ public class GamePlayerParamUI : MonoBehaviour
             }
         }
 
-        if (m_viewSkill < skillGagug)
+        if (m_viewSkill < skillGaugeNow)
         {
             m_viewSkill += 1;
         }
 
-        float viewPer = (584 * (m_viewSkill / skillGagugef));
+        float viewPer = (584 * (m_viewSkill / skillGaugeMax));
         m_skillGaugeSize.x = 584 - viewPer;
         m_skillGaugeRT.sizeDelta = m_skillGaugeSize;
     }
