@@ -750,22 +750,22 @@ public class GameSceneManager : MonoBehaviour
     public static int getNextSummonFollowPositionID()
     {
         //空いている番号を探す
-        bool flag = false;
+        bool taken = false;
 
         for (int i = 0; i < 5; i++)
         {
-            flag = false;
+            taken = false;
 
             for (int j = 0; j < m_summonActList.Count; j++)
             {
                 if (m_summonActList[j].getFollowPositionID() == i)
                 {
-                    flag = true;
+                    taken = true;
                     break;
                 }
             }
 
-            if (flag)
+            if (taken)
             {
                 continue;
             }
