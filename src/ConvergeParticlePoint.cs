@@ -19,13 +19,13 @@ public class ConvergeParticlePoint : MonoBehaviour
     void Update()
     {
         //パーティクルの状態取得（初速を変更する場合StartLifetimeを参照して書く）
-        int num = m_ps.GetParticles(m_particles);
+        int count = m_ps.GetParticles(m_particles);
 
         //反復処理（条件にあわせ反復処理の処理変更）
         Vector3 pos = new Vector3();
         Vector3 temp = new Vector3();
         Vector3 offset = new Vector3();
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < count; i++)
         {
             float nokori = m_particles[i].remainingLifetime;
             float nokoriall = m_particles[i].startLifetime;
@@ -46,7 +46,7 @@ public class ConvergeParticlePoint : MonoBehaviour
         }
 
         //ParticleSystemにパーティクルを設定
-        m_ps.SetParticles(m_particles, num);
+        m_ps.SetParticles(m_particles, count);
     }
 
     //収束先を指定
