@@ -53,7 +53,6 @@ public class SpiritManager : MonoBehaviour
 		List<SpiritBase> pool = m_poolL;
 		List<SpiritBase> list = m_listL;
 		SpiritBase s =null;
-		Vector3 sa = new Vector3(1,1,1);
 		do
 		{
 			if (pool.Count > 0)
@@ -103,7 +102,6 @@ public class SpiritManager : MonoBehaviour
 		List<SpiritBase> pool = m_poolM;
 		List<SpiritBase> list = m_listM;
 		SpiritBase s =null;
-		Vector3 sa = new Vector3(1,1,1);
 
 		do
 		{
