@@ -72,9 +72,9 @@ public class CameraShake : MonoBehaviour
         }
 
 
-        Vector3 def = new Vector3(target.x - m_position.x, target.y - m_position.y, 0);
-        m_position.x = m_position.x + def.x * StTime.DELTA_TIME * speedX;
-        m_position.y = m_position.y + def.y * StTime.DELTA_TIME * speedY;
+        Vector3 diff = new Vector3(target.x - m_position.x, target.y - m_position.y, 0);
+        m_position.x = m_position.x + diff.x * StTime.DELTA_TIME * speedX;
+        m_position.y = m_position.y + diff.y * StTime.DELTA_TIME * speedY;
 
         //移動制限
         if (m_position.x < m_limitLeft)
