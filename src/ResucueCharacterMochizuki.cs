@@ -36,7 +36,7 @@ public class ResucueCharacterMochizuki : ResucueCharacterBase {
             default:
                 // 重力
                 bool isGround = m_cc.isGrounded;
-                float sVal = 30f;
+                float gravity = 30f;
 
                 m_animator.SetBool( "isGround", isGround );
 
@@ -44,7 +44,7 @@ public class ResucueCharacterMochizuki : ResucueCharacterBase {
                 {
                     m_move.y = 0f;
                 }
-                m_move.y -= sVal * delta;
+                m_move.y -= gravity * delta;
 
                 // 移動を適用
                 if ( m_cc.enabled )
