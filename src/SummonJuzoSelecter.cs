@@ -13,9 +13,9 @@ public class SummonJuzoSelecter : SummonFighterBase
 	private void Update()
 	{
 		// 実体化
-		GameObject gj = Instantiate(m_juzoPrefab[m_lv - 1]);
-		gj.transform.SetParent(transform.parent, false);
-		SummonCharacterBase summon = gj.GetComponent<SummonCharacterBase>();
+		GameObject juzo = Instantiate(m_juzoPrefab[m_lv - 1]);
+		juzo.transform.SetParent(transform.parent, false);
+		SummonCharacterBase summon = juzo.GetComponent<SummonCharacterBase>();
 		summon.setLv(m_lv, m_summonId);
 
 		// 自分を削除
