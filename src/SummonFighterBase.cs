@@ -280,10 +280,10 @@ public class SummonFighterBase : SummonCharacterBase
         Vector3 position = m_center;
         position.x += fsize*m_scale.x;
 
-        Vector3 camDir = new Vector3(0,-dsize,0);
+        Vector3 rayDir = new Vector3(0,-dsize,0);
 
         int mask=GameSceneManager.LAYER_MASK_GROUND;
-        if( Physics.Linecast( position,position + camDir ,mask) ) {return true;}//衝突確認
+        if( Physics.Linecast( position,position + rayDir ,mask) ) {return true;}//衝突確認
 
         return false;
     }
@@ -297,11 +297,11 @@ public class SummonFighterBase : SummonCharacterBase
         position.x -= cs;
         position2.x += cs;
 
-        Vector3 camDir = new Vector3(0,size,0);
+        Vector3 rayDir = new Vector3(0,size,0);
         int mask=(1<<LayerManager.GROUND);
 
-        if( Physics.Linecast(position, position + camDir, mask) ) {return true;}//衝突確認
-        if( Physics.Linecast(position2, position2 + camDir, mask) ) {return true;}//衝突確認
+        if( Physics.Linecast(position, position + rayDir, mask) ) {return true;}//衝突確認
+        if( Physics.Linecast(position2, position2 + rayDir, mask) ) {return true;}//衝突確認
 
         return false;
     }
