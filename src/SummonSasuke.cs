@@ -89,10 +89,10 @@ public class SummonSasuke : SummonFighterBase
 
     public bool checkSpcialAttack(Vector3 pos)
     {
-		if(!Physics.Linecast (pos,pos-VEC_UP,(1 << 8) | (1 << 22))){
+		if(!Physics.Linecast (pos,pos-VEC_UP,GameSceneManager.LAYER_MASK_GROUND)){
 			return false;
 		}
-        if (Physics.Linecast(m_center, pos, (1 << 8) | (1 << 22)))
+        if (Physics.Linecast(m_center, pos, GameSceneManager.LAYER_MASK_GROUND))
         {
             return false;
         }
@@ -164,7 +164,7 @@ public class SummonSasuke : SummonFighterBase
                 break;
             case 1:
                 m_forcedConveneFlag = false;
-                EffectManager.playOneShot(24, m_position);
+                EffectManager.playOneShot(EffectManager.SMOKE, m_position);
                 m_renderer.enabled = false;
                 gameObject.layer = StConstant.LAYER_DEACTIVE_MAP_OBJECT;
                 Vector3 playerPos = m_player.getCenter();
@@ -177,7 +177,7 @@ public class SummonSasuke : SummonFighterBase
             case 2:
                 m_renderer.enabled = true;
                 gameObject.layer = StConstant.LAYER_OBJECT;
-                GameSceneManager.playSe(26);
+                GameSceneManager.playSe(SE.WARP1);
                 m_charaEvent.effect(0);
 
                 m_phaseActMove = 0;
@@ -263,7 +263,7 @@ public class SummonSasuke : SummonFighterBase
             case 2:
                 m_renderer.enabled = true;
                 gameObject.layer = StConstant.LAYER_OBJECT;
-                GameSceneManager.playSe(26);
+                GameSceneManager.playSe(SE.WARP1);
                 m_charaEvent.effect(0);
 
                 m_phaseActMove = 0;

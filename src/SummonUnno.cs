@@ -44,7 +44,7 @@ public class SummonUnno : SummonFighterBase
 		m_center = m_position;
 
 		//召喚音
-		GameSceneManager.playSe(26);
+		GameSceneManager.playSe(SE.WARP1);
 
 		m_intervalAttack = 2.0f;
 	}
@@ -59,7 +59,7 @@ public class SummonUnno : SummonFighterBase
 		if( m_phaseActAttack != 2 ){
 			return;
 		}
-		if (col.gameObject.layer == 8)
+		if (col.gameObject.layer == LayerManager.GROUND)
 		{
 			//地面に激突
 			m_intervalAttack = 99.0f;
@@ -214,7 +214,7 @@ public class SummonUnno : SummonFighterBase
 		case 1:
 			//ワープ離脱
 			m_forcedConveneFlag = false;
-			EffectManager.playOneShot(24,m_position);
+			EffectManager.playOneShot(EffectManager.SMOKE,m_position);
 			m_renderer.enabled = false;
 			gameObject.layer = Layer.HIDE;
 
@@ -228,7 +228,7 @@ public class SummonUnno : SummonFighterBase
 			//ワープ登場
 			m_renderer.enabled = true;
 			gameObject.layer = Layer.SUMMON;
-			GameSceneManager.playSe(26);
+			GameSceneManager.playSe(SE.WARP1);
 			m_charaEvent.effect(0);
 			m_phaseActMove = 0;
 			break;
@@ -409,7 +409,7 @@ public class SummonUnno : SummonFighterBase
 			m_intervalAttack += m_deltatime;
 			if( m_intervalAttack > 1.0f )
 			{
-				EffectManager.playOneShot(24,m_position);
+				EffectManager.playOneShot(EffectManager.SMOKE,m_position);
 				m_phaseActAttack++;
 			}
 			return true;
@@ -482,7 +482,7 @@ public class SummonUnno : SummonFighterBase
 			newPos.y += 1.5f;
 			m_cc.Move(newPos-m_center);
 			m_center = newPos;
-			GameSceneManager.playSe(26);
+			GameSceneManager.playSe(SE.WARP1);
 			m_charaEvent.effect(0);
 			m_lineFront = true;
 			
