@@ -4,8 +4,8 @@ public class CollisionCustom
 	// layer numbers as EnemyBaseEa.layerControl sets them: 10 ground, 19 air, 13 not hit (inferred)
 	public enum CollisionLayer
 	{
-		enemy = 10,
-		dead = 13,
-		enemyFall = 19,
+		enemy = LayerManager.ENEMY,
+		dead = LayerManager.INVINCIBLE,
+		enemyFall = LayerManager.ENEMY_AIR_DOWN,
 	}
 }

@@ -27,7 +27,7 @@ public class PSaizo : PlayerBase
     public override void damage(AttackParam ap)
     {
         // 無敵中・ガード中・力尽きた後は減らない
-        if(gameObject.layer == 13 || checkMotion(HASH_GUARD) || checkDeath()) {
+        if(gameObject.layer == LayerManager.INVINCIBLE || checkMotion(HASH_GUARD) || checkDeath()) {
             return;
         }
 
@@ -73,7 +73,7 @@ public class PSaizo : PlayerBase
     /// <summary>無敵（無敵レイヤー13）.</summary>
     public void invincible(bool flag)
     {
-        gameObject.layer = flag ? 13 : 9;
+        gameObject.layer = flag ? LayerManager.INVINCIBLE : LayerManager.PLAYER;
     }
 
     /// <summary>ガード開始：振っていた攻撃判定を消す（inferred）.</summary>
