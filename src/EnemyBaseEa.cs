@@ -153,7 +153,7 @@ public class EnemyBaseEa : CharacterBase {
 		if( ! m_isGround )
 		{
 			// 足下を球判定
-			if( Physics.Linecast( m_transform.position, m_transform.position - m_transform.up * 0.2f, ( 1 << 8 ) | ( 1 << 22 ) ) )
+			if( Physics.Linecast( m_transform.position, m_transform.position - m_transform.up * 0.2f, GameSceneManager.LAYER_MASK_GROUND ) )
 			{
 				m_isGround		= true;
 				m_isGroundRay	= true;

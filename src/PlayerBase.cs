@@ -112,7 +112,7 @@ public class PlayerBase : CharacterBase
         m_isSlide = false;
 
         if(m_isGround == false) {
-            if(Physics.Linecast(m_position, m_position - VEC_UP*0.5f, 4194560)) {
+            if(Physics.Linecast(m_position, m_position - VEC_UP*0.5f, GameSceneManager.LAYER_MASK_GROUND)) {
                 m_isGround = true;
                 m_isGroundRay = true;
             }
