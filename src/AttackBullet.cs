@@ -136,7 +136,7 @@ public class AttackBullet : StMonoBehaviourTask
                 {
                     m_animator.enabled = false;
                 }
-                this.gameObject.layer = 13;
+                this.gameObject.layer = LayerManager.INVINCIBLE;
                 m_time_live = 1.0f;
             }
             else if (checkThroughLayer(layer) == true)

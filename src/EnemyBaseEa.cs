@@ -250,20 +250,20 @@ public class EnemyBaseEa : CharacterBase {
 	// ---------------------------------------------------------
 	public virtual void layerControl()
 	{
-		if( gameObject.layer != 13 )
+		if( gameObject.layer != LayerManager.INVINCIBLE )
 		{
 			if( m_isGround )
 			{
-				gameObject.layer = 10;
+				gameObject.layer = LayerManager.ENEMY;
 			}
 			else
 			if( m_move.y > 0 )
 			{
-				gameObject.layer = 19;
+				gameObject.layer = LayerManager.ENEMY_AIR_DOWN;
 			}
 			else
 			{
-				gameObject.layer = 19;
+				gameObject.layer = LayerManager.ENEMY_AIR_DOWN;
 			}
 		}
 	}
@@ -614,7 +614,7 @@ public class EnemyBaseEa : CharacterBase {
 		{
 			return;
 		}
-		gameObject.layer = 13;
+		gameObject.layer = LayerManager.INVINCIBLE;
 
 		m_cRespawn.active();
 		setupRespawnWait();
@@ -946,7 +946,7 @@ public class EnemyBaseEa : CharacterBase {
 		switch( m_phaseDeath )
 		{
 		case 0:		// ダウン
-			gameObject.layer = 13;
+			gameObject.layer = LayerManager.INVINCIBLE;
 			m_animator.Play( "down_01", 0, 0 );
 			
 			GameSceneManager.playVoice( getVoiceDown() );
@@ -977,7 +977,7 @@ public class EnemyBaseEa : CharacterBase {
 			break;
 
 		case 10 :	// カメラ外で即死フェーズ
-			gameObject.layer = 13;
+			gameObject.layer = LayerManager.INVINCIBLE;
 			m_animator.Play( "down_01", 0, 0 );
 
 			m_phaseDeath++;
@@ -1047,7 +1047,7 @@ public class EnemyBaseEa : CharacterBase {
 			break;
 			
 		case 2 :	// 完了
-			setLayer( 19 );
+			setLayer( LayerManager.ENEMY_AIR_DOWN );
 			spriteRendererEnable( true );
 				
 			m_move.x = 0;
@@ -1297,7 +1297,7 @@ public class EnemyBaseEa : CharacterBase {
 		}
 
 		regist( false );
-		gameObject.layer = 13;
+		gameObject.layer = LayerManager.INVINCIBLE;
 		
 		// リスポーン
 		m_cRespawn.active();
@@ -1324,7 +1324,7 @@ public class EnemyBaseEa : CharacterBase {
 		
 		m_state			= STATE.MIGAWARI;
 		
-		setLayer( 13 );	
+		setLayer( LayerManager.INVINCIBLE );	
 
 		spriteRendererEnable( false );
 		resetAnim();

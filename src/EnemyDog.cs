@@ -39,7 +39,7 @@ public class EnemyDog : EnemyBaseEa
 			break;
 		case 2:
 			EffectManager.playOneShot(24, m_position);
-			setLayer(19);
+			setLayer(LayerManager.ENEMY_AIR_DOWN);
 			spriteRendererEnable(true);
 			m_move.x = 0;
 			m_move.y = 0;

@@ -11,7 +11,7 @@ public class EnemyMouse : EnemyBaseEa
 
 	public override void layerControl()
 	{
-		if(gameObject.layer == 13)
+		if(gameObject.layer == LayerManager.INVINCIBLE)
 		{
 			return;
 		}
@@ -19,19 +19,19 @@ public class EnemyMouse : EnemyBaseEa
 		if(m_eaNow != null && m_eaNow.m_command == EnemyActionData.COMMAND.ATTACK_03)
 		{
 			// 突進の時は接触したらダメージがないので、壁抜ける
-			gameObject.layer = 19;
+			gameObject.layer = LayerManager.ENEMY_AIR_DOWN;
 		}
 		else if(m_isGround)
 		{
-			gameObject.layer = 10;
+			gameObject.layer = LayerManager.ENEMY;
 		}
 		else if(m_move.y > 0)
 		{
-			gameObject.layer = 19;
+			gameObject.layer = LayerManager.ENEMY_AIR_DOWN;
 		}
 		else
 		{
-			gameObject.layer = 19;
+			gameObject.layer = LayerManager.ENEMY_AIR_DOWN;
 		}
 	}
 

@@ -12,7 +12,7 @@ public class EnemyOx : EnemyBaseEa
 
 	public override void layerControl()
 	{
-		if(gameObject.layer == 13)
+		if(gameObject.layer == LayerManager.INVINCIBLE)
 		{
 			return;
 		}
@@ -20,19 +20,19 @@ public class EnemyOx : EnemyBaseEa
 		if(m_eaNow != null && m_eaNow.m_command == EnemyActionData.COMMAND.ATTACK_02)
 		{
 			// 突進の時は接触したらダメージがないので、壁抜ける
-			gameObject.layer = 19;
+			gameObject.layer = LayerManager.ENEMY_AIR_DOWN;
 		}
 		else if(m_isGround)
 		{
-			gameObject.layer = 10;
+			gameObject.layer = LayerManager.ENEMY;
 		}
 		else if(m_move.y > 0)
 		{
-			gameObject.layer = 19;
+			gameObject.layer = LayerManager.ENEMY_AIR_DOWN;
 		}
 		else
 		{
-			gameObject.layer = 19;
+			gameObject.layer = LayerManager.ENEMY_AIR_DOWN;
 		}
 	}
 

@@ -119,13 +119,13 @@ public class PlayerBase : CharacterBase
         }
 
         // アタッチレイヤー制御.
-        if(gameObject.layer != 13) {
+        if(gameObject.layer != LayerManager.INVINCIBLE) {
             if(m_isGround && checkEnemyThroughMotion() == false) {          // 地上.
-                gameObject.layer = 9;
+                gameObject.layer = LayerManager.PLAYER;
             } else if(m_move.y > 0.0f) {                                    // 空中上方向.
-                gameObject.layer = 20;
+                gameObject.layer = LayerManager.PLAYER_AIR_UP;
             } else {                                                        // 空中下方向.
-                gameObject.layer = 21;
+                gameObject.layer = LayerManager.PLAYER_AIR_DOWN;
             }
         }
 
@@ -594,7 +594,7 @@ public class PlayerBase : CharacterBase
 
         if(checkKemuridamaMotion() == false) {
             m_state = STATE.NORMAL;
-            gameObject.layer = 9;
+            gameObject.layer = LayerManager.PLAYER;
         } else {
             if(m_animationMove) {
                 if(m_scale.x < 0) {
@@ -907,7 +907,7 @@ public class PlayerBase : CharacterBase
     {
         m_animator.Play("kemuridama_01",0,0);
         m_state = STATE.KEMURIDAMA;
-        gameObject.layer = 13;
+        gameObject.layer = LayerManager.INVINCIBLE;
     }
 
 
