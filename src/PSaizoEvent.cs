@@ -295,7 +295,7 @@ public class PSaizoEvent : CharacterEventBase {
         List<CharacterBase> list = GameSceneManager.m_eListB;
         for ( int i = 0; i < list.Count; ++i )
         {
-            charaBase = (CharacterBase) list [i];
+            charaBase = list [i];
 
             if ( ! charaBase.checkCameraIn() ) continue;
 
@@ -344,7 +344,7 @@ public class PSaizoEvent : CharacterEventBase {
         List<CharacterBase> list = GameSceneManager.m_eCameraInListB;
         for ( int i = 0; i < list.Count; ++i )
         {
-            charaBase = (CharacterBase) list [i];
+            charaBase = list [i];
 
             pos0 = charaBase.getCenter();
 
