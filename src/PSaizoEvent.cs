@@ -325,7 +325,6 @@ public class PSaizoEvent : CharacterEventBase {
     public void updateBackEnemyList( Vector3 pos, bool checkRayGround = false )
     {
         m_backEnemyPosList.Clear();
-        Transform tf = null;
         Vector3 myPos = pos;
 
         // 移動方向から重み付け
