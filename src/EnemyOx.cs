@@ -95,7 +95,7 @@ public class EnemyOx : EnemyBaseEa
 		m_attackParamRecieve = ap;
 		int d = m_attackParamRecieve.m_damage;
 
-		if(m_attackParamRecieve.m_attribute == 100)
+		if(m_attackParamRecieve.m_attribute == DamageAttribute.STUN)
 		{
 			// 麻痺するの
 			m_oxStunTime = m_attackParamRecieve.m_damageTime;
