@@ -8,7 +8,7 @@ public class EnemyBaseEa : CharacterBase {
 	
 	protected float					m_speed		= 2.0f;
 	protected float					m_jumpPower	= 12.0f;
-	protected float					m_gravity	= 30.0f;
+	protected float					m_gravity	= DEFAULT_GRAVITY;
 
 	protected bool					m_cameraIn;
 	protected bool					m_lineFront;

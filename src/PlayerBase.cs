@@ -6,7 +6,7 @@ public class PlayerBase : CharacterBase
 {
     protected float m_speed = 6.0f;
     protected float m_jumpPower = 12.0f;
-    protected float m_gravity = 30.0f;
+    protected float m_gravity = DEFAULT_GRAVITY;
     protected Vector3 m_move = new Vector3();
 
 	protected CharacterController m_cc;
