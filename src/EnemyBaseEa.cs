@@ -1055,7 +1055,7 @@ public class EnemyBaseEa : CharacterBase {
 			
 			m_position	= m_transform.localPosition;
 			
-			EffectManager.playOneShot( 24, m_position );
+			EffectManager.playOneShot( EffectManager.SMOKE, m_position );
 			
 			m_state			= STATE.NORMAL;
 				
@@ -1318,7 +1318,7 @@ public class EnemyBaseEa : CharacterBase {
 	{
 		Vector3 v	= m_position + new Vector3( 0, 0.5f, 0 );
 
-		EffectManager.playOneShot( 25, v );
+		EffectManager.playOneShot( EffectManager.MIGAWARI_01, v );
 
 		m_phaseMigawari	= 0;
 		

@@ -38,7 +38,7 @@ public class EnemyDog : EnemyBaseEa
 			m_phaseMigawari++;
 			break;
 		case 2:
-			EffectManager.playOneShot(24, m_position);
+			EffectManager.playOneShot(EffectManager.SMOKE, m_position);
 			setLayer(LayerManager.ENEMY_AIR_DOWN);
 			spriteRendererEnable(true);
 			m_move.x = 0;

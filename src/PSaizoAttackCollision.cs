@@ -32,7 +32,7 @@ public class PSaizoAttackCollision : AttackCollision {
                 {
                     if ( ab.reflection( EBulletType.ENEMY_ROCKET ) )
                     {
-                        EffectManager.playOneShot( 18, transform.position );
+                        EffectManager.playOneShot( EffectManager.REFLECTION, transform.position );
                     }
                 }
             }
