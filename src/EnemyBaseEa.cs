@@ -8,7 +8,7 @@ public class EnemyBaseEa : CharacterBase {
 	
 	protected float					m_speed		= 2.0f;
 	protected float					m_jumpPower	= 12.0f;
-	protected float					m_gravity	= 30.0f;
+	protected float					m_gravity	= DEFAULT_GRAVITY;
 
 	protected bool					m_cameraIn;
 	protected bool					m_lineFront;
@@ -153,7 +153,7 @@ public class EnemyBaseEa : CharacterBase {
 		if( ! m_isGround )
 		{
 			// 足下を球判定
-			if( Physics.Linecast( m_transform.position, m_transform.position - m_transform.up * 0.2f, ( 1 << 8 ) | ( 1 << 22 ) ) )
+			if( Physics.Linecast( m_transform.position, m_transform.position - m_transform.up * 0.2f, GameSceneManager.LAYER_MASK_GROUND ) )
 			{
 				m_isGround		= true;
 				m_isGroundRay	= true;
@@ -250,20 +250,20 @@ public class EnemyBaseEa : CharacterBase {
 	// ---------------------------------------------------------
 	public virtual void layerControl()
 	{
-		if( gameObject.layer != 13 )
+		if( gameObject.layer != LayerManager.INVINCIBLE )
 		{
 			if( m_isGround )
 			{
-				gameObject.layer = 10;
+				gameObject.layer = LayerManager.ENEMY;
 			}
 			else
 			if( m_move.y > 0 )
 			{
-				gameObject.layer = 19;
+				gameObject.layer = LayerManager.ENEMY_AIR_DOWN;
 			}
 			else
 			{
-				gameObject.layer = 19;
+				gameObject.layer = LayerManager.ENEMY_AIR_DOWN;
 			}
 		}
 	}
@@ -614,7 +614,7 @@ public class EnemyBaseEa : CharacterBase {
 		{
 			return;
 		}
-		gameObject.layer = 13;
+		gameObject.layer = LayerManager.INVINCIBLE;
 
 		m_cRespawn.active();
 		setupRespawnWait();
@@ -946,7 +946,7 @@ public class EnemyBaseEa : CharacterBase {
 		switch( m_phaseDeath )
 		{
 		case 0:		// ダウン
-			gameObject.layer = 13;
+			gameObject.layer = LayerManager.INVINCIBLE;
 			m_animator.Play( "down_01", 0, 0 );
 			
 			GameSceneManager.playVoice( getVoiceDown() );
@@ -977,7 +977,7 @@ public class EnemyBaseEa : CharacterBase {
 			break;
 
 		case 10 :	// カメラ外で即死フェーズ
-			gameObject.layer = 13;
+			gameObject.layer = LayerManager.INVINCIBLE;
 			m_animator.Play( "down_01", 0, 0 );
 
 			m_phaseDeath++;
@@ -1047,7 +1047,7 @@ public class EnemyBaseEa : CharacterBase {
 			break;
 			
 		case 2 :	// 完了
-			setLayer( 19 );
+			setLayer( LayerManager.ENEMY_AIR_DOWN );
 			spriteRendererEnable( true );
 				
 			m_move.x = 0;
@@ -1055,7 +1055,7 @@ public class EnemyBaseEa : CharacterBase {
 			
 			m_position	= m_transform.localPosition;
 			
-			EffectManager.playOneShot( 24, m_position );
+			EffectManager.playOneShot( EffectManager.SMOKE, m_position );
 			
 			m_state			= STATE.NORMAL;
 				
@@ -1297,7 +1297,7 @@ public class EnemyBaseEa : CharacterBase {
 		}
 
 		regist( false );
-		gameObject.layer = 13;
+		gameObject.layer = LayerManager.INVINCIBLE;
 		
 		// リスポーン
 		m_cRespawn.active();
@@ -1318,13 +1318,13 @@ public class EnemyBaseEa : CharacterBase {
 	{
 		Vector3 v	= m_position + new Vector3( 0, 0.5f, 0 );
 
-		EffectManager.playOneShot( 25, v );
+		EffectManager.playOneShot( EffectManager.MIGAWARI_01, v );
 
 		m_phaseMigawari	= 0;
 		
 		m_state			= STATE.MIGAWARI;
 		
-		setLayer( 13 );	
+		setLayer( LayerManager.INVINCIBLE );	
 
 		spriteRendererEnable( false );
 		resetAnim();

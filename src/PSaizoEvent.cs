@@ -295,7 +295,7 @@ public class PSaizoEvent : CharacterEventBase {
         List<CharacterBase> list = GameSceneManager.m_eListB;
         for ( int i = 0; i < list.Count; ++i )
         {
-            charaBase = (CharacterBase) list [i];
+            charaBase = list [i];
 
             if ( ! charaBase.checkCameraIn() ) continue;
 
@@ -325,7 +325,6 @@ public class PSaizoEvent : CharacterEventBase {
     public void updateBackEnemyList( Vector3 pos, bool checkRayGround = false )
     {
         m_backEnemyPosList.Clear();
-        Transform tf = null;
         Vector3 myPos = pos;
 
         // 移動方向から重み付け
@@ -344,7 +343,7 @@ public class PSaizoEvent : CharacterEventBase {
         List<CharacterBase> list = GameSceneManager.m_eCameraInListB;
         for ( int i = 0; i < list.Count; ++i )
         {
-            charaBase = (CharacterBase) list [i];
+            charaBase = list [i];
 
             pos0 = charaBase.getCenter();
 

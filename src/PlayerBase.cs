@@ -6,7 +6,7 @@ public class PlayerBase : CharacterBase
 {
     protected float m_speed = 6.0f;
     protected float m_jumpPower = 12.0f;
-    protected float m_gravity = 30.0f;
+    protected float m_gravity = DEFAULT_GRAVITY;
     protected Vector3 m_move = new Vector3();
 
 	protected CharacterController m_cc;
@@ -112,20 +112,20 @@ public class PlayerBase : CharacterBase
         m_isSlide = false;
 
         if(m_isGround == false) {
-            if(Physics.Linecast(m_position, m_position - VEC_UP*0.5f, 4194560)) {
+            if(Physics.Linecast(m_position, m_position - VEC_UP*0.5f, GameSceneManager.LAYER_MASK_GROUND)) {
                 m_isGround = true;
                 m_isGroundRay = true;
             }
         }
 
         // アタッチレイヤー制御.
-        if(gameObject.layer != 13) {
+        if(gameObject.layer != LayerManager.INVINCIBLE) {
             if(m_isGround && checkEnemyThroughMotion() == false) {          // 地上.
-                gameObject.layer = 9;
+                gameObject.layer = LayerManager.PLAYER;
             } else if(m_move.y > 0.0f) {                                    // 空中上方向.
-                gameObject.layer = 20;
+                gameObject.layer = LayerManager.PLAYER_AIR_UP;
             } else {                                                        // 空中下方向.
-                gameObject.layer = 21;
+                gameObject.layer = LayerManager.PLAYER_AIR_DOWN;
             }
         }
 
@@ -594,7 +594,7 @@ public class PlayerBase : CharacterBase
 
         if(checkKemuridamaMotion() == false) {
             m_state = STATE.NORMAL;
-            gameObject.layer = 9;
+            gameObject.layer = LayerManager.PLAYER;
         } else {
             if(m_animationMove) {
                 if(m_scale.x < 0) {
@@ -907,7 +907,7 @@ public class PlayerBase : CharacterBase
     {
         m_animator.Play("kemuridama_01",0,0);
         m_state = STATE.KEMURIDAMA;
-        gameObject.layer = 13;
+        gameObject.layer = LayerManager.INVINCIBLE;
     }
 
 
