@@ -19,7 +19,7 @@ namespace Talvenor
 		private static Vector2[]	m_stickLAxis = new Vector2[StPadController.PAD_MAX];
 
 		//	Sync実行ﾌﾗｸﾞ
-		private static bool		m_asyncFlag = false;
+		private static bool		m_syncFlag = false;
 
 		///	初期化
 		void Start()
@@ -31,7 +31,7 @@ namespace Talvenor
 
 		public static void setSync( bool flag )
 		{
-			m_asyncFlag = flag;
+			m_syncFlag = flag;
 		}
 		//	対象のキーフラグ情報をリセットする。
 		public static void resetKeyStick( int padID )
@@ -62,28 +62,28 @@ namespace Talvenor
 		///	指定したｺｰﾄﾞの取得
 		public static bool getHold( int padID, StPadController.KEY key )
 		{
-			if( !m_asyncFlag ) { return StPadController.getHold( padID, key );}
+			if( !m_syncFlag ) { return StPadController.getHold( padID, key );}
 			if( (m_holdFlag[padID]&( 1 << (int)key )) != 0 ) { return true; }
 			return false;
 		}
 
 		public static bool getTrigger( int padID, StPadController.KEY key )
 		{
-			if( !m_asyncFlag ) { return StPadController.getTrigger( padID, key );}
+			if( !m_syncFlag ) { return StPadController.getTrigger( padID, key );}
 			if( (m_trigFlag[padID]&( 1 << (int)key )) != 0 ) { return true; }
 			return false;
 		}
 
 		public static bool getRelease( int padID, StPadController.KEY key )
 		{
-			if( !m_asyncFlag ) { return StPadController.getRelease( padID, key );}
+			if( !m_syncFlag ) { return StPadController.getRelease( padID, key );}
 			if( (m_releFlag[padID]&( 1 << (int)key )) != 0 ) { return true; }
 			return false;
 		}
 
 		public static bool getRepeat( int padID, StPadController.KEY key )
 		{
-			if( !m_asyncFlag ) { return StPadController.getRepeat( padID, key );}
+			if( !m_syncFlag ) { return StPadController.getRepeat( padID, key );}
 			if( (m_reptFlag[padID]&( 1 << (int)key )) != 0 ) { return true; }
 			if( (m_trigFlag[padID]&( 1 << (int)key )) != 0 ) {	return	true;	}
 
@@ -91,7 +91,7 @@ namespace Talvenor
 		}
 		public static Vector2	getStickL( int padID = 0 )
 		{
-			if( !m_asyncFlag ) { return StPadController.getStickL( padID );}
+			if( !m_syncFlag ) { return StPadController.getStickL( padID );}
 			return m_stickLAxis[padID];
 		}
 
