@@ -272,9 +272,7 @@ public class StSoundManager : MonoBehaviour {
 
 
     public static AudioClip getSeAudioClip(int id) {
-        AudioClip audioClip = null;
-        audioClip = m_seList[id];
-        return audioClip;
+        return m_seList[id];
     }
 
 
