@@ -262,8 +262,8 @@ public class StSoundManager : MonoBehaviour {
         m_seVolumeList = seVoList;
     }
 
-    public static void setJingleVolumeList(List<float> jungleVoList) {
-        m_jingleVolumeList = jungleVoList;
+    public static void setJingleVolumeList(List<float> jingleVoList) {
+        m_jingleVolumeList = jingleVoList;
     }
 
     public static void setVoiceVolumeList(List<float> voiceVoList) {
