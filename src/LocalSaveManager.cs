@@ -524,11 +524,11 @@ public class LocalSaveManager : MonoBehaviour
 
 			if (skillInfo.m_lockFlagList[0] != 0)
 			{
-				setFlag(301 + i - 1, (byte)10);//キーが開いてない
+				setFlag(301 + i - 1, 10);//キーが開いてない
 			}
 			else if (skillInfo.m_needSpiritList[0] == 0)
 			{
-				setFlag(301 + i - 1, (byte)1);
+				setFlag(301 + i - 1, 1);
 			}
 
 		}
@@ -659,7 +659,7 @@ public class LocalSaveManager : MonoBehaviour
 	{
 		byte ret = getFlag(300 + id);
 		if (ret >= 10)
-			ret = (byte)0;//ロックしてるフラグ
+			ret = 0;//ロックしてるフラグ
 
 		return ret;
 	}
@@ -695,9 +695,9 @@ public class LocalSaveManager : MonoBehaviour
 		if(dif < 0)
 		{
 
-			if (SAVE_DATA.m_flag[21 + areaId * 4 + stageId] > (byte)0
-				|| SAVE_DATA.m_flag[41 + areaId * 4 + stageId] > (byte)0
-				|| SAVE_DATA.m_flag[61 + areaId * 4 + stageId] > (byte)0
+			if (SAVE_DATA.m_flag[21 + areaId * 4 + stageId] > 0
+				|| SAVE_DATA.m_flag[41 + areaId * 4 + stageId] > 0
+				|| SAVE_DATA.m_flag[61 + areaId * 4 + stageId] > 0
 				)
 			{
 				return 1;
@@ -832,7 +832,7 @@ public class LocalSaveManager : MonoBehaviour
 		{
 			skillInfo = skillParam.getData(i);
 			flagID = 301 + i-1;//厳密にFlagIDと等しい
-			if(getFlag(flagID) == (byte)10 &&//未解放で
+			if(getFlag(flagID) == 10 &&//未解放で
 			   checkSkillKeyOpen(skillInfo))//全てのキーを開放している
 			{
 				//解放
