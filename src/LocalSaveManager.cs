@@ -323,7 +323,7 @@ public class LocalSaveManager : MonoBehaviour
 
 	private static bool saveFileStreamJsonStr(string path, string json)
 	{
-		int len2 = 0;
+		int secretLen = 0;
 		FileStream stream = null;
 		
 		try
@@ -346,7 +346,7 @@ public class LocalSaveManager : MonoBehaviour
 			// 暗号化
 			byte[] bytesSecret = LocalSaveEncrypt.encryptRJ256(bs);
 
-			len2 = bytesSecret.Length;
+			secretLen = bytesSecret.Length;
 
 			//既にディレクトリが存在しない場合、ディレクトリを新規作成
 			if (System.IO.Directory.Exists(string.Format("{0}/{1}", PATH_SAVE_FOLDER, PATH_SAVE_MOUNT)) == false)
@@ -360,7 +360,7 @@ public class LocalSaveManager : MonoBehaviour
 			stream = new FileStream(sPath, FileMode.Create, FileAccess.Write);
 
 			w =new BinaryWriter(stream);
-			w.Write(len2);
+			w.Write(secretLen);
 			w.Write(bytesSecret);
 
 			w.Close();
