@@ -930,11 +930,11 @@ public class LocalSaveManager : MonoBehaviour
 
 	public static void debugAllStage()
 	{
-		for (int n = 0; n < 5; n++)
+		for (int area = 0; area < 5; area++)
 		{
-			for (int n2 = 0; n2 < 4; n2++)
+			for (int stage = 0; stage < 4; stage++)
 			{
-				setFlagStageClear(n + 1, n2 + 1, 0, 1);
+				setFlagStageClear(area + 1, stage + 1, 0, 1);
 			}
 		}
 
