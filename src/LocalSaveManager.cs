@@ -395,8 +395,7 @@ public class LocalSaveManager : MonoBehaviour
 			//既にファイルが存在しない場合、処理終了
 			if (System.IO.File.Exists(sPath) == false)
 			{
-				ret = null;
-				return ret;
+				return null;
 			}
 
 			stream = new FileStream(sPath, FileMode.Open, FileAccess.Read);
@@ -411,8 +410,7 @@ public class LocalSaveManager : MonoBehaviour
 			{
 				reader.Close();
 				stream.Close();
-				ret = null;
-				return ret;
+				return null;
 			}
 
 			bytesSecret= reader.ReadBytes(compLen);
