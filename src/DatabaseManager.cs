@@ -493,8 +493,7 @@ public class DatabaseManager : MonoBehaviour
     static public int getMissionRewardNum(int area, int stage, int diff, int num)
     {
         DB_MissionInfo info = m_missionDB.getData((area - 1) * 4 + (stage - 1) + 1);
-        int reward = info.m_missionRewardList[diff * 3 + num];
-        return reward;
+        return info.m_missionRewardList[diff * 3 + num];
     }
 
     // ============================================
