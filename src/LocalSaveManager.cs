@@ -323,7 +323,7 @@ public class LocalSaveManager : MonoBehaviour
 
 	private static bool saveFileStreamJsonStr(string path, string json)
 	{
-		int len2 = 0;
+		int secretLen = 0;
 		FileStream stream = null;
 		
 		try
@@ -346,7 +346,7 @@ public class LocalSaveManager : MonoBehaviour
 			// 暗号化
 			byte[] bytesSecret = LocalSaveEncrypt.encryptRJ256(bs);
 
-			len2 = bytesSecret.Length;
+			secretLen = bytesSecret.Length;
 
 			//既にディレクトリが存在しない場合、ディレクトリを新規作成
 			if (System.IO.Directory.Exists(string.Format("{0}/{1}", PATH_SAVE_FOLDER, PATH_SAVE_MOUNT)) == false)
@@ -360,7 +360,7 @@ public class LocalSaveManager : MonoBehaviour
 			stream = new FileStream(sPath, FileMode.Create, FileAccess.Write);
 
 			w =new BinaryWriter(stream);
-			w.Write(len2);
+			w.Write(secretLen);
 			w.Write(bytesSecret);
 
 			w.Close();
@@ -395,8 +395,7 @@ public class LocalSaveManager : MonoBehaviour
 			//既にファイルが存在しない場合、処理終了
 			if (System.IO.File.Exists(sPath) == false)
 			{
-				ret = null;
-				return ret;
+				return null;
 			}
 
 			stream = new FileStream(sPath, FileMode.Open, FileAccess.Read);
@@ -411,8 +410,7 @@ public class LocalSaveManager : MonoBehaviour
 			{
 				reader.Close();
 				stream.Close();
-				ret = null;
-				return ret;
+				return null;
 			}
 
 			bytesSecret= reader.ReadBytes(compLen);
@@ -524,11 +522,11 @@ public class LocalSaveManager : MonoBehaviour
 
 			if (skillInfo.m_lockFlagList[0] != 0)
 			{
-				setFlag(301 + i - 1, (byte)10);//キーが開いてない
+				setFlag(301 + i - 1, 10);//キーが開いてない
 			}
 			else if (skillInfo.m_needSpiritList[0] == 0)
 			{
-				setFlag(301 + i - 1, (byte)1);
+				setFlag(301 + i - 1, 1);
 			}
 
 		}
@@ -659,7 +657,7 @@ public class LocalSaveManager : MonoBehaviour
 	{
 		byte ret = getFlag(300 + id);
 		if (ret >= 10)
-			ret = (byte)0;//ロックしてるフラグ
+			ret = 0;//ロックしてるフラグ
 
 		return ret;
 	}
@@ -695,9 +693,9 @@ public class LocalSaveManager : MonoBehaviour
 		if(dif < 0)
 		{
 
-			if (SAVE_DATA.m_flag[21 + areaId * 4 + stageId] > (byte)0
-				|| SAVE_DATA.m_flag[41 + areaId * 4 + stageId] > (byte)0
-				|| SAVE_DATA.m_flag[61 + areaId * 4 + stageId] > (byte)0
+			if (SAVE_DATA.m_flag[21 + areaId * 4 + stageId] > 0
+				|| SAVE_DATA.m_flag[41 + areaId * 4 + stageId] > 0
+				|| SAVE_DATA.m_flag[61 + areaId * 4 + stageId] > 0
 				)
 			{
 				return 1;
@@ -832,7 +830,7 @@ public class LocalSaveManager : MonoBehaviour
 		{
 			skillInfo = skillParam.getData(i);
 			flagID = 301 + i-1;//厳密にFlagIDと等しい
-			if(getFlag(flagID) == (byte)10 &&//未解放で
+			if(getFlag(flagID) == 10 &&//未解放で
 			   checkSkillKeyOpen(skillInfo))//全てのキーを開放している
 			{
 				//解放
@@ -930,11 +928,11 @@ public class LocalSaveManager : MonoBehaviour
 
 	public static void debugAllStage()
 	{
-		for (int n = 0; n < 5; n++)
+		for (int area = 0; area < 5; area++)
 		{
-			for (int n2 = 0; n2 < 4; n2++)
+			for (int stage = 0; stage < 4; stage++)
 			{
-				setFlagStageClear(n + 1, n2 + 1, 0, 1);
+				setFlagStageClear(area + 1, stage + 1, 0, 1);
 			}
 		}
 

@@ -262,8 +262,8 @@ public class StSoundManager : MonoBehaviour {
         m_seVolumeList = seVoList;
     }
 
-    public static void setJingleVolumeList(List<float> jungleVoList) {
-        m_jingleVolumeList = jungleVoList;
+    public static void setJingleVolumeList(List<float> jingleVoList) {
+        m_jingleVolumeList = jingleVoList;
     }
 
     public static void setVoiceVolumeList(List<float> voiceVoList) {
@@ -272,9 +272,7 @@ public class StSoundManager : MonoBehaviour {
 
 
     public static AudioClip getSeAudioClip(int id) {
-        AudioClip audioClip = null;
-        audioClip = m_seList[id];
-        return audioClip;
+        return m_seList[id];
     }
 
 
